@@ -1,0 +1,11 @@
+using System;
+using Boo.Lang;
+using UnityEngine;
+using UnityScript.Lang;
+[Serializable]
+public class VisibleCollider : MonoBehaviour
+{
+    public virtual void Main()
+    {
+    }
+}

@@ -1,0 +1,106 @@
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+
+[System.Serializable]
+public class NavPlayerArea
+{
+	public Area area;
+	public Transform heading;
+	public NavPlayerAreaType type = NavPlayerAreaType.Static;
+
+	public virtual bool Compare(NavPlayerArea other)
+	{
+		bool result = !RuntimeServices.EqualityOperator(other, null);
+		if (result)
+		{
+			result = (other.area == area);
+		}
+		if (result)
+		{
+			result = (other.heading == heading);
+		}
+		if (result)
+		{
+			result = (other.type == type);
+		}
+		return result;
+	}
+
+	public virtual bool IsInList(NavPlayerArea[] list)
+	{
+		if (list != null)
+		{
+			int index = 0;
+			int length = list.Length;
+			while (index < length)
+			{
+				if (Compare(list[index]))
+				{
+					return true;
+				}
+				index++;
+			}
+		}
+		return false;
+	}
+
+	public virtual bool IsValid()
+	{
+		return (area != null);
+	}
+
+	public virtual bool IsDynamic()
+	{
+		bool result = IsValid();
+		if (result)
+		{
+			result = (type == NavPlayerAreaType.Dynamic);
+		}
+		return result;
+	}
+
+	public virtual Array GetTarget(Navigation n)
+	{
+		if (!(IsValid()))
+		{
+			return null;
+		}
+		return new Array(new object[]{n.ConstructTarget(area.GetRandomPosition(), ((!(heading)) ? Navigation.infinity : heading.position))});
+	}
+
+	public virtual float Distance(Navigation n)
+	{
+		if (!(IsValid()))
+		{
+			return float.PositiveInfinity;
+		}
+		return Vector3.Distance(((Component)n).transform.position, ((Component)area).transform.position);
+	}
+
+	public static NavPlayerArea FindClosest(Navigation n, NavPlayerArea[] list)
+	{
+		if ((!(n) || list == null || list.Length <= 0))
+		{
+			return null;
+		}
+		NavPlayerArea result = null;
+		float num = float.PositiveInfinity;
+		int index = 0;
+		int length = list.Length;
+		while (index < length)
+		{
+			if ((list[index] != null))
+			{
+				float num2 = list[index].Distance(n);
+				if (!(num2 >= num))
+				{
+					num = num2;
+					result = list[index];
+				}
+			}
+			index++;
+		}
+		return result;
+	}
+}

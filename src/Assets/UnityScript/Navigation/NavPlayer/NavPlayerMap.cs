@@ -1,0 +1,169 @@
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+
+[System.Serializable]
+public class NavPlayerMap
+{
+	public Transform[] waypoints;
+
+	public NavPlayerMap()
+	{
+	}
+
+	public NavPlayerMap(Transform t)
+	{
+		if ((t))
+		{
+			waypoints = new Transform[1];
+			waypoints[0] = t;
+		}
+	}
+
+	public virtual bool Compare(NavPlayerMap other)
+	{
+		if ((RuntimeServices.EqualityOperator(other, null) || other.waypoints.Length != waypoints.Length))
+		{
+			return false;
+		}
+		for (int i = 0; i < other.waypoints.Length; i++)
+		{
+			if (other.waypoints[i] != waypoints[i])
+			{
+				return false;
+			}
+		}
+		return true;
+	}
+
+	public virtual bool IsInList(NavPlayerMap[] list)
+	{
+		if (list != null)
+		{
+			int index = 0;
+			int length = list.Length;
+			while (index < length)
+			{
+				if (Compare(list[index]))
+				{
+					return true;
+				}
+				index++;
+			}
+		}
+		return false;
+	}
+
+	public virtual bool IsLocation()
+	{
+		bool result = IsValid();
+		if (result)
+		{
+			result = (waypoints.Length == 1);
+		}
+		return result;
+	}
+
+	public virtual bool IsRoute()
+	{
+		bool result = IsValid();
+		if (result)
+		{
+			result = (waypoints.Length > 1);
+		}
+		return result;
+	}
+
+	public virtual bool IsValid()
+	{
+		bool result = !(RuntimeServices.EqualityOperator(waypoints, null));
+		if (result)
+		{
+			result = (waypoints.Length > 0);
+		}
+		if (result)
+		{
+			result = (waypoints[0] != null);
+		}
+		if (result)
+		{
+			result = (waypoints[waypoints.Length-1] != null);
+		}
+		return result;
+	}
+
+	public virtual Array GetTarget(Navigation n)
+	{
+		return GetTarget(n, IsLocation());
+	}
+
+	private Array GetTarget(Navigation n, bool withHeading)
+	{
+		if ((!(n) || !(IsValid())))
+		{
+			return null;
+		}
+		Array result = new Array();
+		int index = 0;
+		int length = waypoints.Length;
+		while (index < length)
+		{
+			Target target = n.ConstructTarget(waypoints[index], withHeading);
+			if ((target != null))
+			{
+				result.Add(target);
+			}
+			index++;
+		}
+		if (!withHeading)
+		{
+			float num = Vector3.Distance(((Component)n).transform.position, waypoints[0].position);
+			float num2 = Vector3.Distance(((Component)n).transform.position, waypoints[waypoints.Length-1].position);
+			if (!(num2 >= num))
+			{
+				result.Reverse();
+			}
+		}
+		return result;
+	}
+
+	public virtual float Distance(Navigation n)
+	{
+		if (!(IsValid()))
+		{
+			return float.PositiveInfinity;
+		}
+		float num = Vector3.Distance(((Component)n).transform.position, waypoints[0].position);
+		if (!IsLocation())
+		{
+			float num2 = Vector3.Distance(((Component)n).transform.position, waypoints[waypoints.Length-1].position);
+			return ((!(num >= num2)) ? num : num2);
+		}
+		return num;
+	}
+
+	public static NavPlayerMap FindClosest(Navigation n, Array list)
+	{
+		if ((!(n) || list == null || list.length <= 0))
+		{
+			return null;
+		}
+		NavPlayerMap result = null;
+		float num = float.PositiveInfinity;
+		System.Collections.IEnumerator iterator = list.GetEnumerator();
+		while (iterator.MoveNext())
+		{
+			NavPlayerMap navPlayerMap = (iterator.Current as NavPlayerMap);
+			if ((navPlayerMap != null))
+			{
+				float num2 = navPlayerMap.Distance(n);
+				if (!(num2 >= num))
+				{
+					num = num2;
+					result = navPlayerMap;
+				}
+			}
+		}
+		return result;
+	}
+}

@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+using UnityScript.Lang;
+
+[Serializable]
+public class HelperEditor : MonoBehaviour
+{
+	
+}

@@ -1,0 +1,8 @@
+using System;
+using UnityEngine;
+using UnityScript.Lang;
+
+[Serializable]
+public class RegroupByDistance : MonoBehaviour
+{
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using System;
+using Boo.Lang.Runtime;
+using UnityScript.Lang;
+
+[System.Serializable]
+public class GUISnips : MonoBehaviour {
+	[System.NonSerialized]
+	public static GUIStyle style = new GUIStyle();
+}

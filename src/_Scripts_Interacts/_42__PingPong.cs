@@ -1,0 +1,85 @@
+using UnityEngine;
+using System;
+using Boo.Lang.Runtime;
+using UnityScript.Lang;
+
+[System.Serializable]
+public class PingPong : MonoBehaviour {
+	public Animation[] onObjects;
+	public bool play;
+	public float playForSeconds = 1f;
+	
+	public bool limitedTime;
+	public float toggleBackAfterSeconds = 1f;
+	
+	public AudioSource audioOn;
+	public AudioSource audioOff;
+	
+	public float at;
+
+	private float toggleBackAt;
+	private float lastPosition = -1;
+
+	public virtual void Awake () {
+		at = ((!(play)) ? 0 : 1);
+		this.toggleBackAt = -1;
+		this.SampleAnimations(at, false);
+	}
+	
+	public virtual void Click () {
+		play = !(play);
+	}
+
+	public virtual void Update () {
+		if (limitedTime && !(this.toggleBackAt < 0) && !(Time.time < this.toggleBackAt))
+		{
+			play = ((!(play)) ? true : false);
+			this.toggleBackAt = -1;
+		}
+		playForSeconds = Mathf.Clamp(playForSeconds, 0.001f, System.Convert.ToSingle(playForSeconds));
+		at += Time.deltaTime / this.playForSeconds * ((!(play)) ? -1 : 1);
+		at = Mathf.Clamp01(at);
+		this.SampleAnimations(at, true);
+	}
+	
+	public virtual void SetToEnd (bool playSounds) {
+		this.SampleAnimations(1, playSounds);
+	}
+	
+	private void SampleAnimations (float atTime, bool playSounds) {
+		if (this.lastPosition == atTime)
+		{
+			return;
+		}
+		if (playSounds && atTime == 0 && this.audioOn != null && this.audioOn.clip != null)
+		{
+			this.audioOn.PlayOneShot(this.audioOn.clip);
+		}
+		else if (playSounds && atTime == 1 && this.audioOff != null && this.audioOff.clip != null)
+		{
+			this.audioOff.PlayOneShot(this.audioOff.clip);
+		}
+		if (this.limitedTime && atTime == 1)
+		{
+			this.toggleBackAt = Time.time + this.toggleBackAfterSeconds;
+		}
+		foreach (Animation ua in this.onObjects)
+		{
+			try
+			{
+				if (!(ua.enabled))
+				{
+					continue;
+				}
+				ua.playAutomatically = false;
+				ua.Stop();
+				AnimationState state = ua[ua.clip.name];
+				ua.gameObject.SampleAnimation(ua.clip, ((state.length) * (atTime)));
+			}
+			catch (System.Exception)
+			{
+			}
+		}
+		this.lastPosition = atTime;
+	}
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+using System;
+using Boo.Lang.Runtime;
+using UnityScript.Lang;
+
+[System.Serializable]
+public class GetCameraPicture : MonoBehaviour {
+		public int useDevice;
+		public Vector3 resolution = new Vector3(1280, 720, 30);
+
+		public virtual void Start () {
+			try
+			{
+				WebCamDevice[] devices = WebCamTexture.devices;
+				foreach (WebCamDevice ua in devices)
+				{
+					MonoBehaviour.print(RuntimeServices.op_Addition("Found camera: ", ua.name));
+				}
+				WebCamTexture webCamTexture = new WebCamTexture(devices[useDevice].name, System.Convert.ToInt32(resolution.x), System.Convert.ToInt32(resolution.y), System.Convert.ToInt32(resolution.z));
+				((this) as Component).renderer.material.mainTexture = webCamTexture;
+				webCamTexture.Play();
+			}
+			catch (System.Exception err)
+			{
+				Debug.LogError(((gameObject) as UnityEngine.Object).name + " -> GetCameraPicture ERROR: " + err);
+			}
+		}
+}
