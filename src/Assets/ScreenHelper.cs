@@ -301,3 +301,9 @@ public class ScreenHelper : MonoBehaviour
 		return new Rect(topLeft.x, topLeft.y, botRight.x - topLeft.x, botRight.y - topLeft.y);
 	}
 }
+
+public enum DesignSizes { Viewport, MacBook_13, HD720, HD1080, iPad_Portrait, iPad_Landscape, iPad3_Portrait, iPad3_Landscape }
+
+public enum Positions { TopLeft, TopCenter, TopRight, MiddleLeft, MiddleCenter, MiddleRight, BottomLeft, BottomCenter, BottomRight }
+
+public enum Pivot { Pivot, Heading }

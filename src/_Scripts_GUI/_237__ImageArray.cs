@@ -164,3 +164,5 @@ public class ImageArray {
 		return arrays;
 	}
 }
+
+public enum Layout { Horizontal, Vertical }

@@ -44,3 +44,5 @@ public class AudioClick : MonoBehaviour {
 		}
 	}
 }
+
+public enum AudioClickType { Click, ClickWasLocked, Both }

@@ -87,3 +87,5 @@ public class ShowSet : MonoBehaviour
 			StartCoroutine (ShowSets());
 	}
 }
+
+public enum Set { None, A, B, C, D, E }

@@ -106,3 +106,5 @@ public class SceneLightMood:MonoBehaviour
 	}
 	
 }
+
+public enum LightMood { None, Morning, Day, Afternoon, Night }

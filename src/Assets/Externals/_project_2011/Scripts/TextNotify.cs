@@ -114,3 +114,9 @@ public class TextNotify:MonoBehaviour
 		GUI.Label(rect,msg.msg,style);
 	}
 }
+
+[System.Serializable]
+public class DataEvent
+{
+	public string[] labels;
+}

@@ -104,3 +104,5 @@ public class NavPlayerArea
 		return result;
 	}
 }
+
+public enum NavPlayerAreaType { Static, Dynamic }

@@ -89,3 +89,5 @@ public class CalendarNext : MonoBehaviour {
 		data = Helper.LoadXML(new DataCalendar(), file) as DataCalendar;
 	}
 }
+
+public enum CalendarType { Month, Weekday, Hour }
