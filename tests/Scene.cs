@@ -13,7 +13,32 @@ static class Scene
 		Debug.quiet = true;
 		Engine.NewScene();
 		UnityEngine.Random.seed = 1;
+		Savegame save = Savegame.GetSavegame();
+		save.currentProfile = 0;
+		save.profiles[0] = new PlayerProfile();
 	}
+
+	static Scene()
+	{
+		PlayerPrefs.DeleteAll();
+		PlayerPrefs.Save();
+	}
+
+	public static PlayerProfile Profile => Savegame.GetProfile();
+
+	/// <summary>A TextNotify in the scene, as the game has one.</summary>
+	public static TextNotify Notify() => Add<TextNotify>("Notify");
+
+	/// <summary>The message TextNotify shows now.</summary>
+	public static string Shown()
+	{
+		Engine.Frame(0.02f);
+		return GUI.drawn.Count > 0 ? GUI.drawn[GUI.drawn.Count - 1] : null;
+	}
+
+	/// <summary>The label of a data file, as TextNotify reads it.</summary>
+	public static string Label(string file, int index) =>
+		((DataEvent)Helper.LoadXML(new DataEvent(), file + "_en")).labels[index];
 
 	/// <summary>An object built inactive, set up by the caller, then woken.</summary>
 	public static GameObject Make(string name, Action<GameObject> setup = null, Transform parent = null, Vector3 at = default)

@@ -48,7 +48,7 @@ public class TextNotify:MonoBehaviour
 		PlayerProfile profile=Savegame.GetProfile();
 		if(!profile.useEvents)return false;
 		DataEvent data=Helper.LoadXML(new DataEvent(),file + "_" + profile.language) as DataEvent;
-		if (singleton.list.length > 1) {
+		if (singleton.list.length > 0) {
 			Notification msg = singleton.list[singleton.list.length - 1] as Notification;
 			if (msg.msg == data.labels[index]) return false;
 		}
