@@ -83,4 +83,49 @@ static class Scene
 
 	public static void Near(Vector3 expected, Vector3 actual, float tolerance = 0.01f) =>
 		Assert.True(Vector3.Distance(expected, actual) <= tolerance, $"expected {expected} but was {actual}");
+
+	public static Animation Anim(GameObject on, string clip = "clip", float length = 1)
+	{
+		var a = on.AddComponent<Animation>();
+		a.AddClip(new AnimationClip(clip, length), clip);
+		return a;
+	}
+
+	public static AudioSource Audio(string name) => Add<AudioSource>(name, a => a.clip = new AudioClip(name, 1));
+
+	public static PingPong Switch(string name, bool play = false) =>
+		Add<PingPong>(name, p => { p.play = play; p.onObjects = new[] { Anim(p.gameObject) }; });
+
+	public static TargetSampler Lever(string name, params float[] targets) =>
+		Add<TargetSampler>(name, t => { t.onObjects = new[] { Anim(t.gameObject) }; t.targets = targets; });
+
+	/// <summary>The tram as the game links it: AddSpeed on a CRSplineFollow with its cab's parts.</summary>
+	public static AddSpeed Tram(CRSpline spline, Transform[] pull = null, float[] offsets = null) => Add<AddSpeed>("Tram", s =>
+	{
+		var f = s.GetComponent<CRSplineFollow>();
+		f.spline = spline;
+		f.pull = pull ?? new Transform[0];
+		f.offsets = offsets;
+		s.speedUpAudio = Audio("Speed up");
+		s.driveAudio = Audio("Drive");
+		s.brakeAudio = Audio("Brake");
+		s.motorIdle = Audio("Motor");
+		s.warning = Audio("Warning");
+		s.speedUpCurve = s.driveCurve = AnimationCurve.Linear(0, 0, 1, 1);
+		s.powerSwitch = Switch("Power", true);
+		s.reverseSwitch = Switch("Reverse");
+		s.doorsAreOpen = Switch("Doors");
+		s.lastDoor = Switch("Last door");
+		s.gasSwitch = Lever("Gas", 0, 1);
+		s.gasSwitch.floatMode = true;
+		s.hardBrake = Lever("Hard brake", 0, 0.33f, 0.66f, 1);
+		s.kmhDial = Lever("Dial", 0);
+		s.doorLock = Add<ClickGeoLock>("Door lock");
+		s.avatar = Add<ShooterAvatar>("Driver", a => a.lockMovement = true);
+		s.people = new Transform[0];
+	});
+
+	/// <summary>A curve: straight, a quarter turn to the right, straight again.</summary>
+	public static CRSpline Curve() => Track(new Vector3(0, 0, 0), new Vector3(0, 0, 20), new Vector3(0, 0, 40),
+		new Vector3(10, 0, 55), new Vector3(25, 0, 60), new Vector3(45, 0, 60));
 }
