@@ -125,7 +125,72 @@ static class Scene
 		s.people = new Transform[0];
 	});
 
+	/// <summary>The driver's seat of a tram, with its blend, cameras and places.</summary>
+	public static ChangeToDriverSeat Seat(AddSpeed tram) => Add<ChangeToDriverSeat>("Seat", c =>
+	{
+		c.addSpeed = tram;
+		c.avatar = tram.avatar;
+		c.spline = tram.GetComponent<CRSplineFollow>();
+		c.blendScreen = Add<BlendScreen>("Blend", b => b.enabled = false);
+		c.driverSeat = Make("Driver seat", null, null, new Vector3(0, 1, 5)).transform;
+		c.insideTrain = Make("Inside", null, null, new Vector3(0, 1, -5)).transform;
+		c.follow = Add<Follow>("Follow", f => f.followThis = c.avatar.transform);
+		c.orbit = Add<Orbit>("Orbit", o =>
+		{
+			o.input = Add<InputMouse>("Mouse");
+			o.planet = tram.transform;
+			o.satellite = Make("Orbit camera").transform;
+			o.enabled = false;
+		});
+		c.stdCam = new[] { Add<Camera>("Cab camera") };
+		c.externalCam = Add<Camera>("External camera", e => e.enabled = false);
+	});
+
 	/// <summary>A curve: straight, a quarter turn to the right, straight again.</summary>
 	public static CRSpline Curve() => Track(new Vector3(0, 0, 0), new Vector3(0, 0, 20), new Vector3(0, 0, 40),
 		new Vector3(10, 0, 55), new Vector3(25, 0, 60), new Vector3(45, 0, 60));
+
+	/// <summary>The main camera at the origin, looking along z.</summary>
+	public static Camera MainCamera() => Add<Camera>("Main Camera", c => c.tag = "MainCamera");
+
+	/// <summary>A visible box: a renderer with a collider, scaled to size.</summary>
+	public static Renderer Box(string name, Vector3 at, float size = 2) => Add<Renderer>(name, r =>
+	{
+		r.gameObject.AddComponent<BoxCollider>();
+		r.transform.localScale = Vector3.one * size;
+	}, null, at);
+
+	/// <summary>A mouse click at a screen point: press, a frame, release, a frame.</summary>
+	public static void Click(float x = 640, float y = 400)
+	{
+		Input.MoveMouse(x, y);
+		Input.PressMouse(0);
+		Engine.Frame(0.02f);
+		Input.ReleaseMouse(0);
+		Engine.Frame(0.02f);
+	}
+
+	/// <summary>A key pressed and released, a frame each.</summary>
+	public static void Key(KeyCode key)
+	{
+		Input.Press(key);
+		Engine.Frame(0.02f);
+		Input.Release(key);
+		Engine.Frame(0.02f);
+	}
+}
+
+/// <summary>Records the messages the game sends it.</summary>
+public class Probe : MonoBehaviour
+{
+	public readonly System.Collections.Generic.List<string> got = new System.Collections.Generic.List<string>();
+	void Click(GameObject on) => got.Add("Click " + (on ? on.name : ""));
+	void ClickWasLocked() => got.Add("ClickWasLocked");
+	void Pull(float v) => got.Add("Pull " + v);
+	void On() => got.Add("On");
+	void Off() => got.Add("Off");
+	void Work() => got.Add("Work");
+	void Cycle() => got.Add("Cycle");
+	void TrainIsInStation() => got.Add("TrainIsInStation");
+	void TrainLeftStation() => got.Add("TrainLeftStation");
 }

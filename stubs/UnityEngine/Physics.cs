@@ -26,7 +26,7 @@ namespace UnityEngine
 		public bool Raycast(Ray ray, out RaycastHit hit, float distance)
 		{
 			hit = new RaycastHit();
-			if (!bounds.IntersectRay(ray, out float d) || d > distance) return false;
+			if (bounds.Contains(ray.origin) || !bounds.IntersectRay(ray, out float d) || d > distance) return false;
 			hit = new RaycastHit { collider = this, distance = d, point = ray.GetPoint(d) };
 			return true;
 		}

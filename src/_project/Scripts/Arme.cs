@@ -73,7 +73,7 @@ public class Arme:MonoBehaviour
 			foreach(GameObject o in notify)
 			{
 				index++;
-				if(o && msg.Length>index)o.SendMessage(msg[index],0);
+				if(o && msg.Length>index)o.SendMessage(msg[index],(object)0f);
 			}
 		}
 		
