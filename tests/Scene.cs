@@ -82,7 +82,7 @@ static class Scene
 		Assert.True(Math.Abs(expected - actual) <= tolerance, $"expected {expected} but was {actual}");
 
 	public static void Near(Vector3 expected, Vector3 actual, float tolerance = 0.01f) =>
-		Assert.True(Vector3.Distance(expected, actual) <= tolerance, $"expected {expected} but was {actual}");
+		Assert.True(Vector3.Distance(expected, actual) <= tolerance, $"expected {expected} but was {actual.x}, {actual.y}, {actual.z}");
 
 	public static Animation Anim(GameObject on, string clip = "clip", float length = 1)
 	{
@@ -145,6 +145,18 @@ static class Scene
 		c.stdCam = new[] { Add<Camera>("Cab camera") };
 		c.externalCam = Add<Camera>("External camera", e => e.enabled = false);
 	});
+
+	/// <summary>A walker as the game makes one: NavPlayer with its Animation (looping clips) and Navigation.</summary>
+	public static NavPlayer Person(string name, Transform parent = null, Vector3 at = default, string tag = "Untagged") => Add<NavPlayer>(name, p =>
+	{
+		p.tag = tag;
+		p.gameObject.AddComponent<CapsuleCollider>();
+		p.animation.playAutomatically = false;
+		foreach (string clip in new[] { "wait", "board", "leave", "fight", "idle", "walk", "run", "wave", "sit" })
+			p.animation.AddClip(new AnimationClip(clip, 2) { wrapMode = WrapMode.Loop }, clip);
+	}, parent, at);
+
+	public static Transform Point(string name, Vector3 at, Transform parent = null) => Make(name, null, parent, at).transform;
 
 	/// <summary>A curve: straight, a quarter turn to the right, straight again.</summary>
 	public static CRSpline Curve() => Track(new Vector3(0, 0, 0), new Vector3(0, 0, 20), new Vector3(0, 0, 40),

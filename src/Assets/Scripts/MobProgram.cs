@@ -79,7 +79,7 @@ public class MobProgram : MonoBehaviour {
 		}
 		// otherwise walk around in the area
 		else {
-			route.Add(areaInTrain.GetTarget(np.navigation));
+			route = route.Concat(areaInTrain.GetTarget(np.navigation));
 		}
 
 		yield return new WaitForSeconds(Random.value * 2);

@@ -19,6 +19,7 @@ public class AcquireFollowers : MonoBehaviour
                 if (!np || np.following || Vector3.Distance(np.transform.position, transform.position) > maxDistance) continue;
                 np.follows = new Transform[1];
                 np.follows[0] = transform;
+                np.Follow(0);
                 np.PlayAnimation(escortAnim);
                 np.tag = "Untagged";
             }
