@@ -36,6 +36,9 @@ static class Scene
 		return GUI.drawn.Count > 0 ? GUI.drawn[GUI.drawn.Count - 1] : null;
 	}
 
+	/// <summary>Whether TextNotify was given that label to show.</summary>
+	public static bool Said(string file, int index) => Debug.logs.Contains("Notification: " + Label(file, index));
+
 	/// <summary>The label of a data file, as TextNotify reads it.</summary>
 	public static string Label(string file, int index) =>
 		((DataEvent)Helper.LoadXML(new DataEvent(), file + "_en")).labels[index];
@@ -155,6 +158,17 @@ static class Scene
 		foreach (string clip in new[] { "wait", "board", "leave", "fight", "idle", "walk", "run", "wave", "sit" })
 			p.animation.AddClip(new AnimationClip(clip, 2) { wrapMode = WrapMode.Loop }, clip);
 	}, parent, at);
+
+	/// <summary>A trigger box that the tram can drive into.</summary>
+	public static T Trigger<T>(string name, Vector3 at, System.Action<T> setup = null) where T : Component => Add<T>(name, c =>
+	{
+		BoxCollider box = c.GetComponent<BoxCollider>() ?? c.gameObject.AddComponent<BoxCollider>();
+		box.isTrigger = true;
+		box.size = new Vector3(4, 4, 4);
+		setup?.Invoke(c);
+	}, null, at);
+
+	public static void DriveTo(AddSpeed tram, float position) => tram.GetComponent<CRSplineFollow>().SetPosition(position);
 
 	public static Transform Point(string name, Vector3 at, Transform parent = null) => Make(name, null, parent, at).transform;
 

@@ -348,10 +348,11 @@ namespace UnityEngine
 
 	public static class Debug
 	{
+		public static readonly List<string> logs = new List<string>();
 		public static readonly List<string> errors = new List<string>();
 		public static readonly List<string> warnings = new List<string>();
 		public static bool quiet;
-		public static void Log(object message) { if (!quiet) Console.WriteLine(message); }
+		public static void Log(object message) { logs.Add("" + message); if (!quiet) Console.WriteLine(message); }
 		public static void Log(object message, Object context) => Log(message);
 		public static void LogWarning(object message) { warnings.Add("" + message); if (!quiet) Console.WriteLine("Warning: " + message); }
 		public static void LogWarning(object message, Object context) => LogWarning(message);

@@ -38,7 +38,7 @@ namespace UnityEngine
 			objects.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear();
 			awakened.Clear(); started.Clear();
 			Time.time = 0; Time.deltaTime = 0; Time.frameCount = 0; levelLoadedAt = 0;
-			Debug.errors.Clear(); Debug.warnings.Clear();
+			Debug.logs.Clear(); Debug.errors.Clear(); Debug.warnings.Clear();
 			Input.Reset(); Screen.Reset(); Physics.Reset(); Application.Reset();
 			AudioListener.volume = 1;
 		}
