@@ -15,7 +15,8 @@ static class Scene
 		UnityEngine.Random.seed = 1;
 		Savegame save = Savegame.GetSavegame();
 		save.currentProfile = 0;
-		save.profiles[0] = new PlayerProfile();
+		save.profiles = new[] { new PlayerProfile(), new PlayerProfile(), new PlayerProfile() };
+		InGameMenu.alpha = 0;
 	}
 
 	static Scene()
@@ -210,7 +211,7 @@ static class Scene
 public class Probe : MonoBehaviour
 {
 	public readonly System.Collections.Generic.List<string> got = new System.Collections.Generic.List<string>();
-	void Click(GameObject on) => got.Add("Click " + (on ? on.name : ""));
+	void Click(UnityEngine.Object on) => got.Add("Click " + (on ? on.name : ""));
 	void ClickWasLocked() => got.Add("ClickWasLocked");
 	void Pull(float v) => got.Add("Pull " + v);
 	void On() => got.Add("On");

@@ -82,6 +82,17 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>Takes an object built inactive out of the scene as an asset to instantiate (a prefab).</summary>
+		public static GameObject Prefab(GameObject built)
+		{
+			foreach (Transform t in built.transform.GetComponentsInChildren<Transform>(true))
+			{
+				objects.Remove(t.gameObject);
+				t.gameObject.isActive = true;
+			}
+			return built;
+		}
+
 		/// <summary>Runs frames of deltaTime until the given seconds have passed.</summary>
 		public static void Run(float seconds, float deltaTime)
 		{

@@ -68,6 +68,7 @@ namespace UnityEngine
 		{
 			drawn.Clear();
 			color = Color.white;
+			matrix = Matrix4x4.identity;
 		}
 
 		public static void Label(Rect position, string text) => Label(position, text, null);

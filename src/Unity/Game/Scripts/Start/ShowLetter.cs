@@ -61,6 +61,8 @@ public class ShowLetter : MonoBehaviour {
 	//
 	public virtual void OnEnable() {
 
+		if (data == null)
+			return;
 		PlayerProfile profile = Savegame.GetProfile();
 		enabled = profile.showLetter;
 		profile.showLetter = false;
