@@ -215,6 +215,8 @@ public class Probe : MonoBehaviour
 	void ClickWasLocked() => got.Add("ClickWasLocked");
 	void Pull(float v) => got.Add("Pull " + v);
 	void On() => got.Add("On");
+	void OnBecameVisible() => got.Add("Visible");
+	void OnBecameInvisible() => got.Add("Invisible");
 	void Off() => got.Add("Off");
 	void Work() => got.Add("Work");
 	void Cycle() => got.Add("Cycle");

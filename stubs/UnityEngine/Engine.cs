@@ -214,7 +214,6 @@ namespace UnityEngine
 			{
 				if (!invokes.Contains(i)) continue;
 				if (i.owner.destroyed) { invokes.Remove(i); continue; }
-				if (!i.owner.gameObject.active) continue;
 				if (i.rate > 0) i.at += i.rate;
 				else invokes.Remove(i);
 				MethodInfo m = FindMethod(i.owner.GetType(), i.method, NoValue);

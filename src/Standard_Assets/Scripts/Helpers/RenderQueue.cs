@@ -26,7 +26,7 @@ public class RenderQueue : MonoBehaviour
 		
 		queue = renderer.material.renderQueue + moveTo;
 		
-		if (lastQueueNr != queue)
+		if (lastQueueNr != renderer.material.renderQueue)
 		{
 			renderer.material.renderQueue = queue;
 			lastQueueNr = queue;
