@@ -154,7 +154,7 @@ static class Scene
 	public static NavPlayer Person(string name, Transform parent = null, Vector3 at = default, string tag = "Untagged") => Add<NavPlayer>(name, p =>
 	{
 		p.tag = tag;
-		p.gameObject.AddComponent<CapsuleCollider>();
+		p.gameObject.AddComponent<BoxCollider>();
 		p.animation.playAutomatically = false;
 		foreach (string clip in new[] { "wait", "board", "leave", "fight", "idle", "walk", "run", "wave", "sit" })
 			p.animation.AddClip(new AnimationClip(clip, 2) { wrapMode = WrapMode.Loop }, clip);

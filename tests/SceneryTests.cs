@@ -6,7 +6,7 @@ public class SceneryTests
 {
 	public SceneryTests() { New(); }
 
-	static Material Mat(string name) => new Material((Shader)null) { name = name };
+	static Material Mat(string name) => new Material() { name = name };
 
 	[Fact]
 	public void J29_HourSetsTheLightMood()

@@ -17,7 +17,6 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static bool isPlaying => true;
-		public static bool isEditor => false;
 		public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
 		public static int loadedLevel { get; private set; }
 		public static int levelCount = 1;
@@ -31,11 +30,6 @@ namespace UnityEngine
 		}
 
 		public static AsyncOperation LoadLevelAsync(int index) => pending = new AsyncOperation { level = index };
-		public static void LoadLevel(int index)
-		{
-			LoadLevelAsync(index);
-			LoadPendingLevel();
-		}
 
 		internal static void LoadPendingLevel()
 		{
@@ -44,7 +38,6 @@ namespace UnityEngine
 			pending = null;
 			Engine.UnloadLevel();
 			loadedLevel = op.level;
-			Engine.levelLoadedAt = Time.time;
 			op.progress = 1;
 			op.isDone = true;
 		}
@@ -76,13 +69,12 @@ namespace UnityEngine
 
 	public class NavMeshAgent : Behaviour
 	{
-		public float speed = 3.5f, angularSpeed = 120, stoppingDistance, radius = 0.5f;
-		public bool updateRotation = true, updatePosition = true;
+		public float speed = 3.5f;
+		public bool updateRotation = true;
 		public int walkableMask = -1;
 		public bool hasPath { get; private set; }
 		public bool pathPending => false;
 		public bool isPathStale => false;
-		public Vector3 velocity { get; private set; }
 		Vector3 target;
 		bool stopped;
 
@@ -91,21 +83,17 @@ namespace UnityEngine
 			get => hasPath ? target : transform.position;
 			set { target = value; hasPath = true; stopped = false; }
 		}
-		public bool SetDestination(Vector3 value) { destination = value; return true; }
 		public float remainingDistance => hasPath ? Vector3.Distance(transform.position, target) : 0;
-		public void Stop() { stopped = true; velocity = Vector3.zero; }
-		public void Stop(bool stopUpdates) => Stop();
-		public void Resume() => stopped = false;
-		public void ResetPath() { hasPath = false; velocity = Vector3.zero; }
+		public void Stop() => stopped = true;
+		public void ResetPath() => hasPath = false;
 
 		internal override void EngineUpdate()
 		{
-			if (!hasPath || stopped || !updatePosition) return;
+			if (!hasPath || stopped) return;
 			Vector3 to = target - transform.position;
 			float step = speed * Time.deltaTime;
-			if (to.magnitude <= System.Math.Max(step, stoppingDistance)) { velocity = Vector3.zero; transform.position = target; return; }
-			velocity = to.normalized * speed;
-			transform.position += velocity * Time.deltaTime;
+			if (to.magnitude <= step) { transform.position = target; return; }
+			transform.position += to.normalized * step;
 			Vector3 flat = new Vector3(to.x, 0, to.z);
 			if (updateRotation && flat.sqrMagnitude > 1e-6f) transform.rotation = Quaternion.LookRotation(flat);
 		}

@@ -13,7 +13,6 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		public byte[] bytes;
-		public string text => System.Text.Encoding.UTF8.GetString(bytes);
 	}
 
 	public static class Resources
@@ -85,7 +84,6 @@ namespace UnityEngine
 		public static string GetString(string key) => GetString(key, "");
 		public static string GetString(string key, string defaultValue) => Values.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.String ? e.GetString() : defaultValue;
 		public static bool HasKey(string key) => Values.ContainsKey(key);
-		public static void DeleteKey(string key) => Values.Remove(key);
 		public static void DeleteAll() => Values.Clear();
 		public static void Save() => File.WriteAllText(file, JsonSerializer.Serialize(Values));
 		/// <summary>Forgets what is not saved, as a new process would.</summary>
@@ -101,17 +99,16 @@ namespace UnityEngine
 	public class AudioListener : Behaviour
 	{
 		public static float volume = 1;
-		public static bool pause;
 	}
 
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1, pitch = 1;
-		public bool mute, loop, playOnAwake = true;
+		public float volume = 1;
+		public bool mute;
 		float playingUntil = -1;
 		public AudioClip lastPlayed { get; private set; }
-		public bool isPlaying => playingUntil >= 0 && (loop || Time.time < playingUntil);
+		public bool isPlaying => Time.time < playingUntil;
 
 		bool CanPlay(AudioClip c)
 		{
@@ -131,13 +128,10 @@ namespace UnityEngine
 			lastPlayed = c;
 			playingUntil = Math.Max(playingUntil, Time.time + c.length);
 		}
-		public void Stop() => playingUntil = -1;
-		public void Pause() => playingUntil = -1;
 	}
 
 	public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8, Clamp = 1 }
 	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
-	public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
 
 	public class AnimationClip : Object
 	{
@@ -150,11 +144,10 @@ namespace UnityEngine
 	{
 		public AnimationClip clip;
 		public string name;
-		public float time, speed = 1, weight;
+		public float time;
 		public bool enabled;
 		public WrapMode wrapMode;
 		public float length => clip.length;
-		public float normalizedTime { get => length > 0 ? time / length : 0; set => time = value * length; }
 		public static implicit operator bool(AnimationState s) => s != null;
 	}
 
@@ -167,7 +160,6 @@ namespace UnityEngine
 
 		public AnimationState this[string name] => states.FirstOrDefault(s => s.name == name);
 		public IEnumerator GetEnumerator() => states.ToList().GetEnumerator();
-		public int GetClipCount() => states.Count;
 		public bool isPlaying => states.Any(s => s.enabled);
 		public bool IsPlaying(string name) => this[name]?.enabled == true;
 
@@ -177,10 +169,8 @@ namespace UnityEngine
 			states.Add(new AnimationState { clip = c, name = name, wrapMode = c.wrapMode != WrapMode.Default ? c.wrapMode : wrapMode });
 			if (clip == null) clip = c;
 		}
-		public void RemoveClip(string name) => states.RemoveAll(s => s.name == name);
 
 		public bool Play() => clip != null && Play(clip.name, PlayMode.StopSameLayer);
-		public bool Play(string name) => Play(name, PlayMode.StopSameLayer);
 		public bool Play(string name, PlayMode mode)
 		{
 			AnimationState state = this[name];
@@ -188,15 +178,10 @@ namespace UnityEngine
 			foreach (AnimationState s in states) if (s != state) s.enabled = false;
 			if (!state.enabled) state.time = 0;
 			state.enabled = true;
-			state.weight = 1;
 			return true;
 		}
-		public void CrossFade(string name) => Play(name);
-		public void CrossFade(string name, float fadeLength) => Play(name);
-		public void CrossFade(string name, float fadeLength, PlayMode mode) => Play(name, mode);
+		public void CrossFade(string name) => Play(name, PlayMode.StopSameLayer);
 		public void Stop() { foreach (AnimationState s in states) { s.enabled = false; s.time = 0; } }
-		public void Stop(string name) { AnimationState s = this[name]; if (s != null) { s.enabled = false; s.time = 0; } }
-		public void Sample() { }
 
 		bool autoPlayed;
 		internal override void EngineUpdate()
@@ -205,7 +190,7 @@ namespace UnityEngine
 			autoPlayed = true;
 			foreach (AnimationState s in states.Where(s => s.enabled).ToArray())
 			{
-				s.time += Time.deltaTime * s.speed;
+				s.time += Time.deltaTime;
 				WrapMode mode = s.wrapMode != WrapMode.Default ? s.wrapMode : wrapMode;
 				if (s.time < s.length || mode == WrapMode.Loop || mode == WrapMode.PingPong) continue;
 				if (mode == WrapMode.ClampForever) { s.time = s.length; continue; }

@@ -10,8 +10,6 @@ using System.Reflection;
 namespace UnityEngine
 {
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-	public enum Space { World, Self }
-	public enum HideFlags { None }
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
 	public class RequireComponent : Attribute
@@ -22,8 +20,6 @@ namespace UnityEngine
 		public RequireComponent(Type t0, Type t1, Type t2) { types = new[] { t0, t1, t2 }; }
 	}
 	[AttributeUsage(AttributeTargets.Class)] public class ExecuteInEditMode : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
 
 	public class Object
 	{
@@ -32,7 +28,6 @@ namespace UnityEngine
 		internal bool keepOnLoad;
 
 		public virtual string name { get => objectName; set => objectName = value ?? ""; }
-		public HideFlags hideFlags;
 
 		static bool IsNull(Object o) => ReferenceEquals(o, null) || o.destroyed;
 		public static implicit operator bool(Object o) => !IsNull(o);
@@ -44,7 +39,6 @@ namespace UnityEngine
 		public static bool operator !=(Object a, Object b) => !(a == b);
 		public override bool Equals(object o) => o is Object other ? this == other : o == null && IsNull(this);
 		public override int GetHashCode() => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
-		public int GetInstanceID() => GetHashCode();
 		public override string ToString() => name + " (" + GetType().FullName + ")";
 
 		public static void Destroy(Object obj) => Destroy(obj, 0);
@@ -53,7 +47,6 @@ namespace UnityEngine
 			if (!obj) return;
 			Engine.QueueDestroy(obj, Time.time + t);
 		}
-		public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
@@ -90,7 +83,6 @@ namespace UnityEngine
 			for (int i = 0; i < found.Count; i++) result[i] = found[i];
 			return result;
 		}
-		public static Object FindObjectOfType(Type type) => FindObjectsOfType(type).FirstOrDefault();
 	}
 
 	public sealed class GameObject : Object
@@ -98,7 +90,6 @@ namespace UnityEngine
 		internal readonly List<Component> components = new List<Component>();
 		internal bool isActive = true;
 		public string tag = "Untagged";
-		public int layer;
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, new Type[0]) { }
@@ -131,14 +122,10 @@ namespace UnityEngine
 				if (!value) Engine.StopCoroutinesOf(this);
 			}
 		}
-		public bool activeSelf => active;
-		public bool activeInHierarchy => active;
-		public void SetActive(bool value) => active = value;
 		public void SetActiveRecursively(bool state)
 		{
 			foreach (Transform t in transform.GetComponentsInChildren<Transform>(true)) t.gameObject.active = state;
 		}
-		public bool CompareTag(string t) => tag == t;
 
 		public Component AddComponent(Type type)
 		{
@@ -152,11 +139,9 @@ namespace UnityEngine
 			return c;
 		}
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
-		public Component AddComponent(string className) => AddComponent(Engine.FindType(className));
 
 		public Component GetComponent(Type type) => components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
 		public T GetComponent<T>() where T : Component => (T)GetComponent(typeof(T));
-		public Component GetComponent(string type) => components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == type);
 		public Component[] GetComponents(Type type) => Typed(type, components.Where(c => !c.destroyed && type.IsInstanceOfType(c)));
 		public T[] GetComponents<T>() where T : Component => (T[])GetComponents(typeof(T));
 		public Component GetComponentInChildren(Type type) => GetComponentsInChildren(type, false).FirstOrDefault();
@@ -186,8 +171,6 @@ namespace UnityEngine
 
 		public static GameObject[] FindGameObjectsWithTag(string tag) =>
 			Engine.objects.Where(g => g.active && g.tag == tag).ToArray();
-		public static GameObject FindWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
-		public static GameObject Find(string name) => Engine.objects.FirstOrDefault(g => g.active && g.name == name);
 
 		public void SendMessage(string methodName) => Engine.Send(this, methodName, Engine.NoValue, SendMessageOptions.RequireReceiver);
 		public void SendMessage(string methodName, object value) => Engine.Send(this, methodName, value, SendMessageOptions.RequireReceiver);
@@ -235,11 +218,9 @@ namespace UnityEngine
 		public Transform transform => owner?.transform;
 		public override string name { get => owner.name; set => owner.name = value; }
 		public string tag { get => owner.tag; set => owner.tag = value; }
-		public bool CompareTag(string t) => owner.tag == t;
 
 		public Component GetComponent(Type type) => owner.GetComponent(type);
 		public T GetComponent<T>() where T : Component => owner.GetComponent<T>();
-		public Component GetComponent(string type) => owner.GetComponent(type);
 		public Component[] GetComponents(Type type) => owner.GetComponents(type);
 		public T[] GetComponents<T>() where T : Component => owner.GetComponents<T>();
 		public Component GetComponentInChildren(Type type) => owner.GetComponentInChildren(type);
@@ -292,8 +273,6 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
-		public bool useGUILayout = true;
-
 		public static void print(object message) => Debug.Log(message);
 
 		public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time, -1);
@@ -312,8 +291,6 @@ namespace UnityEngine
 			if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
 			return StartCoroutine((IEnumerator)m.Invoke(this, Engine.Args(m, value)));
 		}
-		public void StopCoroutine(string methodName) => Engine.coroutines.RemoveAll(c => c.owner == this && c.methodName == methodName);
-		public void StopAllCoroutines() => Engine.coroutines.RemoveAll(c => c.owner == this);
 	}
 
 	public class YieldInstruction { }
@@ -323,11 +300,9 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour owner;
-		internal string methodName;
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal object waitFor;
 		internal float waitUntil;
@@ -339,11 +314,8 @@ namespace UnityEngine
 	{
 		public static float time { get; internal set; }
 		public static float deltaTime { get; internal set; }
-		public static float fixedDeltaTime = 0.02f;
 		public static float timeScale = 1;
 		public static int frameCount { get; internal set; }
-		public static float realtimeSinceStartup => time;
-		public static float timeSinceLevelLoad => time - Engine.levelLoadedAt;
 	}
 
 	public static class Debug
@@ -353,15 +325,7 @@ namespace UnityEngine
 		public static readonly List<string> warnings = new List<string>();
 		public static bool quiet;
 		public static void Log(object message) { logs.Add("" + message); if (!quiet) Console.WriteLine(message); }
-		public static void Log(object message, Object context) => Log(message);
 		public static void LogWarning(object message) { warnings.Add("" + message); if (!quiet) Console.WriteLine("Warning: " + message); }
-		public static void LogWarning(object message, Object context) => LogWarning(message);
 		public static void LogError(object message) { errors.Add("" + message); if (!quiet) Console.Error.WriteLine("Error: " + message); }
-		public static void LogError(object message, Object context) => LogError(message);
-		public static void DrawLine(Vector3 start, Vector3 end) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-		public static void DrawRay(Vector3 start, Vector3 dir) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-		public static void Break() { }
 	}
 }

@@ -17,7 +17,6 @@ namespace UnityEngine
 		static readonly List<(Object obj, float at)> destroyQueue = new List<(Object, float)>();
 		static readonly HashSet<Component> awakened = new HashSet<Component>();
 		static readonly HashSet<Component> started = new HashSet<Component>();
-		internal static float levelLoadedAt;
 		internal static readonly object NoValue = new object();
 
 		internal sealed class Invocation
@@ -37,7 +36,7 @@ namespace UnityEngine
 			}
 			objects.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear();
 			awakened.Clear(); started.Clear();
-			Time.time = 0; Time.deltaTime = 0; Time.frameCount = 0; levelLoadedAt = 0;
+			Time.time = 0; Time.deltaTime = 0; Time.frameCount = 0;
 			Debug.logs.Clear(); Debug.errors.Clear(); Debug.warnings.Clear();
 			Input.Reset(); Screen.Reset(); Physics.Reset(); Application.Reset();
 			AudioListener.volume = 1;
@@ -230,7 +229,7 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			var co = new Coroutine { owner = owner, methodName = routine.GetType().Name.Split('>')[0].TrimStart('<') };
+			var co = new Coroutine { owner = owner };
 			co.stack.Push(routine);
 			Step(co);
 			if (!co.done) coroutines.Add(co);
@@ -332,7 +331,7 @@ namespace UnityEngine
 
 		static GameObject CloneTree(GameObject from, Transform parent, Dictionary<Object, Object> map)
 		{
-			var go = new GameObject(from.name) { tag = from.tag, layer = from.layer, isActive = false };
+			var go = new GameObject(from.name) { tag = from.tag, isActive = false };
 			Transform t = go.transform, ft = from.transform;
 			t.localPosition = ft.localPosition; t.localRotation = ft.localRotation; t.localScale = ft.localScale;
 			if (parent) { t.parentTransform = parent; parent.children.Add(t); }
@@ -370,9 +369,5 @@ namespace UnityEngine
 
 		static readonly MethodInfo memberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
 		internal static Object CloneAsset(Object original) => (Object)memberwiseClone.Invoke(original, null);
-
-		internal static Type FindType(string name) =>
-			AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => { try { return a.GetTypes(); } catch { return new Type[0]; } })
-				.FirstOrDefault(t => t.Name == name && typeof(Component).IsAssignableFrom(t));
 	}
 }

@@ -8,13 +8,11 @@ using System.Linq;
 namespace UnityEngine
 {
 	public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 
 	public class GUIContent
 	{
 		public string text = "";
 		public Texture image;
-		public GUIContent() { }
 		public GUIContent(string text) { this.text = text ?? ""; }
 		public GUIContent(Texture image) { this.image = image; }
 	}
@@ -23,23 +21,14 @@ namespace UnityEngine
 	public class GUIStyleState
 	{
 		public Color textColor = Color.black;
-		public Texture2D background;
 	}
 
 	[System.Serializable]
 	public class GUIStyle
 	{
-		public GUIStyleState normal = new GUIStyleState(), hover = new GUIStyleState(), active = new GUIStyleState();
-		public float fixedWidth, fixedHeight;
+		public GUIStyleState normal = new GUIStyleState();
+		public float fixedWidth;
 		public int fontSize;
-		public bool wordWrap;
-		public TextAnchor alignment;
-		public GUIStyle() { }
-		public GUIStyle(GUIStyle other)
-		{
-			normal = other.normal; hover = other.hover; active = other.active; fixedWidth = other.fixedWidth; fixedHeight = other.fixedHeight;
-			fontSize = other.fontSize; wordWrap = other.wordWrap; alignment = other.alignment;
-		}
 		float CharWidth => (fontSize > 0 ? fontSize : 13) * 0.55f;
 		float LineHeight => (fontSize > 0 ? fontSize : 13) * 1.2f;
 		public Vector2 CalcSize(GUIContent content)
@@ -58,9 +47,7 @@ namespace UnityEngine
 	public static class GUI
 	{
 		public static Color color = Color.white;
-		public static Color backgroundColor = Color.white;
 		public static int depth;
-		public static bool enabled = true;
 		public static Matrix4x4 matrix = Matrix4x4.identity;
 		public static readonly List<string> drawn = new List<string>();
 
@@ -73,20 +60,16 @@ namespace UnityEngine
 
 		public static void Label(Rect position, string text) => Label(position, text, null);
 		public static void Label(Rect position, string text, GUIStyle style) => drawn.Add(text);
-		public static void Label(Rect position, Texture image) { }
 		public static void DrawTexture(Rect position, Texture image) { }
 		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode) { }
 		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend) { }
-		public static void Box(Rect position, string text) => drawn.Add(text);
 
-		public static bool Button(Rect position, string text) => Button(position, new GUIContent(text), null);
 		public static bool Button(Rect position, string text, GUIStyle style) => Button(position, new GUIContent(text), style);
-		public static bool Button(Rect position, Texture image) => Button(position, new GUIContent(image), null);
 		public static bool Button(Rect position, Texture image, GUIStyle style) => Button(position, new GUIContent(image), style);
-		public static bool Button(Rect position, GUIContent content, GUIStyle style)
+		static bool Button(Rect position, GUIContent content, GUIStyle style)
 		{
 			if (content.text.Length > 0) drawn.Add(content.text);
-			if (!enabled || !Input.GetMouseButtonUp(0)) return false;
+			if (!Input.GetMouseButtonUp(0)) return false;
 			Vector2 mouse = new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y);
 			return position.Contains(GUIUtility.ScreenToGUIPoint(mouse));
 		}

@@ -20,8 +20,7 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId;
-		public Vector2 position, deltaPosition;
+		public Vector2 position;
 		public TouchPhase phase;
 	}
 
@@ -37,13 +36,11 @@ namespace UnityEngine
 		public static string inputString => typedNow;
 		public static int touchCount => touches.Length;
 		public static Touch GetTouch(int index) => touches[index];
-		public static bool anyKeyDown => down.Count > 0;
 
 		public static bool GetKey(KeyCode key) => held.Contains(key);
-		public static bool GetKeyDown(KeyCode key) => down.Contains(key);
 		public static bool GetKeyUp(KeyCode key) => up.Contains(key);
 		public static bool GetMouseButton(int button) => GetKey(KeyCode.Mouse0 + button);
-		public static bool GetMouseButtonDown(int button) => GetKeyDown(KeyCode.Mouse0 + button);
+		public static bool GetMouseButtonDown(int button) => down.Contains(KeyCode.Mouse0 + button);
 		public static bool GetMouseButtonUp(int button) => GetKeyUp(KeyCode.Mouse0 + button);
 		public static float GetAxis(string name) => axes.TryGetValue(name, out float v) ? v : 0;
 
@@ -76,24 +73,21 @@ namespace UnityEngine
 
 	public struct Resolution
 	{
-		public int width, height, refreshRate;
+		public int width, height;
 	}
 
 	public static class Screen
 	{
 		public static int width { get; private set; }
 		public static int height { get; private set; }
-		public static bool fullScreen;
 		public static bool showCursor = true;
-		public static bool lockCursor;
 		public static Resolution[] resolutions;
-		public static Resolution currentResolution => new Resolution { width = width, height = height, refreshRate = 60 };
+		public static Resolution currentResolution => new Resolution { width = width, height = height };
 
 		public static void SetResolution(int width, int height, bool fullscreen)
 		{
 			Screen.width = width;
 			Screen.height = height;
-			fullScreen = fullscreen;
 		}
 
 		internal static void Reset()
@@ -101,7 +95,7 @@ namespace UnityEngine
 			SetResolution(1280, 800, false);
 			showCursor = true;
 			resolutions = new[] { (800, 600), (1024, 768), (1280, 720), (1280, 800), (1920, 1080) }
-				.Select(r => new Resolution { width = r.Item1, height = r.Item2, refreshRate = 60 }).ToArray();
+				.Select(r => new Resolution { width = r.Item1, height = r.Item2 }).ToArray();
 		}
 
 		static Screen() { Reset(); }

@@ -10,7 +10,6 @@ namespace UnityEngine
 	{
 		public bool isTrigger;
 		public bool enabled = true;
-		public Rigidbody attachedRigidbody => GetComponent<Rigidbody>();
 		protected virtual Bounds LocalBox => new Bounds(Vector3.zero, Vector3.one);
 		public Bounds bounds
 		{
@@ -23,11 +22,11 @@ namespace UnityEngine
 				return world;
 			}
 		}
-		public bool Raycast(Ray ray, out RaycastHit hit, float distance)
+		internal bool Raycast(Ray ray, out RaycastHit hit, float distance)
 		{
 			hit = new RaycastHit();
 			if (bounds.Contains(ray.origin) || !bounds.IntersectRay(ray, out float d) || d > distance) return false;
-			hit = new RaycastHit { collider = this, distance = d, point = ray.GetPoint(d) };
+			hit = new RaycastHit { collider = this, distance = d };
 			return true;
 		}
 	}
@@ -39,42 +38,25 @@ namespace UnityEngine
 		protected override Bounds LocalBox => new Bounds(center, size);
 	}
 
-	public class SphereCollider : Collider
-	{
-		public Vector3 center;
-		public float radius = 0.5f;
-		protected override Bounds LocalBox => new Bounds(center, Vector3.one * radius * 2);
-	}
-
-	public class CapsuleCollider : Collider { }
-
 	public class CharacterController : Collider
 	{
-		public bool isGrounded = true;
-		public Vector3 velocity;
 		public bool SimpleMove(Vector3 speed)
 		{
 			speed.y = 0;
-			velocity = speed;
 			transform.position += speed * Time.deltaTime;
-			return isGrounded;
+			return true;
 		}
-		public void Move(Vector3 motion) => transform.position += motion;
 	}
 
 	public class Rigidbody : Component
 	{
 		public bool isKinematic;
-		public bool useGravity = true;
-		public Vector3 velocity;
 	}
 
-	public struct RaycastHit
+	struct RaycastHit
 	{
 		public Collider collider;
-		public Vector3 point;
 		public float distance;
-		public Transform transform => collider ? collider.transform : null;
 	}
 
 	public static class Physics
@@ -90,14 +72,13 @@ namespace UnityEngine
 
 		static bool Live(Collider c) => c && c.enabled && c.gameObject.active;
 
-		public static bool Raycast(Ray ray, out RaycastHit hit, float distance)
+		static bool Raycast(Ray ray, out RaycastHit hit, float distance)
 		{
 			hit = new RaycastHit { distance = float.PositiveInfinity };
 			foreach (Collider c in Object.FindObjectsOfType(typeof(Collider)).Cast<Collider>())
 				if (Live(c) && c.Raycast(ray, out RaycastHit h, distance) && h.distance < hit.distance) hit = h;
 			return hit.collider;
 		}
-		public static bool Raycast(Ray ray, out RaycastHit hit) => Raycast(ray, out hit, float.PositiveInfinity);
 
 		internal static void Step()
 		{

@@ -7,22 +7,15 @@ using System.Linq;
 namespace UnityEngine
 {
 	public enum LightShadows { None, Hard, Soft }
-	public enum LightType { Spot, Directional, Point }
-	public enum TextureFormat { ARGB32 = 5, RGB24 = 3 }
 
 	public class Camera : Behaviour
 	{
 		public float fieldOfView = 60;
 		public float nearClipPlane = 0.3f;
 		public float farClipPlane = 1000;
-		public float depth;
-		public Rect rect = new Rect(0, 0, 1, 1);
-		public Color backgroundColor;
 
 		public static Camera main =>
-			Object.FindObjectsOfType(typeof(Camera)).Cast<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera"));
-		public static Camera[] allCameras =>
-			Object.FindObjectsOfType(typeof(Camera)).Cast<Camera>().Where(c => c.enabled).ToArray();
+			Object.FindObjectsOfType(typeof(Camera)).Cast<Camera>().FirstOrDefault(c => c.enabled && c.tag == "MainCamera");
 		public float aspect => (float)Screen.width / Screen.height;
 		float TanHalf => Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
 
@@ -38,8 +31,7 @@ namespace UnityEngine
 			return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z);
 		}
 		public Vector3 ScreenToViewportPoint(Vector3 p) => new Vector3(p.x / Screen.width, p.y / Screen.height, p.z);
-		public Vector3 ViewportToScreenPoint(Vector3 p) => new Vector3(p.x * Screen.width, p.y * Screen.height, p.z);
-		public Ray ViewportPointToRay(Vector3 v)
+		Ray ViewportPointToRay(Vector3 v)
 		{
 			Vector3 dir = new Vector3((v.x * 2 - 1) * TanHalf * aspect, (v.y * 2 - 1) * TanHalf, 1);
 			return new Ray(transform.position, transform.rotation * dir);
@@ -54,7 +46,7 @@ namespace UnityEngine
 
 		internal static void UpdateVisibility()
 		{
-			Camera[] cams = allCameras.Where(c => c.gameObject.active).ToArray();
+			Camera[] cams = Object.FindObjectsOfType(typeof(Camera)).Cast<Camera>().Where(c => c.enabled).ToArray();
 			foreach (Renderer r in Object.FindObjectsOfType(typeof(Renderer)).Cast<Renderer>().ToArray())
 			{
 				bool seen = r.enabled && cams.Any(c => c.Sees(r.bounds.center));
@@ -65,37 +57,27 @@ namespace UnityEngine
 		}
 	}
 
-	public class Shader : Object
-	{
-		public static Shader Find(string name) => new Shader { name = name };
-	}
-
 	public class Material : Object
 	{
-		public Shader shader;
 		public int renderQueue = 2000;
 		public Texture mainTexture;
 		readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
-		public Material(Shader shader) { this.shader = shader; }
+		public Material() { }
 		public Material(Material source)
 		{
-			name = source.name; shader = source.shader; renderQueue = source.renderQueue; mainTexture = source.mainTexture;
+			name = source.name; renderQueue = source.renderQueue; mainTexture = source.mainTexture;
 			colors = new Dictionary<string, Color>(source.colors);
 		}
 		public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
 		public Color GetColor(string property) => colors.TryGetValue(property, out Color c) ? c : Color.white;
 		public void SetColor(string property, Color c) => colors[property] = c;
-		public bool HasProperty(string property) => true;
 	}
 
 	public class Renderer : Component
 	{
 		public bool enabled = true;
-		public bool castShadows = true, receiveShadows = true;
 		public bool isVisible { get; internal set; }
-		public int lightmapIndex = -1;
 		public Material sharedMaterial;
-		public Material[] sharedMaterials { get => new[] { sharedMaterial }; set => sharedMaterial = value.FirstOrDefault(); }
 		Material own;
 		public Material material
 		{
@@ -103,18 +85,15 @@ namespace UnityEngine
 			{
 				if (own == null || own != sharedMaterial)
 				{
-					own = new Material(sharedMaterial ?? new Material((Shader)null)) { name = (sharedMaterial?.name ?? "Default") + " (Instance)" };
+					own = new Material(sharedMaterial ?? new Material()) { name = (sharedMaterial?.name ?? "Default") + " (Instance)" };
 					sharedMaterial = own;
 				}
 				return own;
 			}
 			set { sharedMaterial = own = value; }
 		}
-		public Material[] materials { get => new[] { material }; set => material = value.FirstOrDefault(); }
 		public Bounds bounds => new Bounds(transform.position, transform.lossyScale);
 	}
-
-	public class MeshRenderer : Renderer { }
 
 	public class Texture : Object
 	{
@@ -125,30 +104,24 @@ namespace UnityEngine
 	public class Texture2D : Texture
 	{
 		Color[] pixels;
-		public Texture2D(int width, int height) : this(width, height, TextureFormat.ARGB32, false) { }
-		public Texture2D(int width, int height, TextureFormat format, bool mipmap)
+		public Texture2D(int width, int height)
 		{
 			this.width = width;
 			this.height = height;
 			pixels = new Color[width * height];
 		}
 		public void SetPixel(int x, int y, Color c) => pixels[y * width + x] = c;
-		public Color GetPixel(int x, int y) => pixels[y * width + x];
 		public void Apply() { }
 	}
 
 	public class TextMesh : Component
 	{
 		public string text = "";
-		public Color color = Color.white;
 	}
 
 	public class Light : Behaviour
 	{
-		public LightType type = LightType.Point;
-		public Color color = Color.white;
 		public float intensity = 1;
-		public float range = 10;
 		public LightShadows shadows;
 	}
 
@@ -156,13 +129,10 @@ namespace UnityEngine
 	{
 		public static Color ambientLight = new Color(0.2f, 0.2f, 0.2f, 1);
 		public static Material skybox;
-		public static bool fog;
-		public static Color fogColor;
 	}
 
 	public class LightmapData
 	{
-		public Texture2D lightmapFar, lightmapNear;
 	}
 
 	public static class LightmapSettings
@@ -173,8 +143,6 @@ namespace UnityEngine
 	public class ParticleEmitter : Component
 	{
 		public bool emit = true;
-		public bool enabled = true;
-		public float minEmission = 50, maxEmission = 50;
 	}
 
 	public class TerrainData : Object
@@ -216,35 +184,28 @@ namespace UnityEngine
 	public struct WebCamDevice
 	{
 		public string name;
-		public bool isFrontFacing;
 	}
 
 	public class WebCamTexture : Texture
 	{
 		public static WebCamDevice[] devices = new WebCamDevice[0];
 		public string deviceName;
-		public int requestedWidth, requestedHeight, requestedFPS;
 		public bool isPlaying { get; private set; }
 		public WebCamTexture(string deviceName, int requestedWidth, int requestedHeight, int requestedFPS)
 		{
 			this.deviceName = deviceName;
-			width = this.requestedWidth = requestedWidth;
-			height = this.requestedHeight = requestedHeight;
-			this.requestedFPS = requestedFPS;
+			width = requestedWidth;
+			height = requestedHeight;
 		}
 		public void Play() => isPlaying = devices.Any(d => d.name == deviceName);
-		public void Stop() => isPlaying = false;
 	}
 
 	public static class Gizmos
 	{
 		public static Color color;
-		public static Matrix4x4 matrix;
 		public static void DrawLine(Vector3 from, Vector3 to) { }
 		public static void DrawCube(Vector3 center, Vector3 size) { }
 		public static void DrawWireCube(Vector3 center, Vector3 size) { }
 		public static void DrawWireSphere(Vector3 center, float radius) { }
-		public static void DrawSphere(Vector3 center, float radius) { }
-		public static void DrawIcon(Vector3 center, string name) { }
 	}
 }
