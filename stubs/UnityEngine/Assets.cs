@@ -36,11 +36,9 @@ namespace UnityEngine
 		{
 			string dir = Path.Combine(folder, path);
 			var found = Directory.Exists(dir)
-				? Directory.GetFiles(dir).OrderBy(f => f, StringComparer.Ordinal).Select(LoadFile).Where(type.IsInstanceOfType).ToList()
-				: new List<Object>();
-			var result = (Object[])System.Array.CreateInstance(type, found.Count);
-			for (int i = 0; i < found.Count; i++) result[i] = found[i];
-			return result;
+				? Directory.GetFiles(dir).OrderBy(f => f, StringComparer.Ordinal).Select(LoadFile).Where(type.IsInstanceOfType)
+				: new Object[0];
+			return Engine.Typed(type, found);
 		}
 		static Object LoadFile(string file)
 		{

@@ -79,9 +79,7 @@ namespace UnityEngine
 				foreach (Component c in go.components)
 					if (!c.destroyed && type.IsInstanceOfType(c)) found.Add(c);
 			}
-			var result = (Object[])System.Array.CreateInstance(type, found.Count);
-			for (int i = 0; i < found.Count; i++) result[i] = found[i];
-			return result;
+			return Engine.Typed(type, found);
 		}
 	}
 
@@ -142,7 +140,7 @@ namespace UnityEngine
 
 		public Component GetComponent(Type type) => components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
 		public T GetComponent<T>() where T : Component => (T)GetComponent(typeof(T));
-		public Component[] GetComponents(Type type) => Typed(type, components.Where(c => !c.destroyed && type.IsInstanceOfType(c)));
+		public Component[] GetComponents(Type type) => Engine.Typed(type, components.Where(c => !c.destroyed && type.IsInstanceOfType(c)));
 		public T[] GetComponents<T>() where T : Component => (T[])GetComponents(typeof(T));
 		public Component GetComponentInChildren(Type type) => GetComponentsInChildren(type, false).FirstOrDefault();
 		public T GetComponentInChildren<T>() where T : Component => (T)GetComponentInChildren(typeof(T));
@@ -151,7 +149,7 @@ namespace UnityEngine
 		{
 			var found = new List<Component>();
 			Collect(this, type, includeInactive, found);
-			return Typed(type, found);
+			return Engine.Typed(type, found);
 		}
 		public T[] GetComponentsInChildren<T>() where T : Component => (T[])GetComponentsInChildren(typeof(T), false);
 		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component => (T[])GetComponentsInChildren(typeof(T), includeInactive);
@@ -160,13 +158,6 @@ namespace UnityEngine
 			if (!includeInactive && !go.active) return;
 			found.AddRange(go.components.Where(c => !c.destroyed && type.IsInstanceOfType(c)));
 			foreach (Transform child in go.transform.children.ToArray()) Collect(child.gameObject, type, includeInactive, found);
-		}
-		static Component[] Typed(Type type, IEnumerable<Component> list)
-		{
-			var all = list.ToList();
-			var result = (Component[])System.Array.CreateInstance(type, all.Count);
-			for (int i = 0; i < all.Count; i++) result[i] = all[i];
-			return result;
 		}
 
 		public static GameObject[] FindGameObjectsWithTag(string tag) =>

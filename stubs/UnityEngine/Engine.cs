@@ -58,7 +58,7 @@ namespace UnityEngine
 			CallAll("Update");
 			RunCoroutines(false);
 			RunInvokes();
-			foreach (Behaviour b in objects.ToArray().Where(g => g.active).SelectMany(g => g.components.OfType<Behaviour>()).ToArray())
+			foreach (Behaviour b in Live<Behaviour>())
 				if (!b.destroyed && b.enabled && !(b is MonoBehaviour)) b.EngineUpdate();
 			CallAll("LateUpdate");
 			Camera.UpdateVisibility();
@@ -98,9 +98,21 @@ namespace UnityEngine
 			for (float t = 0; t < seconds - deltaTime * 0.5f; t += deltaTime) Frame(deltaTime);
 		}
 
-		internal static IEnumerable<MonoBehaviour> Running() =>
+		/// <summary>The enabled behaviours of the active objects, as they stand now.</summary>
+		static List<T> Live<T>() where T : Behaviour =>
 			objects.ToArray().Where(g => g.active).SelectMany(g => g.components.ToArray())
-				.OfType<MonoBehaviour>().Where(b => !b.destroyed && b.enabled && awakened.Contains(b)).ToList();
+				.OfType<T>().Where(b => !b.destroyed && b.enabled).ToList();
+
+		static IEnumerable<MonoBehaviour> Running() => Live<MonoBehaviour>().Where(awakened.Contains).ToList();
+
+		/// <summary>An array of the very element type asked for, as Unity's Find and Load calls return.</summary>
+		internal static T[] Typed<T>(Type type, IEnumerable<T> items)
+		{
+			List<T> all = items.ToList();
+			var result = (T[])System.Array.CreateInstance(type, all.Count);
+			all.CopyTo(result);
+			return result;
+		}
 
 		static void CallAll(string method)
 		{
@@ -124,18 +136,15 @@ namespace UnityEngine
 			if (m != null) Invoke(c, m, NoValue);
 		}
 
-		static object Invoke(Component c, MethodInfo m, object value)
+		static void Invoke(Component c, MethodInfo m, object value)
 		{
 			try
 			{
-				object result = m.Invoke(c, Args(m, value));
-				if (result is IEnumerator routine) StartCoroutine((MonoBehaviour)c, routine);
-				return result;
+				if (m.Invoke(c, Args(m, value)) is IEnumerator routine) StartCoroutine((MonoBehaviour)c, routine);
 			}
 			catch (TargetInvocationException e)
 			{
 				Report(e.InnerException);
-				return null;
 			}
 		}
 
