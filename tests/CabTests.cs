@@ -47,6 +47,10 @@ public class CabTests
 		Near(0.5f, lamp.material.color.r, 0.03f);
 		Run(0.6f);
 		Assert.Equal(Color.red, lamp.material.color);
+
+		PingPongColor timed = Add<PingPongColor>("Timed lamp", s => { s.onObjects = new Renderer[0]; s.limitedTime = true; });
+		Run(0.1f);
+		Assert.False(timed.play);
 	}
 
 	[Fact]

@@ -216,6 +216,18 @@ public class PeopleTests
 		Assert.Equal(inside, rider.transform.parent);
 		Assert.Null(other.transform.parent);
 		Assert.Equal(new[] { "On" }, probe.got);
+
+		Application.LoadLevelAsync(1);
+		Engine.Frame(0.02f);
+		Transform nextTram = Make("Tram").transform;
+		Transform nextInside = Point("Inside", Vector3.zero, nextTram);
+		NavReparent nextDoor = Add<NavReparent>("Door", r =>
+		{
+			r.gameObject.AddComponent<Renderer>();
+			r.autoconnect = true;
+			r.searchName = "inside";
+		}, nextTram);
+		Assert.Equal(nextInside, nextDoor.reparentUnder);
 	}
 
 	[Fact]

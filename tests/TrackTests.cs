@@ -20,6 +20,22 @@ public class TrackTests
 	}
 
 	[Fact]
+	public void J1_ClosestPointSearchesTheSetItIsGiven()
+	{
+		CRSpline spline = Add<CRSpline>("Track", s =>
+		{
+			for (int i = 0; i < 5; i++)
+			{
+				Make("Z" + i, null, s.transform, new Vector3(0, 0, i * 10)).tag = "CRSpline";
+				Make("X" + i, null, s.transform, new Vector3(i * 10, 0, 0)).tag = "Other";
+			}
+			s.sets = new[] { new WaypointSet { tags = new[] { new TagSet() } }, new WaypointSet { tags = new[] { new TagSet { searchTag = "Other" } } } };
+		});
+		Assert.Equal(0, spline.current);
+		Near(0.75f, spline.ClosestPoint(Make("Near X3", null, null, new Vector3(30, 0, 2)).transform, 1), 0.001f);
+	}
+
+	[Fact]
 	public void J1_SetsAreSortedByNameReversedAndIgnoring()
 	{
 		GameObject skip = null;

@@ -257,7 +257,7 @@ public class CRSpline : MonoBehaviour
             float num5 = float.PositiveInfinity;
             while (true)
             {
-                num5 = cRSpline.SearchRange(num2, num3, target.position);
+                num5 = cRSpline.SearchRange(num2, num3, target.position, inSet);
                 num4 *= 0.1f;
                 num2 = Mathf.Abs(Mathf.Clamp01(num5 - num4));
                 num3 = Mathf.Abs(Mathf.Clamp01(num5 + num4));
@@ -268,8 +268,8 @@ public class CRSpline : MonoBehaviour
             }
             if (num.HasValue)
             {
-                float num6 = global::UnityEngine.Vector3.Distance(this.Interpolate(num.Value), target.position);
-                float num7 = global::UnityEngine.Vector3.Distance(this.Interpolate(num5), target.position);
+                float num6 = global::UnityEngine.Vector3.Distance(this.Interpolate(num.Value, inSet), target.position);
+                float num7 = global::UnityEngine.Vector3.Distance(this.Interpolate(num5, inSet), target.position);
                 if (num6 <= num7)
                 {
                     continue;
@@ -281,7 +281,7 @@ public class CRSpline : MonoBehaviour
         return num.Value;
     }
 
-    private float SearchRange(float from, float to, Vector3 target)
+    private float SearchRange(float from, float to, Vector3 target, int inSet)
     {
         int num = 100;
         float num2 = to - from;
@@ -291,7 +291,7 @@ public class CRSpline : MonoBehaviour
         for (int i = 0; i <= num; i++)
         {
             float num5 = from + (float)i * num3;
-            float num6 = global::UnityEngine.Vector3.Distance(this.Interpolate(num5), target);
+            float num6 = global::UnityEngine.Vector3.Distance(this.Interpolate(num5, inSet), target);
             if (num6 < num4)
             {
                 num4 = num6;

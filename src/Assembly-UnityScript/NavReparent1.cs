@@ -63,6 +63,11 @@ public class NavReparent : MonoBehaviour
         }
     }
 
+    public virtual void OnDestroy()
+    {
+        sceneTransforms = null;
+    }
+
     public virtual void OnTriggerEnter(Collider other)
     {
         this.StartCoroutine_Auto(Reparent(other));

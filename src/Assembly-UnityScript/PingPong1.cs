@@ -29,6 +29,7 @@ public class PingPongColor : MonoBehaviour
     {
         this.playForSeconds = 1f;
         this.toggleBackAfterSeconds = 1f;
+        this.toggleBackAt = -1f;
         this.a = Color.black;
         this.b = Color.white;
         this.lastPosition = -1f;
