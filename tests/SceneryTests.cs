@@ -144,6 +144,14 @@ public class SceneryTests
 		player.position = new Vector3(0, 0, 100);
 		Run(1);
 		Assert.True(group.gameObject.active && group.transform.GetChild(0).gameObject.active);
+
+		group.updateAtRuntime = true;
+		player.position = Vector3.zero;
+		Run(1);
+		Assert.False(group.gameObject.active);
+		player.position = new Vector3(0, 0, 100);
+		Run(1);
+		Assert.True(group.gameObject.active);
 	}
 
 	[Fact]

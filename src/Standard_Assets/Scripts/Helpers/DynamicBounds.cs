@@ -62,7 +62,7 @@ public class DynamicBounds : MonoBehaviour
 			}
 		}
 		
-		if (!updateAtRuntime)
+		if (!updateAtRuntime || !lastIsInRange)
 			return;
 		
 		CalculateBounds();
