@@ -89,6 +89,12 @@ public class PeopleTests
 		Run(0.1f);
 		Assert.False(station.trainIsInStation);
 		Assert.Equal("TrainLeftStation", probe.got.Last());
+		Assert.Null(Shown());
+
+		tram.GetComponent<CRSplineFollow>().SetPosition(0.5f);
+		Run(16);
+		tram.GetComponent<CRSplineFollow>().SetPosition(1);
+		Run(0.1f);
 		Assert.Equal(Label("00_Passagiere", 1), Shown());
 	}
 

@@ -113,7 +113,7 @@ public class StopSettings : MonoBehaviour
         }
         else
         {
-            float order = Mathf.Abs(exitTimestamp - enterTimestamp);
+            float order = Mathf.Abs(Time.time - enterTimestamp);
             exitTimestamp = Time.time;
             enterTimestamp = 0;
             if (!openedDoorsAtLeastOnce && !addSpeed.lockInput && order >= 15)
