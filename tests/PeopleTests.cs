@@ -83,17 +83,17 @@ public class PeopleTests
 		StopSettings station = Station(out Probe probe, out _, new Vector3(0, 0, 20));
 		AddSpeed tram = Tram(Line());
 		Run(15);
-		tram.GetComponent<CRSplineFollow>().SetPosition(0.5f);
+		DriveTo(tram, 0.5f);
 		Run(1);
-		tram.GetComponent<CRSplineFollow>().SetPosition(1);
+		DriveTo(tram, 1);
 		Run(0.1f);
 		Assert.False(station.trainIsInStation);
 		Assert.Equal("TrainLeftStation", probe.got.Last());
 		Assert.Null(Shown());
 
-		tram.GetComponent<CRSplineFollow>().SetPosition(0.5f);
+		DriveTo(tram, 0.5f);
 		Run(16);
-		tram.GetComponent<CRSplineFollow>().SetPosition(1);
+		DriveTo(tram, 1);
 		Run(0.1f);
 		Assert.Equal(Label("00_Passagiere", 1), Shown());
 	}
