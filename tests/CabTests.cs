@@ -7,7 +7,7 @@ public class CabTests
 	public CabTests() { New(); }
 
 	[Fact]
-	public void J6_PingPongPlaysItsAnimationsAndSounds()
+	public void PingPongPlaysItsAnimationsAndSounds()
 	{
 		Animation door = Anim(Make("Door"), "open", 2);
 		PingPong p = Add<PingPong>("Switch", s => { s.onObjects = new[] { door }; s.audioOn = Audio("On"); s.audioOff = Audio("Off"); });
@@ -26,7 +26,7 @@ public class CabTests
 	}
 
 	[Fact]
-	public void J6_LimitedTimeTogglesBack()
+	public void LimitedTimeTogglesBack()
 	{
 		PingPong p = Add<PingPong>("Bell", s => { s.onObjects = new Animation[0]; s.limitedTime = true; s.toggleBackAfterSeconds = 0.5f; });
 		p.Click();
@@ -37,7 +37,7 @@ public class CabTests
 	}
 
 	[Fact]
-	public void J6_PingPongColorLerpsItsRenderers()
+	public void PingPongColorLerpsItsRenderers()
 	{
 		Renderer lamp = Box("Lamp", Vector3.zero);
 		PingPongColor c = Add<PingPongColor>("Lamp switch", s => { s.onObjects = new[] { lamp }; s.a = Color.black; s.b = Color.red; });
@@ -54,7 +54,7 @@ public class CabTests
 	}
 
 	[Fact]
-	public void J6_TargetSamplerStepsAndGlides()
+	public void TargetSamplerStepsAndGlides()
 	{
 		TargetSampler t = Lever("Lever", 0, 0.5f, 1);
 		t.audioSwitch = Audio("Clack");
@@ -74,7 +74,7 @@ public class CabTests
 	}
 
 	[Fact]
-	public void J6_TargetSamplerWithoutAnimationsOrTargetsIsRemoved()
+	public void TargetSamplerWithoutAnimationsOrTargetsIsRemoved()
 	{
 		TargetSampler none = Add<TargetSampler>("None");
 		TargetSampler noTargets = Add<TargetSampler>("No targets", s => s.onObjects = new[] { Anim(s.gameObject) });
@@ -85,7 +85,7 @@ public class CabTests
 	}
 
 	[Fact]
-	public void J6_LoopLoopsWhilePlayingAndStopsAfter()
+	public void LoopLoopsWhilePlayingAndStopsAfter()
 	{
 		AudioSource hum = Audio("Hum");
 		Loop loop = Add<Loop>("Fan", l => { l.onObjects = new[] { Anim(l.gameObject) }; l.audioLoop = new[] { hum }; l.playForSeconds = 1; });
@@ -102,7 +102,7 @@ public class CabTests
 	}
 
 	[Fact]
-	public void J6_AudioClickPlaysAsAsked()
+	public void AudioClickPlaysAsAsked()
 	{
 		AudioSource click = Audio("Click"), locked = Audio("Locked");
 		Add<AudioClick>("Clicks", a => a.src = new[] { click }).SendMessage("Click");
@@ -115,7 +115,7 @@ public class CabTests
 	}
 
 	[Fact]
-	public void J7_ClickGeoSendsItsClickOrLockedMessage()
+	public void ClickGeoSendsItsClickOrLockedMessage()
 	{
 		MainCamera();
 		Renderer button = Box("Button", new Vector3(0, 0, 10));
@@ -139,7 +139,7 @@ public class CabTests
 	}
 
 	[Fact]
-	public void J7_HotkeySendsItsMessagesOnlyInTheSeatIfAsked()
+	public void HotkeySendsItsMessagesOnlyInTheSeatIfAsked()
 	{
 		Probe probe = Add<Probe>("Probe");
 		Hotkey key = Add<Hotkey>("Horn", h => { h.notify = new[] { probe.gameObject }; h.msg = new[] { "On" }; h.onlyInSeat = false; });
@@ -152,7 +152,7 @@ public class CabTests
 	}
 
 	[Fact]
-	public void J7_MarkOnMouseOverHighlightsWhileHovered()
+	public void MarkOnMouseOverHighlightsWhileHovered()
 	{
 		MainCamera();
 		Renderer r = Box("Handle", new Vector3(0, 0, 10));
@@ -170,7 +170,7 @@ public class CabTests
 	}
 
 	[Fact]
-	public void J8_ArmsFollowTheGrabbedLeverAndSendTheDrag()
+	public void ArmsFollowTheGrabbedLeverAndSendTheDrag()
 	{
 		MainCamera();
 		ChangeToDriverSeat seat = Seat(Tram(Line()));

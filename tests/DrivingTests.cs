@@ -7,7 +7,7 @@ public class DrivingTests
 	public DrivingTests() { New(); }
 
 	[Fact]
-	public void J2_NearestSplinePointIsStoredByTheStation()
+	public void NearestSplinePointIsStoredByTheStation()
 	{
 		CRSpline spline = Line();
 		FindNearestSplinePoint finder = null;
@@ -23,7 +23,7 @@ public class DrivingTests
 	}
 
 	[Fact]
-	public void J4_TurnTrainTurnsTheWagonIntoTheCurve()
+	public void TurnTrainTurnsTheWagonIntoTheCurve()
 	{
 		CRSplineFollow follow = Add<CRSplineFollow>("Tram", f => { f.spline = Curve(); f.pull = new Transform[0]; f.position = 0.45f; });
 		Add<TurnTrain>("Turn", t => { t.follow = follow; t.offset = 0.05f; });
@@ -35,7 +35,7 @@ public class DrivingTests
 	}
 
 	[Fact]
-	public void J4_TiltTrainTiltsInCurvesAndWarnsWhenSwingingTooLong()
+	public void TiltTrainTiltsInCurvesAndWarnsWhenSwingingTooLong()
 	{
 		Notify();
 		Profile.lastSplinePos = 0.4f;
@@ -56,7 +56,7 @@ public class DrivingTests
 	}
 
 	[Fact]
-	public void J5_HoldingWDrivesTheTramAndTheBrakeStopsIt()
+	public void HoldingWDrivesTheTramAndTheBrakeStopsIt()
 	{
 		AddSpeed tram = Tram(Line());
 		Input.Press(KeyCode.W);
@@ -77,7 +77,7 @@ public class DrivingTests
 	}
 
 	[Fact]
-	public void J5_ReverseDrivesBackward()
+	public void ReverseDrivesBackward()
 	{
 		Profile.lastSplinePos = 0.5f;
 		AddSpeed tram = Tram(Line());
@@ -101,7 +101,7 @@ public class DrivingTests
 	}
 
 	[Fact]
-	public void J5_HandLeversMoveGasAndBrake()
+	public void HandLeversMoveGasAndBrake()
 	{
 		AddSpeed tram = Tram(Line());
 		tram.avatar.lockMovement = false;
@@ -119,7 +119,7 @@ public class DrivingTests
 	}
 
 	[Fact]
-	public void J5_SpeedingIsWarnedAndBrakes()
+	public void SpeedingIsWarnedAndBrakes()
 	{
 		Notify();
 		AddSpeed tram = Tram(Line());
@@ -134,7 +134,7 @@ public class DrivingTests
 	}
 
 	[Fact]
-	public void J5_WheelsTurnOnlyWhileTheTramMoves()
+	public void WheelsTurnOnlyWhileTheTramMoves()
 	{
 		AddSpeed tram = Tram(Line());
 		Transform wheel = Make("Wheel").transform;

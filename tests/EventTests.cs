@@ -22,7 +22,7 @@ public class EventTests
 	});
 
 	[Fact]
-	public void J16_CraneAccidentRunsItsCourse()
+	public void CraneAccidentRunsItsCourse()
 	{
 		AddSpeed tram = Tram(Line());
 		Hubsteiger_Unfall crane = Crane(tram);
@@ -43,7 +43,7 @@ public class EventTests
 	}
 
 	[Fact]
-	public void J16_ClickingTheCraneWarnsOrCallsHelp()
+	public void ClickingTheCraneWarnsOrCallsHelp()
 	{
 		AddSpeed tram = Tram(Line());
 		Hubsteiger_Unfall crane = Crane(tram);
@@ -85,7 +85,7 @@ public class EventTests
 	}
 
 	[Fact]
-	public void J17_FightAtTheStation()
+	public void FightAtTheStation()
 	{
 		CreateFightAndThief point = FightPoint(Tram(Line()), Switch("Doors"));
 		point.debugFight = true;
@@ -100,7 +100,7 @@ public class EventTests
 	}
 
 	[Fact]
-	public void J17_FightInTheTrain()
+	public void FightInTheTrain()
 	{
 		PingPong doors = Switch("Doors");
 		CreateFightAndThief point = FightPoint(Tram(Line()), doors);
@@ -113,7 +113,7 @@ public class EventTests
 	}
 
 	[Fact]
-	public void J17_ThiefOnBoard()
+	public void ThiefOnBoard()
 	{
 		PingPong doors = Switch("Doors");
 		AddSpeed tram = Tram(Line());
@@ -140,7 +140,7 @@ public class EventTests
 	}
 
 	[Fact]
-	public void J18_BreakdownAndTowing()
+	public void BreakdownAndTowing()
 	{
 		BahnAbschleppen.isDefect = false;
 		AddSpeed tram = Tram(Line());
@@ -178,7 +178,7 @@ public class EventTests
 	}
 
 	[Fact]
-	public void J19_TrafficLightCyclesAndPunishesRed()
+	public void TrafficLightCyclesAndPunishesRed()
 	{
 		Renderer red = Box("Red", Vector3.zero), yellow = Box("Yellow", Vector3.zero), green = Box("Green", Vector3.zero);
 		ChangeAmpelLights lights = Trigger<ChangeAmpelLights>("Lights", new Vector3(0, 0, 20), l =>
@@ -217,7 +217,7 @@ public class EventTests
 	}
 
 	[Fact]
-	public void J20_SpeedingThroughTheConstructionSite()
+	public void SpeedingThroughTheConstructionSite()
 	{
 		AddSpeed tram = Tram(Line());
 		BaustelleUndWartung site = Add<BaustelleUndWartung>("Site", s => { s.addSpeed = tram; s.signal = Audio("Signal"); });
@@ -237,7 +237,7 @@ public class EventTests
 	}
 
 	[Fact]
-	public void J21_DoorDefectAndRepair()
+	public void DoorDefectAndRepair()
 	{
 		AddSpeed tram = Tram(Line());
 		PingPong all = Switch("All doors", true), door = Switch("One door");

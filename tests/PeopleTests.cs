@@ -33,7 +33,7 @@ public class PeopleTests
 	}
 
 	[Fact]
-	public void J12_TramEnteringTheStationIsCountedAndSaved()
+	public void TramEnteringTheStationIsCountedAndSaved()
 	{
 		Notify();
 		StopSettings station = Station(out Probe probe, out PingPong doors, new Vector3(0, 0, 20));
@@ -55,7 +55,7 @@ public class PeopleTests
 	}
 
 	[Fact]
-	public void J12_OpenDoorsLetPeopleBoardAndLeave()
+	public void OpenDoorsLetPeopleBoardAndLeave()
 	{
 		StopSettings station = Station(out _, out PingPong doors, new Vector3(0, 0, 20));
 		NavPlayer waiting = Person("Waiting", station.localPeople.transform);
@@ -77,7 +77,7 @@ public class PeopleTests
 	}
 
 	[Fact]
-	public void J12_LeavingWithoutOpeningTheDoorsIsWarned()
+	public void LeavingWithoutOpeningTheDoorsIsWarned()
 	{
 		Notify();
 		StopSettings station = Station(out Probe probe, out _, new Vector3(0, 0, 20));
@@ -99,7 +99,7 @@ public class PeopleTests
 	}
 
 	[Fact]
-	public void J13_ForcePlaceRemovesPassengersOutsideSeatsAndAreas()
+	public void ForcePlaceRemovesPassengersOutsideSeatsAndAreas()
 	{
 		PingPong doors = Switch("Doors");
 		Transform seats = Make("Seats").transform;
@@ -123,7 +123,7 @@ public class PeopleTests
 	}
 
 	[Fact]
-	public void J13_DoorClearingUnlocksWithTwoContactsAtLowSpeed()
+	public void DoorClearingUnlocksWithTwoContactsAtLowSpeed()
 	{
 		AddSpeed tram = Tram(Line());
 		DoorClearing door = Add<DoorClearing>("Door", d => { d.addSpeed = tram; ((BoxCollider)d.collider).size = new Vector3(2, 2, 2); }, null, new Vector3(10, 0, 0));
@@ -142,7 +142,7 @@ public class PeopleTests
 	}
 
 	[Fact]
-	public void J13_StuckPassengerReopensTheDoors()
+	public void StuckPassengerReopensTheDoors()
 	{
 		Notify();
 		AddSpeed tram = Tram(Line());
@@ -158,7 +158,7 @@ public class PeopleTests
 	}
 
 	[Fact]
-	public void J14_NavigationWalksItsTargetsInTurn()
+	public void NavigationWalksItsTargetsInTurn()
 	{
 		NavPlayer walker = Person("Walker");
 		Navigation nav = walker.navigation;
@@ -176,7 +176,7 @@ public class PeopleTests
 	}
 
 	[Fact]
-	public void J14_AbortRandomAndStuckGuard()
+	public void AbortRandomAndStuckGuard()
 	{
 		NavPlayer walker = Person("Walker");
 		Navigation nav = walker.navigation;
@@ -197,7 +197,7 @@ public class PeopleTests
 	}
 
 	[Fact]
-	public void J14_NavReparentTakesTaggedWalkersAfterTheDelay()
+	public void NavReparentTakesTaggedWalkersAfterTheDelay()
 	{
 		Probe probe = Add<Probe>("Probe");
 		Transform tram = Make("Tram").transform;
@@ -237,7 +237,7 @@ public class PeopleTests
 	}
 
 	[Fact]
-	public void J15_NavPlayerWalksRoutesLocationsAreasAndFollows()
+	public void NavPlayerWalksRoutesLocationsAreasAndFollows()
 	{
 		Transform routes = Make("Routes").transform, locations = Make("Locations").transform;
 		Transform route = Point("Route", Vector3.zero, routes);
@@ -275,7 +275,7 @@ public class PeopleTests
 	}
 
 	[Fact]
-	public void J15_AnimationsPlayAndUnknownClipsWarn()
+	public void AnimationsPlayAndUnknownClipsWarn()
 	{
 		NavPlayer walker = Person("Walker");
 		walker.PlayAnimation(Clip("wave"));
@@ -289,7 +289,7 @@ public class PeopleTests
 	}
 
 	[Fact]
-	public void J15_CrossFadePlaysWalkIdleAndTransitionsOnceVisible()
+	public void CrossFadePlaysWalkIdleAndTransitionsOnceVisible()
 	{
 		MainCamera();
 		AudioSource walkSound = Audio("Steps");
@@ -319,7 +319,7 @@ public class PeopleTests
 	}
 
 	[Fact]
-	public void J15_MobTakesAFreeSeatOrTheAreaAndGetsUp()
+	public void MobTakesAFreeSeatOrTheAreaAndGetsUp()
 	{
 		MobProgram.takenSeats = new UnityScript.Lang.Array();
 		GameObject seats = Make("Seats");
@@ -361,7 +361,7 @@ public class PeopleTests
 	}
 
 	[Fact]
-	public void J15_AcquireFollowersTakesNearTaggedPeople()
+	public void AcquireFollowersTakesNearTaggedPeople()
 	{
 		AcquireFollowers police = Add<AcquireFollowers>("Police", a => { a.tagToSearch = new[] { "Follower" }; a.escortAnim = Clip("walk"); a.maxDistance = 5; });
 		NavPlayer near = Person("Near", null, new Vector3(3, 0, 0), "Follower");

@@ -7,7 +7,7 @@ public class PlayerTests
 	public PlayerTests() { New(); }
 
 	[Fact]
-	public void J9_AvatarWalksAndTurnsUnlessLocked()
+	public void AvatarWalksAndTurnsUnlessLocked()
 	{
 		ShooterAvatar avatar = Add<ShooterAvatar>("Player");
 		Input.SetAxis("Vertical", 1);
@@ -25,7 +25,7 @@ public class PlayerTests
 	}
 
 	[Fact]
-	public void J9_SeatChangesWithABlendAndBrakesWhenStanding()
+	public void SeatChangesWithABlendAndBrakesWhenStanding()
 	{
 		AddSpeed tram = Tram(Line());
 		ChangeToDriverSeat seat = Seat(tram);
@@ -45,7 +45,7 @@ public class PlayerTests
 	}
 
 	[Fact]
-	public void J9_CSwapsTheCamerasAndSplineRegionsForceTheCockpit()
+	public void CSwapsTheCamerasAndSplineRegionsForceTheCockpit()
 	{
 		ChangeToDriverSeat seat = Seat(Tram(Line()));
 		Key(KeyCode.C);
@@ -62,7 +62,7 @@ public class PlayerTests
 	}
 
 	[Fact]
-	public void J10_FollowGlidesBehindAndAboveItsTarget()
+	public void FollowGlidesBehindAndAboveItsTarget()
 	{
 		Transform target = Make("Target", null, null, new Vector3(0, 0, 20)).transform;
 		Follow cam = Add<Follow>("Camera", f => f.followThis = target);
@@ -74,7 +74,7 @@ public class PlayerTests
 	}
 
 	[Fact]
-	public void J10_FollowCorrectsAFollowerBelowItsTarget()
+	public void FollowCorrectsAFollowerBelowItsTarget()
 	{
 		Transform target = Make("Target").transform;
 		Follow cam = Add<Follow>("Camera", f => f.followThis = target, target);
@@ -84,7 +84,7 @@ public class PlayerTests
 	}
 
 	[Fact]
-	public void J10_OrbitTurnsAndZoomsWithTheMouse()
+	public void OrbitTurnsAndZoomsWithTheMouse()
 	{
 		Transform planet = Make("Planet").transform, satellite = Make("Satellite").transform;
 		InputMouse mouse = Add<InputMouse>("Mouse");
@@ -109,7 +109,7 @@ public class PlayerTests
 	}
 
 	[Fact]
-	public void J10_OrientToFacesItsTarget()
+	public void OrientToFacesItsTarget()
 	{
 		Transform to = Make("To", null, null, new Vector3(10, 0, 0)).transform, on = Make("On").transform;
 		Add<OrientTo>("Orient", o => { o.on = on; o.to = to; });
@@ -118,7 +118,7 @@ public class PlayerTests
 	}
 
 	[Fact]
-	public void J11_ClickedObjectMovesToTheCameraAndBack()
+	public void ClickedObjectMovesToTheCameraAndBack()
 	{
 		MainCamera();
 		Probe probe = Add<Probe>("Probe");

@@ -7,7 +7,7 @@ public class ProfileTests
 	public ProfileTests() { New(); }
 
 	[Fact]
-	public void J22_QueueShowsTheLabelAndAddsItsPoints()
+	public void QueueShowsTheLabelAndAddsItsPoints()
 	{
 		Notify();
 		Profile.points = 5;
@@ -17,7 +17,7 @@ public class ProfileTests
 	}
 
 	[Fact]
-	public void J22_NothingWithEventsOffOrForARepeat()
+	public void NothingWithEventsOffOrForARepeat()
 	{
 		Notify();
 		Profile.useEvents = false;
@@ -32,7 +32,7 @@ public class ProfileTests
 	}
 
 	[Fact]
-	public void J22_MessagesShowOneAtATimeAndPlayTheirAudio()
+	public void MessagesShowOneAtATimeAndPlayTheirAudio()
 	{
 		TextNotify notify = Notify();
 		AudioSource audio = Add<AudioSource>("Audio", a => a.clip = new AudioClip("ding", 1));
@@ -48,7 +48,7 @@ public class ProfileTests
 	}
 
 	[Fact]
-	public void J23_SavedProfilesReadBackFromPlayerPrefs()
+	public void SavedProfilesReadBackFromPlayerPrefs()
 	{
 		Savegame save = Savegame.GetSavegame();
 		save.profiles[0].name = "Anna";

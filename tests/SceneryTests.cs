@@ -9,7 +9,7 @@ public class SceneryTests
 	static Material Mat(string name) => new Material() { name = name };
 
 	[Fact]
-	public void J29_HourSetsTheLightMood()
+	public void HourSetsTheLightMood()
 	{
 		Material day = Mat("Day"), night = Mat("Night"), sky = Mat("Sky");
 		Renderer house = Box("House", Vector3.zero);
@@ -45,7 +45,7 @@ public class SceneryTests
 	}
 
 	[Fact]
-	public void J29_MonthSetsTheWeather()
+	public void MonthSetsTheWeather()
 	{
 		TerrainData data = new TerrainData();
 		data.SetAlphamaps(0, 0, new float[,,] { { { 1, 0, 0 }, { 0.5f, 0.5f, 0 } }, { { 1, 0, 0 }, { 1, 0, 0 } } });
@@ -74,7 +74,7 @@ public class SceneryTests
 	}
 
 	[Fact]
-	public void J29_LightmapsAndRenderQueue()
+	public void LightmapsAndRenderQueue()
 	{
 		LightmapSettings.lightmaps = new[] { new LightmapData() };
 		Add<ManageLightmaps>("Lightmaps");
@@ -85,7 +85,7 @@ public class SceneryTests
 	}
 
 	[Fact]
-	public void J30_ShowTreeShowSetAndHideStructure()
+	public void ShowTreeShowSetAndHideStructure()
 	{
 		ShowTree tree = Add<ShowTree>("Tree", t => { t.getListAtStart = true; Box("Leaf", Vector3.zero).transform.parent = t.transform; });
 		Run(0.1f);
@@ -112,7 +112,7 @@ public class SceneryTests
 	}
 
 	[Fact]
-	public void J30_RandomStructureKeepsOneChild()
+	public void RandomStructureKeepsOneChild()
 	{
 		RandomStructure rnd = Add<RandomStructure>("Variants", r => { for (int i = 0; i < 3; i++) Make("V" + i, null, r.transform); });
 		Run(0.1f);
@@ -126,7 +126,7 @@ public class SceneryTests
 	}
 
 	[Fact]
-	public void J30_DynamicBoundsSwitchFarGroupsOff()
+	public void DynamicBoundsSwitchFarGroupsOff()
 	{
 		Transform player = Point("Player", Vector3.zero);
 		DynamicBoundsPair pair = Add<DynamicBoundsPair>("Houses", p =>
@@ -155,7 +155,7 @@ public class SceneryTests
 	}
 
 	[Fact]
-	public void J30_ReparentGizmoVisibilityAndVolume()
+	public void ReparentGizmoVisibilityAndVolume()
 	{
 		Transform child = Point("Child", Vector3.zero), parent = Point("Parent", Vector3.zero);
 		Add<ReparentChildren>("Reparent", r => { r.srcNode = new[] { child }; r.reparentUnder = new[] { parent }; });
@@ -188,7 +188,7 @@ public class SceneryTests
 	}
 
 	[Fact]
-	public void J31_AnnouncementsSwitchAndPlay()
+	public void AnnouncementsSwitchAndPlay()
 	{
 		AudioClip next = new AudioClip("Next stop", 2);
 		AnsagePlayer player = Add<AnsagePlayer>("Speaker", p => p.on = Add<AudioSource>("Speaker audio"));
@@ -208,7 +208,7 @@ public class SceneryTests
 	}
 
 	[Fact]
-	public void J32_CrowdSizeSteps()
+	public void CrowdSizeSteps()
 	{
 		GameObject person = new GameObject("Person");
 		Engine.Prefab(person);
@@ -226,7 +226,7 @@ public class SceneryTests
 	}
 
 	[Fact]
-	public void J33_WebcamPictureOnTheMaterial()
+	public void WebcamPictureOnTheMaterial()
 	{
 		GetCameraPicture none = Add<GetCameraPicture>("Screen", g => g.gameObject.AddComponent<Renderer>());
 		Run(0.02f);

@@ -10,7 +10,7 @@ public class ScreenTests
 	static void Type(KeyCode key) => Key(key);
 
 	[Fact]
-	public void J23_ProfileBoardSelectsAndEditsItsName()
+	public void ProfileBoardSelectsAndEditsItsName()
 	{
 		MainCamera();
 		Profile.name = "";
@@ -45,7 +45,7 @@ public class ScreenTests
 	}
 
 	[Fact]
-	public void J23_CalendarStepsWhenInFront()
+	public void CalendarStepsWhenInFront()
 	{
 		Follow front = Add<Follow>("In front", f => { f.followThis = Make("Cam").transform; f.interpolate = false; });
 		CalendarNext month = Add<CalendarNext>("Month", c => { c.text = Add<TextMesh>("Month text"); c.inFrontOfCam = front; });
@@ -65,7 +65,7 @@ public class ScreenTests
 	}
 
 	[Fact]
-	public void J23_ToggleEventsFollowsTheProfile()
+	public void ToggleEventsFollowsTheProfile()
 	{
 		MainCamera();
 		ToggleAnimation toggle = Add<ToggleAnimation>("Switch", t => t.onObjects = new Animation[0]);
@@ -78,7 +78,7 @@ public class ScreenTests
 	}
 
 	[Fact]
-	public void J23_LetterShowsOnceAndHides()
+	public void LetterShowsOnceAndHides()
 	{
 		Profile.showLetter = true;
 		Profile.goodLetter = true;
@@ -103,7 +103,7 @@ public class ScreenTests
 	InGameMenu Menu(Probe probe) => Add<InGameMenu>("Menu", m => { m.style = new GUIStyle(); m.callbacks = new Component[] { probe, probe }; });
 
 	[Fact]
-	public void J24_MenuOpensWithEscapeAndItsButtonsWork()
+	public void MenuOpensWithEscapeAndItsButtonsWork()
 	{
 		Probe probe = Add<Probe>("Probe");
 		InGameMenu menu = Menu(probe);
@@ -122,7 +122,7 @@ public class ScreenTests
 	}
 
 	[Fact]
-	public void J24_MenuStaysShutWhileSomethingIsOnCamera()
+	public void MenuStaysShutWhileSomethingIsOnCamera()
 	{
 		Transform cam = Make("Cam").transform;
 		Add<PositionOnCamera>("Timetable", p =>
@@ -139,7 +139,7 @@ public class ScreenTests
 	}
 
 	[Fact]
-	public void J25_ResolutionSwitchesIsKeptOrGoesBack()
+	public void ResolutionSwitchesIsKeptOrGoesBack()
 	{
 		PlayerPrefs.DeleteAll();
 		SetResolution res = Add<SetResolution>("Resolution");
@@ -165,7 +165,7 @@ public class ScreenTests
 	}
 
 	[Fact]
-	public void J25_FusesSwitchAndMarkTheResolution()
+	public void FusesSwitchAndMarkTheResolution()
 	{
 		MainCamera();
 		PlayerPrefs.SetInt("ResolutionSetByPlayer", 1);
@@ -191,7 +191,7 @@ public class ScreenTests
 	}
 
 	[Fact]
-	public void J26_LoadingScreenLoadsTheNextLevel()
+	public void LoadingScreenLoadsTheNextLevel()
 	{
 		Application.levelCount = 2;
 		LoadingScreen loading = Add<LoadingScreen>("Loading", l => { l.loadNextScene = true; l.fadeForSeconds = 0.5f; l.enabled = false; });
@@ -215,7 +215,7 @@ public class ScreenTests
 	}
 
 	[Fact]
-	public void J26_LogosIntroAndExit()
+	public void LogosIntroAndExit()
 	{
 		Application.levelCount = 2;
 		LoadingScreen loading = Add<LoadingScreen>("Loading", l => l.enabled = false);
@@ -254,7 +254,7 @@ public class ScreenTests
 	});
 
 	[Fact]
-	public void J27_MarkerLabelsItsTargetAndTakesClicks()
+	public void MarkerLabelsItsTargetAndTakesClicks()
 	{
 		Camera cam = MainCamera();
 		Transform target = Point("Signal", new Vector3(0, 0, 10));
@@ -278,7 +278,7 @@ public class ScreenTests
 	}
 
 	[Fact]
-	public void J28_GuiHelpers()
+	public void GuiHelpers()
 	{
 		TextElement text = new TextElement("A long tram line") { maxChars = 6, style = new GUIStyle() };
 		Assert.Equal("A long ...", text.GetText());

@@ -7,7 +7,7 @@ public class TrackTests
 	public TrackTests() { New(); }
 
 	[Fact]
-	public void J1_SplineRunsThroughItsTaggedWaypoints()
+	public void SplineRunsThroughItsTaggedWaypoints()
 	{
 		CRSpline spline = Line();
 		Near(new Vector3(0, 0, 0), spline.Interpolate(0));
@@ -20,7 +20,7 @@ public class TrackTests
 	}
 
 	[Fact]
-	public void J1_ClosestPointSearchesTheSetItIsGiven()
+	public void ClosestPointSearchesTheSetItIsGiven()
 	{
 		CRSpline spline = Add<CRSpline>("Track", s =>
 		{
@@ -36,7 +36,7 @@ public class TrackTests
 	}
 
 	[Fact]
-	public void J1_SetsAreSortedByNameReversedAndIgnoring()
+	public void SetsAreSortedByNameReversedAndIgnoring()
 	{
 		GameObject skip = null;
 		CRSpline spline = Add<CRSpline>("Track", s =>
@@ -53,7 +53,7 @@ public class TrackTests
 	}
 
 	[Fact]
-	public void J1_MissingOrShortSetsLogAnErrorAndRemoveTheSpline()
+	public void MissingOrShortSetsLogAnErrorAndRemoveTheSpline()
 	{
 		CRSpline none = Add<CRSpline>("No sets");
 		CRSpline shortOne = Track(Vector3.zero);
@@ -64,7 +64,7 @@ public class TrackTests
 	}
 
 	[Fact]
-	public void J1_ConnectedEndsWrapAround()
+	public void ConnectedEndsWrapAround()
 	{
 		CRSpline spline = Line();
 		spline.sets[0].connectedEnds = true;
@@ -73,7 +73,7 @@ public class TrackTests
 	}
 
 	[Fact]
-	public void J3_TramAndWagonsFollowTheSpline()
+	public void TramAndWagonsFollowTheSpline()
 	{
 		CRSpline spline = Line();
 		Transform wagon = Make("Wagon").transform;
@@ -102,7 +102,7 @@ public class TrackTests
 	}
 
 	[Fact]
-	public void J3_CorrectionTurnsTheTramAndCurvesChangeItsAngle()
+	public void CorrectionTurnsTheTramAndCurvesChangeItsAngle()
 	{
 		CRSpline spline = Track(new Vector3(0, 0, 0), new Vector3(0, 0, 10), new Vector3(10, 0, 20), new Vector3(20, 0, 20), new Vector3(30, 0, 20));
 		CRSplineFollow tram = Add<CRSplineFollow>("Tram", f => { f.spline = spline; f.pull = new Transform[0]; });
