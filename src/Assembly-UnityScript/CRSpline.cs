@@ -1,6 +1,4 @@
 using System;
-using Boo.Lang;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityScript.Lang;
 using Array = UnityScript.Lang.Array;
@@ -31,55 +29,47 @@ public class CRSpline : MonoBehaviour
     {
         if (this.sets == null)
         {
-            Debug.LogError((object)RuntimeServices.op_Addition(((GameObject)this.gameObject).name, "-> CRSpline Awake(): No waypoint set given!"));
-            UnityEngine.Object.Destroy((UnityEngine.Object)this);
+            Debug.LogError(this.gameObject.name + "-> CRSpline Awake(): No waypoint set given!");
+            UnityEngine.Object.Destroy(this);
             return;
         }
         GameObject[] directChildren = HelperGameObject.GetDirectChildren(this.gameObject, true);
-        int num = -1;
-        WaypointSet[] array = this.sets;
-        for (int i = 0; i < ((global::System.Array)(object)array).Length; i++)
+        for (int i = 0; i < this.sets.Length; i++)
         {
-            num++;
-            Array array2 = new Array();
-            TagSet[] tags = array[i].tags;
-            for (int j = 0; j < ((global::System.Array)(object)tags).Length; j++)
+            Array waypoints = new Array();
+            TagSet[] tags = this.sets[i].tags;
+            for (int j = 0; j < tags.Length; j++)
             {
                 GameObject[] tagged = HelperGameObject.GetTagged(directChildren, tags[j].searchTag, true);
                 tagged = HelperGameObject.RemoveFromList(tagged, this.ignore);
                 if (tags[j].reverse)
                 {
-                    HelperArray.ConcatReverse(array2, tagged);
+                    HelperArray.ConcatReverse(waypoints, tagged);
                 }
                 else
                 {
-                    HelperArray.Concat(array2, tagged);
+                    HelperArray.Concat(waypoints, tagged);
                 }
             }
-            array2.Unshift(array2[0], new object[0]);
-            array2.Add(array2[array2.length - 1]);
-            array[i].waypoints = HelperArray.GameObjectToTransform(array2);
+            waypoints.Unshift(waypoints[0], new object[0]);
+            waypoints.Add(waypoints[waypoints.length - 1]);
+            this.sets[i].waypoints = HelperArray.GameObjectToTransform(waypoints);
         }
-        num = -1;
-        WaypointSet[] array3 = this.sets;
-        int num2 = 0;
-        while (num2 < ((global::System.Array)(object)array3).Length)
+        for (int i = 0; i < this.sets.Length; i++)
         {
-            num++;
-            if (array3[num2].waypoints != null && ((global::System.Array)(object)array3[num2].waypoints).Length >= 4)
+            if (this.sets[i].waypoints != null && this.sets[i].waypoints.Length >= 4)
             {
-                this.current = num;
+                this.current = i;
                 return;
             }
-            num2++;
         }
-        Debug.LogError((object)RuntimeServices.op_Addition(((GameObject)this.gameObject).name, "-> CRSpline Awake(): Could not construct at least one waypoint set!"));
-        UnityEngine.Object.Destroy((UnityEngine.Object)this);
+        Debug.LogError(this.gameObject.name + "-> CRSpline Awake(): Could not construct at least one waypoint set!");
+        UnityEngine.Object.Destroy(this);
     }
 
     public virtual void OnDrawGizmosSelected()
     {
-        if (!UnityEngine.Application.isPlaying || this.sets == null || this.sets[this.current] == null || this.sets[this.current].waypoints == null || ((global::System.Array)(object)this.sets[this.current].waypoints).Length <= 0)
+        if (!UnityEngine.Application.isPlaying || this.sets == null || this.sets[this.current] == null || this.sets[this.current].waypoints == null || this.sets[this.current].waypoints.Length <= 0)
         {
             return;
         }
@@ -87,15 +77,15 @@ public class CRSpline : MonoBehaviour
         Gizmos.color = Color.green;
         Gizmos.DrawWireCube(obj.waypoints[0].position, global::UnityEngine.Vector3.one * this.gizmoSize * 2);
         Gizmos.color = Color.red;
-        Gizmos.DrawWireSphere(obj.waypoints[((global::System.Array)(object)obj.waypoints).Length - 1].position, this.gizmoSize * 2);
+        Gizmos.DrawWireSphere(obj.waypoints[obj.waypoints.Length - 1].position, this.gizmoSize * 2);
         if (this.drawSpline)
         {
-            int num = ((global::System.Array)(object)this.sets[this.current].waypoints).Length * 2;
-            float num2 = 1f / (float)num;
+            int steps = this.sets[this.current].waypoints.Length * 2;
+            float step = 1f / steps;
             Gizmos.color = Color.blue;
-            for (int i = 0; i <= num; i++)
+            for (int i = 0; i <= steps; i++)
             {
-                Gizmos.DrawWireSphere(this.Interpolate(num2 * (float)i), 0.3f * this.gizmoSize);
+                Gizmos.DrawWireSphere(this.Interpolate(step * i), 0.3f * this.gizmoSize);
             }
         }
     }
@@ -107,7 +97,7 @@ public class CRSpline : MonoBehaviour
 
     public virtual Vector3 Interpolate(float t, int inSet)
     {
-        if (inSet < 0 || this.sets == null || inSet >= ((global::System.Array)(object)this.sets).Length || this.sets[inSet] == null || this.sets[inSet].waypoints == null || ((global::System.Array)(object)this.sets[inSet].waypoints).Length <= 0)
+        if (inSet < 0 || this.sets == null || inSet >= this.sets.Length || this.sets[inSet] == null || this.sets[inSet].waypoints == null || this.sets[inSet].waypoints.Length <= 0)
         {
             return global::UnityEngine.Vector3.zero;
         }
@@ -123,14 +113,14 @@ public class CRSpline : MonoBehaviour
             }
             else
             {
-                t = 1f - global::System.Math.Abs(t % 1f);
+                t = 1f - Math.Abs(t % 1f);
             }
         }
         else
         {
             t = Mathf.Clamp01(t);
         }
-        float num = (float)waypointSet.waypoints.Length - 3f;
+        float num = waypointSet.waypoints.Length - 3f;
         float num2 = global::System.Math.Abs(global::System.Math.Min((float)global::System.Math.Floor(t * num), num - 1f));
         float num3 = t * num - num2;
         Vector3 vector = waypointSet.waypoints[(int)num2].position;
@@ -148,7 +138,7 @@ public class CRSpline : MonoBehaviour
 
     public virtual Vector3 Velocity(float t, int inSet)
     {
-        if (inSet < 0 || this.sets == null || inSet >= ((global::System.Array)(object)this.sets).Length || this.sets[inSet] == null || this.sets[inSet].waypoints == null || ((global::System.Array)(object)this.sets[inSet].waypoints).Length <= 0)
+        if (inSet < 0 || this.sets == null || inSet >= this.sets.Length || this.sets[inSet] == null || this.sets[inSet].waypoints == null || this.sets[inSet].waypoints.Length <= 0)
         {
             return global::UnityEngine.Vector3.zero;
         }
@@ -164,14 +154,14 @@ public class CRSpline : MonoBehaviour
             }
             else
             {
-                t = 1f - global::System.Math.Abs(t % 1f);
+                t = 1f - Math.Abs(t % 1f);
             }
         }
         else
         {
             t = Mathf.Clamp01(t);
         }
-        float num = (float)waypointSet.waypoints.Length - 3f;
+        float num = waypointSet.waypoints.Length - 3f;
         float num2 = global::System.Math.Abs(global::System.Math.Min((float)global::System.Math.Floor(t * num), num - 1f));
         float num3 = t * num - num2;
         Vector3 vector = waypointSet.waypoints[(int)num2].position;
@@ -208,22 +198,22 @@ public class CRSpline : MonoBehaviour
         {
             t = Mathf.Clamp01(t);
         }
-        float num = t + this.diff;
-        bool flag = false;
-        if (num > 1f)
+        float next = t + this.diff;
+        bool backwards = false;
+        if (next > 1f)
         {
-            num = t - this.diff;
-            flag = true;
+            next = t - this.diff;
+            backwards = true;
         }
-        Vector3 vector = this.Interpolate(t, inSet);
-        Vector3 vector2 = this.Interpolate(num, inSet);
-        Vector3 vector3 = vector2 - vector;
-        if (flag)
+        Vector3 here = this.Interpolate(t, inSet);
+        Vector3 there = this.Interpolate(next, inSet);
+        Vector3 direction = there - here;
+        if (backwards)
         {
-            vector3 *= (float)(-1);
+            direction *= -1f;
         }
-        vector3.Normalize();
-        return vector3;
+        direction.Normalize();
+        return direction;
     }
 
     public virtual Quaternion LookAt(float t)
@@ -243,59 +233,58 @@ public class CRSpline : MonoBehaviour
 
     public virtual float ClosestPoint(Transform target, int inSet)
     {
-        CRSpline cRSpline = this;
-        if (!((UnityEngine.Object)target) || inSet < 0 || inSet >= ((global::System.Array)(object)this.sets).Length)
+        if (!target || inSet < 0 || inSet >= this.sets.Length)
         {
             return -1f;
         }
-        float? num = null;
+        float? closest = null;
         for (int i = 0; i < 2; i++)
         {
-            float num2 = i;
-            float num3 = 0.5f;
-            float num4 = Mathf.Abs(num3 - num2);
-            float num5 = float.PositiveInfinity;
+            float from = i;
+            float to = 0.5f;
+            float range = Mathf.Abs(to - from);
+            float found = float.PositiveInfinity;
             while (true)
             {
-                num5 = cRSpline.SearchRange(num2, num3, target.position, inSet);
-                num4 *= 0.1f;
-                num2 = Mathf.Abs(Mathf.Clamp01(num5 - num4));
-                num3 = Mathf.Abs(Mathf.Clamp01(num5 + num4));
-                if (!(num4 > 0.0001f))
+                found = this.SearchRange(from, to, target.position, inSet);
+                range *= 0.1f;
+                from = Mathf.Abs(Mathf.Clamp01(found - range));
+                to = Mathf.Abs(Mathf.Clamp01(found + range));
+                if (!(range > 0.0001f))
                 {
                     break;
                 }
             }
-            if (num.HasValue)
+            if (closest.HasValue)
             {
-                float num6 = global::UnityEngine.Vector3.Distance(this.Interpolate(num.Value, inSet), target.position);
-                float num7 = global::UnityEngine.Vector3.Distance(this.Interpolate(num5, inSet), target.position);
-                if (num6 <= num7)
+                float closestDistance = Vector3.Distance(this.Interpolate(closest.Value, inSet), target.position);
+                float foundDistance = Vector3.Distance(this.Interpolate(found, inSet), target.position);
+                if (closestDistance <= foundDistance)
                 {
                     continue;
                 }
             }
-            num = num5;
+            closest = found;
         }
-        MonoBehaviour.print((object)RuntimeServices.op_Addition("Found closest point on spline: ", (object)num));
-        return num.Value;
+        MonoBehaviour.print("Found closest point on spline: " + closest);
+        return closest.Value;
     }
 
     private float SearchRange(float from, float to, Vector3 target, int inSet)
     {
-        int num = 100;
-        float num2 = to - from;
-        float num3 = num2 / (float)num;
-        float num4 = float.PositiveInfinity;
+        int steps = 100;
+        float range = to - from;
+        float step = range / steps;
+        float nearest = float.PositiveInfinity;
         float result = float.PositiveInfinity;
-        for (int i = 0; i <= num; i++)
+        for (int i = 0; i <= steps; i++)
         {
-            float num5 = from + (float)i * num3;
-            float num6 = global::UnityEngine.Vector3.Distance(this.Interpolate(num5, inSet), target);
-            if (num6 < num4)
+            float at = from + i * step;
+            float distance = Vector3.Distance(this.Interpolate(at, inSet), target);
+            if (distance < nearest)
             {
-                num4 = num6;
-                result = num5;
+                nearest = distance;
+                result = at;
             }
         }
         return result;
@@ -303,7 +292,7 @@ public class CRSpline : MonoBehaviour
 
     public virtual void Update()
     {
-        this.current = Mathf.Clamp(this.current, 0, ((global::System.Array)(object)this.sets).Length - 1);
+        this.current = Mathf.Clamp(this.current, 0, this.sets.Length - 1);
     }
 
     public virtual void Main()

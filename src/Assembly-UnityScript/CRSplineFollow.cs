@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang;
 using UnityEngine;
 using UnityScript.Lang;
 [Serializable]
@@ -45,7 +44,7 @@ public class CRSplineFollow : MonoBehaviour
 
     public virtual void Awake()
     {
-        if ((UnityEngine.Object)this.spline)
+        if (this.spline)
         {
             this.Setup();
         }
@@ -53,12 +52,12 @@ public class CRSplineFollow : MonoBehaviour
 
     public virtual void Setup()
     {
-        this.positions = new float[1 + ((global::System.Array)(object)this.pull).Length];
-        this.forward = new Vector3[1 + ((global::System.Array)(object)this.pull).Length];
-        this.correction = new Vector3[1 + ((global::System.Array)(object)this.pull).Length];
-        this.velocity = new Vector3[1 + ((global::System.Array)(object)this.pull).Length];
-        this.yAngleChange = new float[1 + ((global::System.Array)(object)this.pull).Length];
-        this.lastForward = new Vector3[1 + ((global::System.Array)(object)this.pull).Length];
+        this.positions = new float[1 + this.pull.Length];
+        this.forward = new Vector3[1 + this.pull.Length];
+        this.correction = new Vector3[1 + this.pull.Length];
+        this.velocity = new Vector3[1 + this.pull.Length];
+        this.yAngleChange = new float[1 + this.pull.Length];
+        this.lastForward = new Vector3[1 + this.pull.Length];
         this.at = this.position;
         this.PositionOnSpline(true);
     }
@@ -84,24 +83,20 @@ public class CRSplineFollow : MonoBehaviour
         if (this.at != this.position || force)
         {
             this.diff = this.at;
-            this.at = Mathf.Lerp(this.at, this.position, global::UnityEngine.Time.deltaTime * this.speed);
+            this.at = Mathf.Lerp(this.at, this.position, Time.deltaTime * this.speed);
             this.diff = this.at - this.diff;
             float position = this.GetPosition();
-            this.UpdateWorldPosition(position, ((Component)this).transform, 0);
-            int num = -1;
-            float num2 = position;
-            Transform[] array = this.pull;
-            for (int i = 0; i < ((global::System.Array)(object)array).Length; i++)
+            this.UpdateWorldPosition(position, this.transform, 0);
+            float pullAt = position;
+            for (int i = 0; i < this.pull.Length; i++)
             {
-                Transform on = array[i];
-                num++;
-                if (this.offsets == null || ((global::System.Array)(object)this.offsets).Length <= num)
+                if (this.offsets == null || this.offsets.Length <= i)
                 {
                     break;
                 }
-                float num3 = this.offsets[num] * (float)(this.positiveDirection ? 1 : (-1));
-                num2 = (num2 -= num3);
-                this.UpdateWorldPosition(num2, on, num + 1);
+                float offset = this.offsets[i] * (this.positiveDirection ? 1 : (-1));
+                pullAt -= offset;
+                this.UpdateWorldPosition(pullAt, this.pull[i], i + 1);
             }
             if (Mathf.Approximately(this.at, this.position))
             {
@@ -113,7 +108,7 @@ public class CRSplineFollow : MonoBehaviour
 
     public virtual void UpdateWorldPosition(float t, Transform on, int index)
     {
-        if (index >= ((global::System.Array)(object)this.correction).Length)
+        if (index >= this.correction.Length)
         {
             return;
         }
@@ -121,7 +116,7 @@ public class CRSplineFollow : MonoBehaviour
         this.forward[index] = this.spline.Direction(t);
         on.position = this.spline.Interpolate(t);
         Quaternion to = this.spline.LookAt(t);
-        Quaternion quaternion = global::UnityEngine.Quaternion.Euler(this.correction[index]);
+        Quaternion quaternion = Quaternion.Euler(this.correction[index]);
         on.rotation = to * quaternion;
         this.yAngleChange[index] = HelperMath.yAngleRotation(on.forward, this.lastForward[index]);
         if (!(Mathf.Abs(this.yAngleChange[index]) > 0.001f))
@@ -143,16 +138,12 @@ public class CRSplineFollow : MonoBehaviour
         Color color = Gizmos.color;
         color.a = 0.3f;
         Gizmos.color = color;
-        Gizmos.DrawCube(((Component)this).transform.position, global::UnityEngine.Vector3.one * 0.3f);
-        if (this.pull != null && this.offsets != null && ((global::System.Array)(object)this.offsets).Length == ((global::System.Array)(object)this.pull).Length)
+        Gizmos.DrawCube(this.transform.position, Vector3.one * 0.3f);
+        if (this.pull != null && this.offsets != null && this.offsets.Length == this.pull.Length)
         {
-            Transform[] array2 = this.pull;
-            int num = 0;
-            while (num < ((global::System.Array)(object)array2).Length)
+            for (int i = 0; i < this.pull.Length; i++)
             {
-                Transform transform = array2[num];
-                Gizmos.DrawCube(transform.position, global::UnityEngine.Vector3.one * 0.3f);
-                num++;
+                Gizmos.DrawCube(this.pull[i].position, Vector3.one * 0.3f);
             }
         }
     }

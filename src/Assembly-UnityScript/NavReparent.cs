@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityScript.Lang;
 [Serializable]
@@ -37,29 +36,28 @@ public class NavReparent : MonoBehaviour
 
     public virtual void Awake()
     {
-        ((Component)this).rigidbody.isKinematic = ((Component)this).collider.isTrigger = true;
-        ((Renderer)((Component)this).renderer).enabled = false;
+        this.rigidbody.isKinematic = this.collider.isTrigger = true;
+        this.renderer.enabled = false;
         if (!this.autoconnect)
         {
             return;
         }
         if (sceneTransforms == null)
         {
-            sceneTransforms = (Transform[])(object)UnityEngine.Object.FindObjectsOfType(typeof(Transform)) as Transform[];
+            sceneTransforms = UnityEngine.Object.FindObjectsOfType(typeof(Transform)) as Transform[];
         }
         this.reparentUnder = null;
-        Transform[] array = sceneTransforms;
-        for (int i = 0; i < ((global::System.Array)(object)array).Length; i++)
+        for (int i = 0; i < sceneTransforms.Length; i++)
         {
-            if (((UnityEngine.Object)array[i]).name.ToLower() == this.searchName.ToLower() && ((Component)this).transform.IsChildOf(array[i].parent))
+            if (sceneTransforms[i].name.ToLower() == this.searchName.ToLower() && this.transform.IsChildOf(sceneTransforms[i].parent))
             {
-                this.reparentUnder = array[i];
+                this.reparentUnder = sceneTransforms[i];
                 break;
             }
         }
         if (!this.reparentUnder)
         {
-            Debug.LogWarning((object)RuntimeServices.op_Addition(((GameObject)this.gameObject).name, " -> NavReparent Awake(): Autoconnect didn't find a candidate!"));
+            Debug.LogWarning(this.gameObject.name + " -> NavReparent Awake(): Autoconnect didn't find a candidate!");
         }
     }
 
@@ -75,12 +73,12 @@ public class NavReparent : MonoBehaviour
 
     public virtual IEnumerator Reparent(Collider other)
     {
-        Navigation component = ((Component)other).GetComponent<Navigation>();
-        if (!component || !((UnityEngine.Object)((Component)component).transform.parent != (UnityEngine.Object)this.reparentUnder) || this.inQueue.ContainsKey(component))
+        Navigation component = other.GetComponent<Navigation>();
+        if (!component || component.transform.parent == this.reparentUnder || this.inQueue.ContainsKey(component))
         {
             yield break;
         }
-        if (this.searchTag.Length > 0 && ((GameObject)((Component)component).gameObject).tag != this.searchTag)
+        if (this.searchTag.Length > 0 && component.gameObject.tag != this.searchTag)
         {
             yield break;
         }
@@ -90,15 +88,14 @@ public class NavReparent : MonoBehaviour
         {
             yield return new WaitForSeconds(delay);
         }
-        ((Component)component).transform.parent = this.reparentUnder;
+        component.transform.parent = this.reparentUnder;
         this.inQueue.Remove(component);
-        GameObject[] array = this.notify;
-        for (int i = 0; i < ((global::System.Array)(object)array).Length; i++)
+        for (int i = 0; i < this.notify.Length; i++)
         {
-            GameObject val = array[i];
-            if ((bool)(UnityEngine.Object)val)
+            GameObject go = this.notify[i];
+            if (go)
             {
-                val.SendMessage(this.msg);
+                go.SendMessage(this.msg);
             }
         }
     }

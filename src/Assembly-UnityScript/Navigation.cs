@@ -1,6 +1,4 @@
 using System;
-using Boo.Lang;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityScript.Lang;
 using Array = UnityScript.Lang.Array;
@@ -75,39 +73,38 @@ public class Navigation : MonoBehaviour
 
     public virtual void Awake()
     {
-        this.agent = ((Component)this).GetComponent<NavMeshAgent>();
+        this.agent = this.GetComponent<NavMeshAgent>();
         this.OnDisable();
     }
 
     public virtual void OnDisable()
     {
-        ((Behaviour)this.agent).enabled = (this.isTraveling = false);
+        this.agent.enabled = (this.isTraveling = false);
     }
 
     public virtual void Update()
     {
-        Navigation navigation = this;
         if (this.debug)
         {
             this.RandomDestination();
             this.debug = false;
         }
-        navigation.isTraveling = ((Behaviour)this.agent).enabled && (this.agent.hasPath || this.agent.pathPending || this.agent.isPathStale) && this.agent.remainingDistance > 0f;
+        this.isTraveling = this.agent.enabled && (this.agent.hasPath || this.agent.pathPending || this.agent.isPathStale) && this.agent.remainingDistance > 0f;
         this.agent.updateRotation = this.isTraveling;
         if (this.destinationList.length <= 0)
         {
             return;
         }
         Target target = this.destinationList[0] as Target;
-        if (!this.agent.updateRotation && target.heading.sqrMagnitude != float.PositiveInfinity && ((Component)this).transform.rotation != target.lookRotation)
+        if (!this.agent.updateRotation && target.heading.sqrMagnitude != float.PositiveInfinity && this.transform.rotation != target.lookRotation)
         {
-            ((Component)this).transform.rotation = HelperMath.Slerp(((Component)this).transform.rotation, target.lookRotation, global::UnityEngine.Time.deltaTime * 3f);
+            this.transform.rotation = HelperMath.Slerp(this.transform.rotation, target.lookRotation, Time.deltaTime * 3f);
         }
-        if (((Behaviour)this.agent).enabled)
+        if (this.agent.enabled)
         {
-            if (!(Vector3.Distance(((Component)this).transform.position, this.agent.destination) > this.destinationBias))
+            if (!(Vector3.Distance(this.transform.position, this.agent.destination) > this.destinationBias))
             {
-                if (target.heading.sqrMagnitude != float.PositiveInfinity && ((Component)this).transform.rotation != target.lookRotation)
+                if (target.heading.sqrMagnitude != float.PositiveInfinity && this.transform.rotation != target.lookRotation)
                 {
                     return;
                 }
@@ -115,7 +112,7 @@ public class Navigation : MonoBehaviour
                 if (this.destinationList.length <= 0)
                 {
                     this.destinations = null;
-                    ((Behaviour)this.agent).enabled = false;
+                    this.agent.enabled = false;
                 }
                 else
                 {
@@ -131,21 +128,21 @@ public class Navigation : MonoBehaviour
 
     private void StuckGuard()
     {
-        float num = Mathf.Abs(this.lastDistance - this.agent.remainingDistance);
+        float moved = Mathf.Abs(this.lastDistance - this.agent.remainingDistance);
         this.lastDistance = this.agent.remainingDistance;
-        if (!this.isTraveling || (!(num < 0.1f) && num != float.PositiveInfinity))
+        if (!this.isTraveling || (!(moved < 0.1f) && moved != float.PositiveInfinity))
         {
             this.stuckTimestamp = -1f;
             return;
         }
-        if (this.stuckTimestamp == -1f && !(num > 0.001f))
+        if (this.stuckTimestamp == -1f && !(moved > 0.001f))
         {
-            this.stuckTimestamp = global::UnityEngine.Time.time + this.stuckAfterSeconds;
+            this.stuckTimestamp = Time.time + this.stuckAfterSeconds;
         }
-        if (!(this.stuckTimestamp < 0f) && !(global::UnityEngine.Time.time < this.stuckTimestamp))
+        if (!(this.stuckTimestamp < 0f) && !(Time.time < this.stuckTimestamp))
         {
-            Debug.LogWarning((object)RuntimeServices.op_Addition(((GameObject)this.gameObject).name, " -> Navigation appears stuck! Moving at random."));
-            this.stuckTimestamp = global::UnityEngine.Time.time + this.stuckAfterSeconds;
+            Debug.LogWarning(this.gameObject.name + " -> Navigation appears stuck! Moving at random.");
+            this.stuckTimestamp = Time.time + this.stuckAfterSeconds;
             this.RandomDestination(this.rndRadius, this.maxLookupDelta);
         }
     }
@@ -156,13 +153,13 @@ public class Navigation : MonoBehaviour
         {
             return Navigation.infinity;
         }
-        NavMeshHit val = default(NavMeshHit);
-        bool flag = NavMesh.SamplePosition(worldPos, out val, Mathf.Abs(maxLookupDelta), this.agent.walkableMask);
-        if (val.position.sqrMagnitude == float.PositiveInfinity)
+        NavMeshHit hit = default(NavMeshHit);
+        NavMesh.SamplePosition(worldPos, out hit, Mathf.Abs(maxLookupDelta), this.agent.walkableMask);
+        if (hit.position.sqrMagnitude == float.PositiveInfinity)
         {
-            Debug.LogWarning((object)RuntimeServices.op_Addition(((GameObject)this.gameObject).name, " -> Navigation: LookupDestination() is invalid!"));
+            Debug.LogWarning(this.gameObject.name + " -> Navigation: LookupDestination() is invalid!");
         }
-        return val.position;
+        return hit.position;
     }
 
     public virtual Vector3 Destination(Vector3 worldPos)
@@ -182,49 +179,44 @@ public class Navigation : MonoBehaviour
 
     public virtual Vector3 Destination(Array list)
     {
-        Navigation navigation = this;
         if (list != null && list.length > 0)
         {
-            Array array = new Array();
-            global::System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(list);
-            while (enumerator.MoveNext())
+            Array targets = new Array();
+            foreach (object current in list)
             {
-                object current = enumerator.Current;
                 Target target = current as Target;
-                global::UnityScript.Lang.UnityRuntimeServices.Update(enumerator, current);
                 if (target != null && target.position.sqrMagnitude != float.PositiveInfinity)
                 {
-                    array.Add(target);
+                    targets.Add(target);
                 }
             }
-            return navigation.StartTraveling(array);
+            return this.StartTraveling(targets);
         }
         return Navigation.infinity;
     }
 
     private Vector3 Destination(Vector3 worldPos, Vector3 headingWorldPos, float delta)
     {
-        Navigation navigation = this;
         Target target = ConstructTarget(worldPos, headingWorldPos, delta);
-        return (target == null || !(target.position.sqrMagnitude != float.PositiveInfinity)) ? Navigation.infinity : navigation.StartTraveling(new Array(target));
+        return (target == null || !(target.position.sqrMagnitude != float.PositiveInfinity)) ? Navigation.infinity : this.StartTraveling(new Array(target));
     }
 
     public virtual void AbortTraveling()
     {
-        if (!((Behaviour)this.agent).enabled || this.destinationList.length <= 0)
+        if (!this.agent.enabled || this.destinationList.length <= 0)
         {
             return;
         }
         Target target = this.destinationList[this.destinationList.length - 1] as Target;
         if (!(target.position.sqrMagnitude == float.PositiveInfinity))
         {
-            ((Component)this).transform.position = (this.agent.destination = target.position);
+            this.transform.position = (this.agent.destination = target.position);
             this.agent.Stop();
             this.agent.ResetPath();
-            ((Behaviour)this.agent).enabled = false;
+            this.agent.enabled = false;
             if (target.heading.sqrMagnitude != float.PositiveInfinity)
             {
-                ((Component)this).transform.rotation = target.lookRotation;
+                this.transform.rotation = target.lookRotation;
             }
             this.destinationList = new Array();
         }
@@ -243,7 +235,7 @@ public class Navigation : MonoBehaviour
         }
         this.destinationList = list;
         this.destinations = list.ToBuiltin(typeof(Target)) as Target[];
-        ((Behaviour)this.agent).enabled = true;
+        this.agent.enabled = true;
         this.agent.destination = target.position;
         return target.position;
     }
@@ -272,14 +264,14 @@ public class Navigation : MonoBehaviour
     {
         if (worldPos.sqrMagnitude != float.PositiveInfinity)
         {
-            Vector3 vector = this.LookupDestination(worldPos, delta);
-            if (vector.sqrMagnitude != float.PositiveInfinity)
+            Vector3 position = this.LookupDestination(worldPos, delta);
+            if (position.sqrMagnitude != float.PositiveInfinity)
             {
                 Target target = new Target();
-                target.position = vector;
+                target.position = position;
                 if (headingWorldPos.sqrMagnitude != float.PositiveInfinity)
                 {
-                    target.heading = headingWorldPos - vector;
+                    target.heading = headingWorldPos - position;
                     target.heading.y = 0f;
                     target.heading.Normalize();
                     target.lookRotation = Quaternion.LookRotation(target.heading);
@@ -297,14 +289,13 @@ public class Navigation : MonoBehaviour
 
     public virtual Vector3 RandomDestination(float radius, float delta)
     {
-        Navigation navigation = this;
-        Vector2 val = UnityEngine.Random.insideUnitCircle * radius;
-        return navigation.Destination(((Component)this).transform.position + new Vector3(val.x, (float)0, val.y), Vector3.zero, delta);
+        Vector2 offset = UnityEngine.Random.insideUnitCircle * radius;
+        return this.Destination(this.transform.position + new Vector3(offset.x, 0, offset.y), Vector3.zero, delta);
     }
 
     public virtual void OnDrawGizmosSelected()
     {
-        if (!((Behaviour)this).enabled || !this.agent || !((Behaviour)this.agent).enabled || !(this.agent.destination.sqrMagnitude != float.PositiveInfinity) || this.destinationList.length <= 0)
+        if (!this.enabled || !this.agent || !this.agent.enabled || !(this.agent.destination.sqrMagnitude != float.PositiveInfinity) || this.destinationList.length <= 0)
         {
             return;
         }

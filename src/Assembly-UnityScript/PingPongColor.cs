@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang;
 using UnityEngine;
 using UnityScript.Lang;
 [Serializable]
@@ -37,8 +36,7 @@ public class PingPongColor : MonoBehaviour
 
     public virtual void Awake()
     {
-        PingPongColor pingPongColor = this;
-        pingPongColor.SampleColor(this.at = (float)((!this.play) ? 0 : 1));
+        this.SampleColor(this.at = (!this.play) ? 0 : 1);
     }
 
     public virtual void Click()
@@ -48,16 +46,15 @@ public class PingPongColor : MonoBehaviour
 
     public virtual void Update()
     {
-        PingPongColor pingPongColor = this;
-        if (this.limitedTime && !(this.toggleBackAt < 0f) && !(global::UnityEngine.Time.time < this.toggleBackAt))
+        if (this.limitedTime && !(this.toggleBackAt < 0f) && !(Time.time < this.toggleBackAt))
         {
             this.play = !this.play;
             this.toggleBackAt = -1f;
         }
         this.playForSeconds = Mathf.Clamp(this.playForSeconds, 0.001f, this.playForSeconds);
-        this.at += global::UnityEngine.Time.deltaTime / this.playForSeconds * (float)(this.play ? 1 : (-1));
+        this.at += Time.deltaTime / this.playForSeconds * (this.play ? 1 : (-1));
         this.at = Mathf.Clamp01(this.at);
-        pingPongColor.SampleColor(this.at);
+        this.SampleColor(this.at);
     }
 
     private void SampleColor(float atValue)
@@ -66,14 +63,13 @@ public class PingPongColor : MonoBehaviour
         {
             if (this.limitedTime && atValue == 1f)
             {
-                this.toggleBackAt = global::UnityEngine.Time.time + this.toggleBackAfterSeconds;
+                this.toggleBackAt = Time.time + this.toggleBackAfterSeconds;
             }
-            Renderer[] array = this.onObjects;
-            foreach (Renderer val in array)
+            foreach (Renderer onObject in this.onObjects)
             {
-                if ((bool)((UnityEngine.Object)val) && (bool)((UnityEngine.Object)val.material))
+                if (onObject && onObject.material)
                 {
-                    val.material.color = HelperMath.Lerp(this.a, this.b, atValue);
+                    onObject.material.color = HelperMath.Lerp(this.a, this.b, atValue);
                 }
             }
             this.lastPosition = atValue;

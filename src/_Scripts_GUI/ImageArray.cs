@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System;
-using Boo.Lang.Runtime;
 using UnityScript.Lang;
 
 [System.Serializable]
@@ -55,7 +54,7 @@ public class ImageArray {
 	}
 	
 	public virtual bool HasImages () {
-		return (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(this.images, null)) ? false : ((this.images.Length) > 0);
+		return this.images != null && this.images.Length > 0;
 	}
 	
 	public virtual Vector2 Draw () {
@@ -80,7 +79,7 @@ public class ImageArray {
 	
 	public virtual Vector2 Draw (Vector4 at, Texture2D[] imageList, GUIStyle withStyle) {
 		this.clicked = -1;
-		if ((((imageList == null || imageList.Length <= 0) ? true : false)))
+		if (imageList == null || imageList.Length <= 0)
 		{
 			return Vector2.zero;
 		}
@@ -113,7 +112,7 @@ public class ImageArray {
 		{
 			if (imageList[i] != null)
 			{
-				if (((this.clickable && GUI.Button(r, (Texture) imageList[i], withStyle))) ? true : false)
+				if (this.clickable && GUI.Button(r, imageList[i], withStyle))
 				{
 					this.clicked = i;
 				}
@@ -138,11 +137,11 @@ public class ImageArray {
 	}
 
 	public ImageArray (string resourcePath) {
-		if ((resourcePath.Length <= 0))
+		if (resourcePath.Length <= 0)
 		{
 			return;
 		}
-		UnityScript.Lang.Array textures = (UnityScript.Lang.Array) UnityEngine.Resources.LoadAll(resourcePath, typeof(Texture2D));
+		UnityScript.Lang.Array textures = UnityEngine.Resources.LoadAll(resourcePath, typeof(Texture2D));
 		this.images = textures.ToBuiltin(typeof(Texture2D)) as Texture2D[];
 	}
 	
@@ -151,7 +150,7 @@ public class ImageArray {
 	}
 	
 	public static ImageArray[] LoadList (string[] list) {
-		if (((list == null || list.Length <= 0) ? true : false))
+		if (list == null || list.Length <= 0)
 		{
 			return null;
 		}

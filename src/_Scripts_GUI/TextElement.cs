@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Boo.Lang.Runtime;
 using UnityScript.Lang;
 
 [System.Serializable]
@@ -37,7 +36,7 @@ public class TextElement {
 	}
 
 	public virtual string GetText () {
-		return (this.maxChars > 0 && this.text.Length > this.maxChars) ? RuntimeServices.op_Addition(this.text.Substring(0, this.maxChars), " ...") : this.text;
+		return (this.maxChars > 0 && this.text.Length > this.maxChars) ? this.text.Substring(0, this.maxChars) + " ..." : this.text;
 	}
 	
 	public virtual Vector2 Draw () {

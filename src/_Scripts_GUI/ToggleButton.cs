@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Boo.Lang.Runtime;
 using UnityScript.Lang;
 
 [System.Serializable]
@@ -27,7 +26,7 @@ public class ToggleButton {
 			bool isClicked = GUI.Button(place, image, GUISnips.style);
 			if (isClicked)
 			{
-				toggle = ((!(this.toggle)) ? true : false);
+				toggle = !this.toggle;
 			}
 			return isClicked;
 		}

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Boo.Lang.Runtime;
 using UnityScript.Lang;
 
 [System.Serializable]
@@ -10,9 +9,9 @@ public class AudioClick : MonoBehaviour {
 	public AudioClickType playOn = AudioClickType.Click;
 
 	public virtual void Awake () {
-		if (((src == null || src.Length <= 0) ? true : false))
+		if (src == null || src.Length <= 0)
 		{
-			Debug.LogError(RuntimeServices.op_Addition(((gameObject) as UnityEngine.Object).name, " -> AudioClick: no audio sources!"));
+			Debug.LogError(gameObject.name + " -> AudioClick: no audio sources!");
 			UnityEngine.Object.Destroy(this);
 		}
 	}
@@ -34,11 +33,11 @@ public class AudioClick : MonoBehaviour {
 	public virtual void Play () {
 		if (this.src != null)
 		{
-			foreach (AudioSource ua in this.src)
+			foreach (AudioSource source in this.src)
 			{
-				if (ua != null && ua.clip != null)
+				if (source != null && source.clip != null)
 				{
-					ua.PlayOneShot(ua.clip);
+					source.PlayOneShot(source.clip);
 				}
 			}
 		}

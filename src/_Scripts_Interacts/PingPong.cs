@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Boo.Lang.Runtime;
 using UnityScript.Lang;
 
 [System.Serializable]
@@ -33,10 +32,10 @@ public class PingPong : MonoBehaviour {
 	public virtual void Update () {
 		if (limitedTime && !(this.toggleBackAt < 0) && !(Time.time < this.toggleBackAt))
 		{
-			play = ((!(play)) ? true : false);
+			play = !play;
 			this.toggleBackAt = -1;
 		}
-		playForSeconds = Mathf.Clamp(playForSeconds, 0.001f, System.Convert.ToSingle(playForSeconds));
+		playForSeconds = Mathf.Clamp(playForSeconds, 0.001f, playForSeconds);
 		at += Time.deltaTime / this.playForSeconds * ((!(play)) ? -1 : 1);
 		at = Mathf.Clamp01(at);
 		this.SampleAnimations(at, true);

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Boo.Lang.Runtime;
 using UnityScript.Lang;
 
 [System.Serializable]
@@ -21,11 +20,11 @@ public class TargetSampler : MonoBehaviour {
 	private float lastPosition = -1;
 
 	public virtual void Awake () {
-		if (((onObjects != null && onObjects.Length > 0) ? false : true))
+		if (!(onObjects != null && onObjects.Length > 0))
 		{
 			HelperGameObject.InitError(this, "No Animations given.");
 		}
-		else if (((targets != null && targets.Length > 0) ? false : true))
+		else if (!(targets != null && targets.Length > 0))
 		{
 			HelperGameObject.InitError(this, "No targets given.");
 		}
@@ -46,7 +45,7 @@ public class TargetSampler : MonoBehaviour {
 	}
 	
 	public virtual void Set (int to) {
-		if (((targets).Length <= 0))
+		if ((targets).Length <= 0)
 		{
 			return;
 		}
@@ -63,7 +62,7 @@ public class TargetSampler : MonoBehaviour {
 	}
 	
 	public virtual void Update () {
-		if (((floatMode) ? true : false))
+		if (floatMode)
 		{
 			at = Mathf.Clamp01(this.at);
 			this.SampleAnimations(this.at);

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Boo.Lang.Runtime;
 using UnityScript.Lang;
 
 [System.Serializable]
@@ -14,15 +13,15 @@ public class GetCameraPicture : MonoBehaviour {
 				WebCamDevice[] devices = WebCamTexture.devices;
 				foreach (WebCamDevice ua in devices)
 				{
-					MonoBehaviour.print(RuntimeServices.op_Addition("Found camera: ", ua.name));
+					MonoBehaviour.print("Found camera: " + ua.name);
 				}
 				WebCamTexture webCamTexture = new WebCamTexture(devices[useDevice].name, System.Convert.ToInt32(resolution.x), System.Convert.ToInt32(resolution.y), System.Convert.ToInt32(resolution.z));
-				((this) as Component).renderer.material.mainTexture = webCamTexture;
+				this.renderer.material.mainTexture = webCamTexture;
 				webCamTexture.Play();
 			}
 			catch (System.Exception err)
 			{
-				Debug.LogError(((gameObject) as UnityEngine.Object).name + " -> GetCameraPicture ERROR: " + err);
+				Debug.LogError(gameObject.name + " -> GetCameraPicture ERROR: " + err);
 			}
 		}
 }

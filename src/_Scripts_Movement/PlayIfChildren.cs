@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Boo.Lang.Runtime;
 using UnityScript.Lang;
 
 [System.Serializable]
@@ -13,9 +12,9 @@ public class PlayIfChildren : MonoBehaviour {
 		private float at;
 
 		public virtual void Awake () {
-			if (((watchThese == null || watchThese.Length <= 0) ? true : false))
+			if (watchThese == null || watchThese.Length <= 0)
 			{
-				Debug.LogError(RuntimeServices.op_Addition(((gameObject) as UnityEngine.Object).name, "->PlayIfChildren Awake: no transform to watch given."));
+				Debug.LogError(gameObject.name + "->PlayIfChildren Awake: no transform to watch given.");
 				UnityEngine.Object.Destroy(this);
 			}
 			else
@@ -34,10 +33,10 @@ public class PlayIfChildren : MonoBehaviour {
 			int num = 0;
 			foreach (Transform ua in watchThese)
 			{
-				Transform[] children = ((ua) as Component).GetComponentsInChildren<Transform>();
+				Transform[] children = ua.GetComponentsInChildren<Transform>();
 				foreach (Transform tr in children)
 				{
-					if (tr != ua && (tr.parent==ua) && ((tr) as Component).tag.Length > 0 && ((tr) as Component).tag.ToLower() == searchTag)
+					if (tr != ua && (tr.parent==ua) && tr.tag.Length > 0 && tr.tag.ToLower() == searchTag)
 					{
 						num++;
 						if (num >= minChildren)
@@ -59,7 +58,7 @@ public class PlayIfChildren : MonoBehaviour {
 		}
 	
 		public virtual void SetVolume (float to) {
-			((this) as Component).audio.volume = to;
-			((this) as Component).audio.mute = !(((this) as Component).audio.volume > 0);
+			this.audio.volume = to;
+			this.audio.mute = !(this.audio.volume > 0);
 		}
 }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Boo.Lang.Runtime;
 using UnityScript.Lang;
 
 [System.Serializable]
@@ -20,15 +19,15 @@ public class BlendScreen : MonoBehaviour {
 	}
 	
 	public virtual void Work () {
-		((this) as Behaviour).enabled = true;
+		this.enabled = true;
 		this.timestamp = Time.time;
 		this.at = 0;
 	}
 	
 	public virtual void OnGUI () {
-		if (((this.timestamp < 0) ? true : false))
+		if (this.timestamp < 0)
 		{
-		  ((this) as Behaviour).enabled = false;
+		  this.enabled = false;
 		  return;
 		}
 		this.at = HelperMath.LerpInTime01(this.timestamp, this.playForSeconds);
@@ -38,7 +37,7 @@ public class BlendScreen : MonoBehaviour {
 	  	col.a = alpha;
 	  	GUI.color = col;
 	  	ScreenHelper.DrawBG(this.blendColor);
-	  	if ((this.at >= 1))
+	  	if (this.at >= 1)
 	  	{
 	    	this.timestamp = -1;
 	  	}

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Boo.Lang.Runtime;
 using UnityScript.Lang;
 
 [System.Serializable]
@@ -37,7 +36,7 @@ public class LoadingScreen : MonoBehaviour {
 	public virtual void OnEnable () {
 		this.startAt = ((asyncLoad == null) ? Time.time + this.beforeLoadDelayInSeconds : 0);
 		this.alpha = ((asyncLoad == null) ? 0 : 1);
-	  	this.factor = 1/Mathf.Clamp(fadeForSeconds, 0.001f, System.Convert.ToSingle(fadeForSeconds));
+	  	this.factor = 1/Mathf.Clamp(fadeForSeconds, 0.001f, fadeForSeconds);
 	}
 	
 	public virtual void LoadScene () {
@@ -46,9 +45,9 @@ public class LoadingScreen : MonoBehaviour {
 	  	{
 	    	which = Application.loadedLevel+1;
 	  	}
-	  	if ((which < 0 || which >= Application.levelCount))
+	  	if (which < 0 || which >= Application.levelCount)
 	  	{
-	    	Debug.LogError(RuntimeServices.op_Addition(((gameObject) as UnityEngine.Object).name, " -> LoadingScreen() ERROR! Reason: targetScene index not valid!"));
+	    	Debug.LogError(gameObject.name + " -> LoadingScreen() ERROR! Reason: targetScene index not valid!");
 	    	return;
 	  	}
 	  	this.tag = "Untagged";
@@ -56,26 +55,26 @@ public class LoadingScreen : MonoBehaviour {
 	}
 	
 	public virtual void Work () {
-		((this) as Behaviour).enabled = true;
+		this.enabled = true;
 	}
 	
 	public static void Go () {
 		try
 		{
 			GameObject[] gameObjectWithTag = GameObject.FindGameObjectsWithTag("LoadingScreen");
-			foreach (GameObject ua in gameObjectWithTag)
+			foreach (GameObject go in gameObjectWithTag)
 			{
-				LoadingScreen lowScreen = ua.GetComponent<LoadingScreen>();
-				if (lowScreen == null)
+				LoadingScreen loadingScreen = go.GetComponent<LoadingScreen>();
+				if (loadingScreen == null)
 				{
 					continue;
 				}
-				if (((lowScreen as Behaviour).enabled) ? true : false)
+				if (loadingScreen.enabled)
 				{
 					continue;
 				}
-				MonoBehaviour.print(RuntimeServices.op_Addition("Found LoadingScreen: ", ((lowScreen) as UnityEngine.Object).name));
-				(lowScreen as Behaviour).enabled = true;
+				MonoBehaviour.print("Found LoadingScreen: " + loadingScreen.name);
+				loadingScreen.enabled = true;
 				return;
 			}
 		}
@@ -86,26 +85,26 @@ public class LoadingScreen : MonoBehaviour {
 	}
 
 	public virtual void Update () {
-		if (((Time.time < this.startAt) ? true : false))
+		if (Time.time < this.startAt)
 		{
 			return;
 		}
-		if (((asyncLoad != null) ? true : false) && ((asyncLoad.isDone) ? true : false) && this.holdScreenUntil == -1)
+		if (asyncLoad != null && asyncLoad.isDone && this.holdScreenUntil == -1)
 		{
 			this.holdScreenUntil = Time.time + this.afterLoadDelayInSeconds;
 		}
-		bool allowLoading = (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(this.asyncLoad, null)) ? false : ((this.asyncLoad.isDone) ? ((Time.time>=this.holdScreenUntil)?true:false) : false);
+		bool allowLoading = this.asyncLoad != null && this.asyncLoad.isDone && Time.time >= this.holdScreenUntil;
 		this.alpha += Time.deltaTime * this.factor * ((allowLoading) ? -1 : 1);
 		this.alpha = Mathf.Clamp01(this.alpha);
-		if (((this.alpha <= 0) ? true : false))
+		if (this.alpha <= 0)
 		{
-			((this) as Behaviour).enabled = false;
-			if (((asyncLoad != null) ? true : false))
+			this.enabled = false;
+			if (asyncLoad != null)
 			{
 				UnityEngine.Object.Destroy(this.gameObject);
 			}
 		}
-		else if (((this.alpha >= 1) && (asyncLoad == null)))
+		else if ((this.alpha >= 1) && (asyncLoad == null))
 		{
 			this.LoadScene();
 		}
@@ -113,11 +112,10 @@ public class LoadingScreen : MonoBehaviour {
 	
 	public virtual void OnGUI () {
 		GUI.depth = zDepth;
-	  	float alpha = this.alpha;
 	  	Color col = GUI.color;
-	  	col.a = alpha;
+	  	col.a = this.alpha;
 	  	GUI.color = col;
 	  	ScreenHelper.DrawBG(bgColor, isLoading, new Vector2(0.5f,0.5f), forScreen);
-		ScreenHelper.DrawStatusBar(barInner, barOuter, new Rect(0.50f,0.9f,0.3f,0.01f), ((!(Boo.Lang.Runtime.RuntimeServices.EqualityOperator(this.asyncLoad, null))) ? this.asyncLoad.progress : 0));
+		ScreenHelper.DrawStatusBar(barInner, barOuter, new Rect(0.50f,0.9f,0.3f,0.01f), (this.asyncLoad != null) ? this.asyncLoad.progress : 0);
 	}
 }

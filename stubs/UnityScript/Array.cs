@@ -1,5 +1,4 @@
-// Stand-in for the UnityScript runtime (UnityScript.Lang): its dynamic Array, parseInt and the
-// foreach helpers that decompiled UnityScript calls.
+// Stand-in for the UnityScript runtime (UnityScript.Lang): its dynamic Array and parseInt.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -49,11 +48,5 @@ namespace UnityScript.Lang
 	{
 		public static int parseInt(string value) => int.TryParse(value?.Trim(), out int i) ? i : (int)(parseFloat(value));
 		public static float parseFloat(string value) => float.TryParse(value?.Trim(), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float f) ? f : 0;
-	}
-
-	public static class UnityRuntimeServices
-	{
-		public static IEnumerator GetEnumerator(object obj) => obj is IEnumerable e ? e.GetEnumerator() : new object[] { obj }.GetEnumerator();
-		public static void Update(IEnumerator e, object newValue) { }
 	}
 }

@@ -25,7 +25,7 @@ public class DoorClearing : MonoBehaviour {
 	public void OnTriggerStay ( Collider other ) {
 		inside += 1;
 		
-		doorsAreClear = inside >= 2 && addSpeed.atSpeed <= 0.05f ? true : false;
+		doorsAreClear = inside >= 2 && addSpeed.atSpeed <= 0.05f;
 		clickGeoLock.isLocked = !doorsAreClear;
 	}
 	

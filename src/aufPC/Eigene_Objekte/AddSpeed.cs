@@ -154,7 +154,7 @@ public class AddSpeed : MonoBehaviour {
 		motorIdle.volume = Mathf.Clamp01(motorIdle.volume);
 		motorIdle.mute = ! (motorIdle.volume > 0);
 		brakeAudio.volume = atSpeed;
-		brakeAudio.mute = (atSpeed > tenPercent) ? false : true;
+		brakeAudio.mute = !(atSpeed > tenPercent);
 		
 		var add = atSpeed * maxSpeed * ((reverse) ? -1 : 1) * ( (lockInput) ? 0 : 1 );
 		follow.position += add;

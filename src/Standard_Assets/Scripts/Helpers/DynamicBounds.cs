@@ -53,7 +53,7 @@ public class DynamicBounds : MonoBehaviour
 					distance = 0;
 			}
 			
-			var isInRange = (distance > bounds.extents.magnitude*visibilityDistanceFactor) ? false : true;
+			var isInRange = !(distance > bounds.extents.magnitude*visibilityDistanceFactor);
 			
 			if (lastIsInRange != isInRange)
 			{

@@ -57,7 +57,7 @@ public class Loop : MonoBehaviour
 		{
 			at = 0f;
 		}
-		if ((!play && !(at > 0f)))
+		if (!play && !(at > 0f))
 		{
 			enabled = false;
 		}

@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [System.Serializable]
@@ -17,9 +16,9 @@ public class NavCrossFade : MonoBehaviour
 	public virtual void Awake()
 	{
 		navigation = GetComponent<Navigation>();
-		if (((sets == null || sets.Length <= 0) || (onObject == null || onObject.Length <= 0)))
+		if ((sets == null || sets.Length <= 0) || (onObject == null || onObject.Length <= 0))
 		{
-			Debug.LogError(((RuntimeServices.op_Addition(((UnityEngine.Object)gameObject).name, " -> NavCrossFade ERROR: no AnimationSets or Animations given!"))));
+			Debug.LogError(gameObject.name + " -> NavCrossFade ERROR: no AnimationSets or Animations given!");
 			UnityEngine.Object.Destroy(this);
 		}
 		else
@@ -56,7 +55,7 @@ public class NavCrossFade : MonoBehaviour
 		int length = onObject.Length;
 		while (index < length)
 		{
-			if ((onObject[index] && onObject[index].gameObject.active && onObject[index].enabled && onObject[index][which] && onObject[index][which].enabled))
+			if (onObject[index] && onObject[index].gameObject.active && onObject[index].enabled && onObject[index][which] && onObject[index][which].enabled)
 			{
 				return true;
 			}
@@ -73,18 +72,18 @@ public class NavCrossFade : MonoBehaviour
 
 	public virtual void PlaySet(int which)
 	{
-		if (((which < 0 || sets == null) || which >= sets.Length))
+		if ((which < 0 || sets == null) || which >= sets.Length)
 		{
-			Debug.LogWarning(((RuntimeServices.op_Addition(((UnityEngine.Object)gameObject).name, " -> NavCrossFade PlaySet: invalid index."))));
+			Debug.LogWarning(gameObject.name + " -> NavCrossFade PlaySet: invalid index.");
 		}
 		else
 		{
 			string to = string.Empty;
 			AnimationSet set = sets[current];
-			if ((lastSet != which))
+			if (lastSet != which)
 			{
 				set = sets[lastSet];
-				if (((set.transition.Length > which) && set.transition[which].Length > 0))
+				if ((set.transition.Length > which) && set.transition[which].Length > 0)
 				{
 					oneshot = to = set.transition[which];
 				}
@@ -96,7 +95,7 @@ public class NavCrossFade : MonoBehaviour
 				if (!IsPlaying(oneshot))
 				{
 					oneshot = string.Empty;
-					if (((UnityEngine.Random.value <= set.chance) && set.oneshot.Length > 0))
+					if ((UnityEngine.Random.value <= set.chance) && set.oneshot.Length > 0)
 					{
 						to = set.oneshot[UnityEngine.Random.Range(0, set.oneshot.Length)];
 						oneshot = to;
@@ -125,7 +124,7 @@ public class NavCrossFade : MonoBehaviour
 			int length = onObject.Length;
 			while (index < length)
 			{
-				if ((onObject[index] && onObject[index].gameObject.active && onObject[index].enabled && onObject[index][to]))
+				if (onObject[index] && onObject[index].gameObject.active && onObject[index].enabled && onObject[index][to])
 				{
 					AnimationState state = onObject[index][to];
 					state.wrapMode = ((oneshot.Length <= 0) ? WrapMode.Loop : WrapMode.Once);
@@ -146,7 +145,7 @@ public class NavCrossFade : MonoBehaviour
 
 	private void AdjustVolume(AudioSource of, float by)
 	{
-		if ((!(of) || !(of.clip)))
+		if (!(of) || !(of.clip))
 		{
 			return;
 		}

@@ -1,4 +1,3 @@
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityScript.Lang;
 
@@ -44,7 +43,7 @@ public class NavPlayer : MonoBehaviour
 
 	public virtual void OnEnable()
 	{
-		if ((currentlyPlaying))
+		if (currentlyPlaying)
 		{
 			animation.Play(currentlyPlaying.name, PlayMode.StopAll);
 		}
@@ -57,25 +56,25 @@ public class NavPlayer : MonoBehaviour
 
 	public virtual void PlayMap(int index)
 	{
-		if (((index < 0 || maps == null) || index >= maps.Length))
+		if ((index < 0 || maps == null) || index >= maps.Length)
 		{
-			Debug.LogWarning((RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(((UnityEngine.Object)gameObject).name, " -> ["), Time.time), "] NavPlayer PlayMap: invalid index.")));
+			Debug.LogWarning(gameObject.name + " -> [" + Time.time + "] NavPlayer PlayMap: invalid index.");
 		}
 		else
 		{
-			ExecuteMap(maps[index], RuntimeServices.op_Addition("PlayMap: ", index));
+			ExecuteMap(maps[index], "PlayMap: " + index);
 		}
 	}
 
 	public virtual void ExecuteMap(NavPlayerMap which, string title)
 	{
-		if ((which == null || !(which.IsValid())))
+		if (which == null || !(which.IsValid()))
 		{
-			Debug.LogWarning((RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(((UnityEngine.Object)gameObject).name, " -> ["), Time.time), "] NavPlayer ExecuteMap(): "), title), " -> Invalid Map!")));
+			Debug.LogWarning(gameObject.name + " -> [" + Time.time + "] NavPlayer ExecuteMap(): " + title + " -> Invalid Map!");
 		}
 		else
 		{
-			print(RuntimeServices.op_Addition(RuntimeServices.op_Addition(((UnityEngine.Object)gameObject).name, " -> NavPlayer ExecuteMap(): "), title));
+			print(gameObject.name + " -> NavPlayer ExecuteMap(): " + title);
 			following = null;
 			lastTarget = navigation.Destination(which.GetTarget(navigation));
 			lastAction = title;
@@ -89,21 +88,21 @@ public class NavPlayer : MonoBehaviour
 
 	public virtual void GotoArea(int index)
 	{
-		if (((index < 0 || areas == null || index >= areas.Length || areas[index] == null) || !(areas[index].area)))
+		if ((index < 0 || areas == null || index >= areas.Length || areas[index] == null) || !(areas[index].area))
 		{
-			Debug.LogWarning((RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(((UnityEngine.Object)gameObject).name, " -> ["), Time.time), "] NavPlayer GotoArea: invalid index.")));
+			Debug.LogWarning(gameObject.name + " -> [" + Time.time + "] NavPlayer GotoArea: invalid index.");
 		}
 		else
 		{
-			ExecuteArea(areas[index], RuntimeServices.op_Addition("GotoArea: ", index));
+			ExecuteArea(areas[index], "GotoArea: " + index);
 		}
 	}
 
 	public virtual void ExecuteArea(NavPlayerArea which, string title)
 	{
-		if ((which == null || which == null))
+		if (which == null || which == null)
 		{
-			Debug.LogWarning((RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(((UnityEngine.Object)gameObject).name, " -> ["), Time.time), "] NavPlayer ExecuteArea(): "), title), " -> Invalid Area!")));
+			Debug.LogWarning(gameObject.name + " -> [" + Time.time + "] NavPlayer ExecuteArea(): " + title + " -> Invalid Area!");
 		}
 		else
 		{
@@ -128,7 +127,7 @@ public class NavPlayer : MonoBehaviour
 			int length = addAreasFrom.Length;
 			while (index < length)
 			{
-				if ((addAreasFrom[index]))
+				if (addAreasFrom[index])
 				{
 					Area[] componentsInChildren = addAreasFrom[index].GetComponentsInChildren<Area>();
 					if (componentsInChildren != null)
@@ -141,7 +140,7 @@ public class NavPlayer : MonoBehaviour
 							NavPlayerArea navPlayerArea = new NavPlayerArea();
 							navPlayerArea.area = areaArray[index2];
 							navPlayerArea.type = NavPlayerAreaType.Dynamic;
-							navPlayerArea.heading = ((Component)areaArray[index2]).transform.Find("Heading");
+							navPlayerArea.heading = areaArray[index2].transform.Find("Heading");
 							if (!navPlayerArea.IsInList(areas))
 							{
 								array.Add(navPlayerArea);
@@ -153,7 +152,7 @@ public class NavPlayer : MonoBehaviour
 				index++;
 			}
 		}
-		areas = ((object)array.ToBuiltin(typeof(NavPlayerArea))) as NavPlayerArea[];
+		areas = array.ToBuiltin(typeof(NavPlayerArea)) as NavPlayerArea[];
 	}
 
 	public virtual void AddLocations()
@@ -174,7 +173,7 @@ public class NavPlayer : MonoBehaviour
 				index++;
 			}
 		}
-		maps = ((object)array.ToBuiltin(typeof(NavPlayerMap))) as NavPlayerMap[];
+		maps = array.ToBuiltin(typeof(NavPlayerMap)) as NavPlayerMap[];
 	}
 
 	public virtual NavPlayerArea GetDynamicArea()
@@ -196,15 +195,15 @@ public class NavPlayer : MonoBehaviour
 	public virtual void GotoDynamicArea()
 	{
 		NavPlayerArea dynamicArea = GetDynamicArea();
-		if ((dynamicArea == null))
+		if (dynamicArea == null)
 		{
-			Debug.LogWarning((RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(((UnityEngine.Object)gameObject).name, " -> ["), Time.time), "] NavPlayer GotoDynamicArea(): none given!")));
+			Debug.LogWarning(gameObject.name + " -> [" + Time.time + "] NavPlayer GotoDynamicArea(): none given!");
 		}
 		else
 		{
 			following = null;
 			lastTarget = navigation.Destination(dynamicArea.GetTarget(navigation));
-			lastAction = RuntimeServices.op_Addition(RuntimeServices.op_Addition("GotoDynamicArea: ", dynamicArea.area.name), "\'");
+			lastAction = "GotoDynamicArea: " + dynamicArea.area.name + "\'";
 		}
 	}
 
@@ -264,20 +263,20 @@ public class NavPlayer : MonoBehaviour
 
 	public virtual void Die()
 	{
-		Debug.LogWarning((RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(((UnityEngine.Object)gameObject).name, " -> ["), Time.time), "] NavPlayer Die()")));
+		Debug.LogWarning(gameObject.name + " -> [" + Time.time + "] NavPlayer Die()");
 		UnityEngine.Object.Destroy(gameObject);
 	}
 
 	public virtual void Follow(int index)
 	{
-		if (((index < 0 || follows == null || index >= follows.Length) || !(follows[index])))
+		if ((index < 0 || follows == null || index >= follows.Length) || !(follows[index]))
 		{
-			Debug.LogWarning((RuntimeServices.op_Addition(((UnityEngine.Object)gameObject).name, " -> NavPlayer Follow: invalid index.")));
+			Debug.LogWarning(gameObject.name + " -> NavPlayer Follow: invalid index.");
 		}
 		else
 		{
 			following = follows[index];
-			lastAction = RuntimeServices.op_Addition("Follow: ", index);
+			lastAction = "Follow: " + index;
 			lastTargetLocation = Navigation.infinity;
 			nextFollowUpdateAt = -1f;
 			enabled = true;
@@ -295,7 +294,7 @@ public class NavPlayer : MonoBehaviour
 			return;
 		}
 		nextFollowUpdateAt = Time.time + followUpdateAfterSeconds;
-		if ((following.position != lastTargetLocation))
+		if (following.position != lastTargetLocation)
 		{
 			Vector2 insideUnitCircle = UnityEngine.Random.insideUnitCircle;
 			Vector3 vector = following.position - following.forward * followDistance;
@@ -333,7 +332,7 @@ public class NavPlayer : MonoBehaviour
 
 	private AnimationState SearchAnimation(AnimationClip which, bool onlyPlaying)
 	{
-		if ((onlyPlaying && !animation.isPlaying))
+		if (onlyPlaying && !animation.isPlaying)
 		{
 			return null;
 		}
@@ -341,11 +340,11 @@ public class NavPlayer : MonoBehaviour
 		while (iterator.MoveNext())
 		{
 			AnimationState animationState = (iterator.Current as AnimationState);
-			if ((!animationState || (onlyPlaying && !animationState.enabled)))
+			if (!animationState || (onlyPlaying && !animationState.enabled))
 			{
 				continue;
 			}
-			if ((which != null && which.name != animationState.name))
+			if (which != null && which.name != animationState.name)
 			{
 				continue;
 			}
@@ -372,27 +371,27 @@ public class NavPlayer : MonoBehaviour
 		bool local = true;
 		if (!(which))
 		{
-			Debug.LogWarning((RuntimeServices.op_Addition(((UnityEngine.Object)gameObject).name, " -> NavPlayer PlayAnimation: invalid animation clip.")));
+			Debug.LogWarning(gameObject.name + " -> NavPlayer PlayAnimation: invalid animation clip.");
 			return;
 		}
-		if ((currentlyPlaying && currentlyPlaying.name == which.name))
+		if (currentlyPlaying && currentlyPlaying.name == which.name)
 		{
 			return;
 		}
 		AnimationState animationState = SearchAnimation(which, false);
 		if (!(animationState))
 		{
-			Debug.LogWarning((RuntimeServices.op_Addition(((UnityEngine.Object)gameObject).name, " -> NavPlayer PlayAnimation: this clip is NOT part of the animation list.")));
+			Debug.LogWarning(gameObject.name + " -> NavPlayer PlayAnimation: this clip is NOT part of the animation list.");
 			return;
 		}
 		if (animationState.enabled == local)
 		{
 			return;
 		}
-		animation.Play(((UnityEngine.Object)which).name, PlayMode.StopAll);
+		animation.Play(which.name, PlayMode.StopAll);
 		playingSince = Time.time;
 		playingForSeconds = 0f;
-		lastAction = RuntimeServices.op_Addition("PlayAnimation: ", ((UnityEngine.Object)which).name);
+		lastAction = "PlayAnimation: " + which.name;
 		currentlyPlaying = animationState;
 	}
 

@@ -1,4 +1,3 @@
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityScript.Lang;
 
@@ -11,7 +10,7 @@ public class NavPlayerArea
 
 	public virtual bool Compare(NavPlayerArea other)
 	{
-		bool result = !RuntimeServices.EqualityOperator(other, null);
+		bool result = !(other == null);
 		if (result)
 		{
 			result = (other.area == area);
@@ -75,12 +74,12 @@ public class NavPlayerArea
 		{
 			return float.PositiveInfinity;
 		}
-		return Vector3.Distance(((Component)n).transform.position, ((Component)area).transform.position);
+		return Vector3.Distance(n.transform.position, area.transform.position);
 	}
 
 	public static NavPlayerArea FindClosest(Navigation n, NavPlayerArea[] list)
 	{
-		if ((!(n) || list == null || list.Length <= 0))
+		if (!(n) || list == null || list.Length <= 0)
 		{
 			return null;
 		}
@@ -90,7 +89,7 @@ public class NavPlayerArea
 		int length = list.Length;
 		while (index < length)
 		{
-			if ((list[index] != null))
+			if (list[index] != null)
 			{
 				float num2 = list[index].Distance(n);
 				if (!(num2 >= num))

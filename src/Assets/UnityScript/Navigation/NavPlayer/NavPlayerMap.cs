@@ -1,4 +1,3 @@
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityScript.Lang;
 
@@ -13,7 +12,7 @@ public class NavPlayerMap
 
 	public NavPlayerMap(Transform t)
 	{
-		if ((t))
+		if (t)
 		{
 			waypoints = new Transform[1];
 			waypoints[0] = t;
@@ -22,7 +21,7 @@ public class NavPlayerMap
 
 	public virtual bool Compare(NavPlayerMap other)
 	{
-		if ((RuntimeServices.EqualityOperator(other, null) || other.waypoints.Length != waypoints.Length))
+		if ((other == null) || other.waypoints.Length != waypoints.Length)
 		{
 			return false;
 		}
@@ -76,7 +75,7 @@ public class NavPlayerMap
 
 	public virtual bool IsValid()
 	{
-		bool result = !(RuntimeServices.EqualityOperator(waypoints, null));
+		bool result = !((waypoints == null));
 		if (result)
 		{
 			result = (waypoints.Length > 0);
@@ -99,7 +98,7 @@ public class NavPlayerMap
 
 	private Array GetTarget(Navigation n, bool withHeading)
 	{
-		if ((!(n) || !(IsValid())))
+		if (!(n) || !(IsValid()))
 		{
 			return null;
 		}
@@ -109,7 +108,7 @@ public class NavPlayerMap
 		while (index < length)
 		{
 			Target target = n.ConstructTarget(waypoints[index], withHeading);
-			if ((target != null))
+			if (target != null)
 			{
 				result.Add(target);
 			}
@@ -117,8 +116,8 @@ public class NavPlayerMap
 		}
 		if (!withHeading)
 		{
-			float num = Vector3.Distance(((Component)n).transform.position, waypoints[0].position);
-			float num2 = Vector3.Distance(((Component)n).transform.position, waypoints[waypoints.Length-1].position);
+			float num = Vector3.Distance(n.transform.position, waypoints[0].position);
+			float num2 = Vector3.Distance(n.transform.position, waypoints[waypoints.Length-1].position);
 			if (!(num2 >= num))
 			{
 				result.Reverse();
@@ -133,10 +132,10 @@ public class NavPlayerMap
 		{
 			return float.PositiveInfinity;
 		}
-		float num = Vector3.Distance(((Component)n).transform.position, waypoints[0].position);
+		float num = Vector3.Distance(n.transform.position, waypoints[0].position);
 		if (!IsLocation())
 		{
-			float num2 = Vector3.Distance(((Component)n).transform.position, waypoints[waypoints.Length-1].position);
+			float num2 = Vector3.Distance(n.transform.position, waypoints[waypoints.Length-1].position);
 			return ((!(num >= num2)) ? num : num2);
 		}
 		return num;
@@ -144,7 +143,7 @@ public class NavPlayerMap
 
 	public static NavPlayerMap FindClosest(Navigation n, Array list)
 	{
-		if ((!(n) || list == null || list.length <= 0))
+		if (!(n) || list == null || list.length <= 0)
 		{
 			return null;
 		}
@@ -154,7 +153,7 @@ public class NavPlayerMap
 		while (iterator.MoveNext())
 		{
 			NavPlayerMap navPlayerMap = (iterator.Current as NavPlayerMap);
-			if ((navPlayerMap != null))
+			if (navPlayerMap != null)
 			{
 				float num2 = navPlayerMap.Distance(n);
 				if (!(num2 >= num))
