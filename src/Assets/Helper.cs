@@ -40,11 +40,11 @@ public class Helper : MonoBehaviour
 			MemoryStream stream = new MemoryStream(asset.bytes);
 			
 			XmlSerializer serializer = new XmlSerializer(which.GetType());
-			object des = serializer.Deserialize(stream);
+			object result = serializer.Deserialize(stream);
 			
 			Debug.Log("LoadXMLFromAsset() SUCCESS: " + asset.name);
 			
-			return des;
+			return result;
 		}
 		catch (Exception e)
 		{
@@ -60,11 +60,11 @@ public class Helper : MonoBehaviour
 			MemoryStream stream = new MemoryStream(System.Text.Encoding.UTF8.GetBytes(asset));
 			
 			XmlSerializer serializer = new XmlSerializer(which.GetType());
-			object des = serializer.Deserialize(stream);
+			object result = serializer.Deserialize(stream);
 			
 			Debug.Log("LoadXMLFromString() SUCCESS.");
 			
-			return des;
+			return result;
 		}
 		catch (Exception e)
 		{
@@ -81,10 +81,10 @@ public class Helper : MonoBehaviour
 			
 			XmlSerializer serializer = new XmlSerializer(which.GetType());
 			
-			XmlTextWriter tmp = new XmlTextWriter(stream, Encoding.UTF8);
-			serializer.Serialize(tmp, which);
+			XmlTextWriter writer = new XmlTextWriter(stream, Encoding.UTF8);
+			serializer.Serialize(writer, which);
 			
-			stream = tmp.BaseStream as MemoryStream;
+			stream = writer.BaseStream as MemoryStream;
 			
 			Debug.Log("SaveXMLToString() SUCCESS.");
 			

@@ -62,18 +62,18 @@ public class PingPong : MonoBehaviour {
 		{
 			this.toggleBackAt = Time.time + this.toggleBackAfterSeconds;
 		}
-		foreach (Animation ua in this.onObjects)
+		foreach (Animation anim in this.onObjects)
 		{
 			try
 			{
-				if (!(ua.enabled))
+				if (!(anim.enabled))
 				{
 					continue;
 				}
-				ua.playAutomatically = false;
-				ua.Stop();
-				AnimationState state = ua[ua.clip.name];
-				ua.gameObject.SampleAnimation(ua.clip, ((state.length) * (atTime)));
+				anim.playAutomatically = false;
+				anim.Stop();
+				AnimationState state = anim[anim.clip.name];
+				anim.gameObject.SampleAnimation(anim.clip, ((state.length) * (atTime)));
 			}
 			catch (System.Exception)
 			{

@@ -91,14 +91,14 @@ public class TargetSampler : MonoBehaviour {
 		{
 			return;
 		}
-		foreach (Animation ua in this.onObjects)
+		foreach (Animation anim in this.onObjects)
 		{
 			try
 			{
-				ua.playAutomatically = false;
-				ua.Stop();
-				AnimationState state = ua[ua.clip.name];
-				ua.gameObject.SampleAnimation(ua.clip, ((state.length) * (atTime)));
+				anim.playAutomatically = false;
+				anim.Stop();
+				AnimationState state = anim[anim.clip.name];
+				anim.gameObject.SampleAnimation(anim.clip, ((state.length) * (atTime)));
 			}
 			catch (System.Exception)
 			{

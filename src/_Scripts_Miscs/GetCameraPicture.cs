@@ -11,9 +11,9 @@ public class GetCameraPicture : MonoBehaviour {
 			try
 			{
 				WebCamDevice[] devices = WebCamTexture.devices;
-				foreach (WebCamDevice ua in devices)
+				foreach (WebCamDevice device in devices)
 				{
-					MonoBehaviour.print("Found camera: " + ua.name);
+					MonoBehaviour.print("Found camera: " + device.name);
 				}
 				WebCamTexture webCamTexture = new WebCamTexture(devices[useDevice].name, System.Convert.ToInt32(resolution.x), System.Convert.ToInt32(resolution.y), System.Convert.ToInt32(resolution.z));
 				this.renderer.material.mainTexture = webCamTexture;

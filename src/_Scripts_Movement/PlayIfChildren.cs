@@ -30,16 +30,16 @@ public class PlayIfChildren : MonoBehaviour {
 	
 		public virtual void Update () {
 			bool flag = false;
-			int num = 0;
-			foreach (Transform ua in watchThese)
+			int found = 0;
+			foreach (Transform watched in watchThese)
 			{
-				Transform[] children = ua.GetComponentsInChildren<Transform>();
+				Transform[] children = watched.GetComponentsInChildren<Transform>();
 				foreach (Transform tr in children)
 				{
-					if (tr != ua && (tr.parent==ua) && tr.tag.Length > 0 && tr.tag.ToLower() == searchTag)
+					if (tr != watched && (tr.parent==watched) && tr.tag.Length > 0 && tr.tag.ToLower() == searchTag)
 					{
-						num++;
-						if (num >= minChildren)
+						found++;
+						if (found >= minChildren)
 						{
 							flag = true;
 							break;

@@ -16,15 +16,15 @@ public class ForcePlace : MonoBehaviour {
 	public void Start () {
 		Transform[] all = seatsFrom.GetComponentsInChildren<Transform>();
 		
-		UnityScript.Lang.Array rsl = new UnityScript.Lang.Array();
+		UnityScript.Lang.Array seatList = new UnityScript.Lang.Array();
 		
 		foreach(Transform t in all) {
 			// Ignore Parent and enforce first level only
 			if(t!=seatsFrom && t.parent==seatsFrom)
-				rsl.Add(t);
+				seatList.Add(t);
 		}
 		
-		seats = rsl.ToBuiltin(typeof(Transform)) as Transform[];
+		seats = seatList.ToBuiltin(typeof(Transform)) as Transform[];
 		
 		InvokeRepeating("CorrectAllPassengers", 0, 0.5f);
 	}

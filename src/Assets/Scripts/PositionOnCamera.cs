@@ -29,9 +29,9 @@ public class PositionOnCamera : MonoBehaviour {
 		}
 		
 		// some reorganization
-		UnityScript.Lang.Array nsl = PositionOnCamera.all == null ? new UnityScript.Lang.Array() : new UnityScript.Lang.Array((System.Collections.IEnumerable)PositionOnCamera.all);
-		nsl.Add(this);
-		PositionOnCamera.all = nsl.ToBuiltin(typeof(PositionOnCamera)) as PositionOnCamera[];
+		UnityScript.Lang.Array instances = PositionOnCamera.all == null ? new UnityScript.Lang.Array() : new UnityScript.Lang.Array(PositionOnCamera.all);
+		instances.Add(this);
+		PositionOnCamera.all = instances.ToBuiltin(typeof(PositionOnCamera)) as PositionOnCamera[];
 	}
 	
 	public void OnMouseUp () {		

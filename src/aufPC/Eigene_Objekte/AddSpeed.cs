@@ -47,11 +47,11 @@ public class AddSpeed : MonoBehaviour {
 	void Start () {
 		follow = GetComponent<CRSplineFollow>();
 		motorIdle.volume = (powerSwitch.play == true) ? 1 : 0;
-		UnityScript.Lang.Array tmp = new UnityScript.Lang.Array();
+		UnityScript.Lang.Array stops = new UnityScript.Lang.Array();
 		foreach (StopSettings s in FindObjectsOfType(typeof(StopSettings)) as StopSettings[])
 			if (s.name == "Left")
-				tmp.Add(s);
-		stopListing = tmp.ToBuiltin(typeof(StopSettings)) as StopSettings[];
+				stops.Add(s);
+		stopListing = stops.ToBuiltin(typeof(StopSettings)) as StopSettings[];
 	
 		PlayerProfile profile = Savegame.GetProfile();
 		follow.SetPosition( profile.lastSplinePos );
@@ -93,15 +93,15 @@ public class AddSpeed : MonoBehaviour {
 	}
 	
 	void Update () {
-		float val, tenPercent;
+		float rate, targetSpeed;
 		if (avatar.lockMovement  ||  Orbit.IsOrbiting()) {
-			val = 0.50f;
+			rate = 0.50f;
 			if (gasSwitch.at < 0.50f)
-				val *= 2;
+				rate *= 2;
 			if (Input.GetKey(KeyCode.W))
-				gasSwitch.at += Time.deltaTime * val;
+				gasSwitch.at += Time.deltaTime * rate;
 			else if (Input.GetKey(KeyCode.S))
-				gasSwitch.at -= Time.deltaTime * val;
+				gasSwitch.at -= Time.deltaTime * rate;
 			gasSwitch.at = Mathf.Clamp01(gasSwitch.at);
 		}
 // brake and accelerate
@@ -116,13 +116,13 @@ public class AddSpeed : MonoBehaviour {
 		if (Input.GetKeyUp(KeyCode.R)  &&  ! lockInput  &&  atSpeed <= 0.005f)
 			Click();
 		
-		val = Time.deltaTime / changeInSeconds;
+		rate = Time.deltaTime / changeInSeconds;
 		if (notInDriveMode)
-			val *= 5;
+			rate *= 5;
 		if (hardBrake.current != 0)
-			val *= 3;
-		tenPercent = (gasSwitch.at >= 0.50f  &&  inDriveMode)  ?  2 * (gasSwitch.at - 0.5f)  :  0;
-		atSpeed = Mathf.Lerp(atSpeed, tenPercent, val);
+			rate *= 3;
+		targetSpeed = (gasSwitch.at >= 0.50f  &&  inDriveMode)  ?  2 * (gasSwitch.at - 0.5f)  :  0;
+		atSpeed = Mathf.Lerp(atSpeed, targetSpeed, rate);
 		if (atSpeed <= 0.0005f)
 			atSpeed = 0;
 		
@@ -154,7 +154,7 @@ public class AddSpeed : MonoBehaviour {
 		motorIdle.volume = Mathf.Clamp01(motorIdle.volume);
 		motorIdle.mute = ! (motorIdle.volume > 0);
 		brakeAudio.volume = atSpeed;
-		brakeAudio.mute = !(atSpeed > tenPercent);
+		brakeAudio.mute = !(atSpeed > targetSpeed);
 		
 		var add = atSpeed * maxSpeed * ((reverse) ? -1 : 1) * ( (lockInput) ? 0 : 1 );
 		follow.position += add;

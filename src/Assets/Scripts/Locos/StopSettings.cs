@@ -113,10 +113,10 @@ public class StopSettings : MonoBehaviour
         }
         else
         {
-            float order = Mathf.Abs(Time.time - enterTimestamp);
+            float stay = Mathf.Abs(Time.time - enterTimestamp);
             exitTimestamp = Time.time;
             enterTimestamp = 0;
-            if (!openedDoorsAtLeastOnce && !addSpeed.lockInput && order >= 15)
+            if (!openedDoorsAtLeastOnce && !addSpeed.lockInput && stay >= 15)
                 TextNotify.Queue ("00_Passagiere", 1, warning, -1);
             stoppedTimestamp = -1;
         }

@@ -100,7 +100,7 @@ public class NavPlayer : MonoBehaviour
 
 	public virtual void ExecuteArea(NavPlayerArea which, string title)
 	{
-		if (which == null || which == null)
+		if (which == null)
 		{
 			Debug.LogWarning(gameObject.name + " -> [" + Time.time + "] NavPlayer ExecuteArea(): " + title + " -> Invalid Area!");
 		}
@@ -120,7 +120,7 @@ public class NavPlayer : MonoBehaviour
 
 	public virtual void AddAreas()
 	{
-		Array array = ((areas == null) ? new Array() : new Array((System.Collections.IEnumerable)areas));
+		Array areaList = ((areas == null) ? new Array() : new Array(areas));
 		if (addAreasFrom != null)
 		{
 			int index = 0;
@@ -129,21 +129,20 @@ public class NavPlayer : MonoBehaviour
 			{
 				if (addAreasFrom[index])
 				{
-					Area[] componentsInChildren = addAreasFrom[index].GetComponentsInChildren<Area>();
-					if (componentsInChildren != null)
+					Area[] found = addAreasFrom[index].GetComponentsInChildren<Area>();
+					if (found != null)
 					{
 						int index2 = 0;
-						Area[] areaArray = componentsInChildren;
-						int length2 = areaArray.Length;
+						int length2 = found.Length;
 						while (index2 < length2)
 						{
 							NavPlayerArea navPlayerArea = new NavPlayerArea();
-							navPlayerArea.area = areaArray[index2];
+							navPlayerArea.area = found[index2];
 							navPlayerArea.type = NavPlayerAreaType.Dynamic;
-							navPlayerArea.heading = areaArray[index2].transform.Find("Heading");
+							navPlayerArea.heading = found[index2].transform.Find("Heading");
 							if (!navPlayerArea.IsInList(areas))
 							{
-								array.Add(navPlayerArea);
+								areaList.Add(navPlayerArea);
 							}
 							index2++;
 						}
@@ -152,12 +151,12 @@ public class NavPlayer : MonoBehaviour
 				index++;
 			}
 		}
-		areas = array.ToBuiltin(typeof(NavPlayerArea)) as NavPlayerArea[];
+		areas = areaList.ToBuiltin(typeof(NavPlayerArea)) as NavPlayerArea[];
 	}
 
 	public virtual void AddLocations()
 	{
-		Array array = ((maps == null) ? new Array() : new Array((System.Collections.IEnumerable)maps));
+		Array mapList = ((maps == null) ? new Array() : new Array(maps));
 		GameObject[] directChildren = HelperGameObject.GetDirectChildren(addLocationsFrom, true);
 		if (directChildren != null)
 		{
@@ -168,28 +167,28 @@ public class NavPlayer : MonoBehaviour
 				NavPlayerMap other = new NavPlayerMap(directChildren[index].transform);
 				if (!other.IsInList(maps))
 				{
-					array.Add(other);
+					mapList.Add(other);
 				}
 				index++;
 			}
 		}
-		maps = array.ToBuiltin(typeof(NavPlayerMap)) as NavPlayerMap[];
+		maps = mapList.ToBuiltin(typeof(NavPlayerMap)) as NavPlayerMap[];
 	}
 
 	public virtual NavPlayerArea GetDynamicArea()
 	{
-		Array array = new Array();
+		Array dynamicAreas = new Array();
 		int index = 0;
 		int length = areas.Length;
 		while (index < length)
 		{
 			if ((areas[index] != null) && areas[index].IsDynamic())
 			{
-				array.Add(areas[index]);
+				dynamicAreas.Add(areas[index]);
 			}
 			index++;
 		}
-		return ((!(array != null) || !(array.length > 0)) ? null : (array[UnityEngine.Random.Range(0, array.length)] as NavPlayerArea));
+		return ((!(dynamicAreas != null) || !(dynamicAreas.length > 0)) ? null : (dynamicAreas[UnityEngine.Random.Range(0, dynamicAreas.length)] as NavPlayerArea));
 	}
 
 	public virtual void GotoDynamicArea()
@@ -209,7 +208,7 @@ public class NavPlayer : MonoBehaviour
 
 	private Array GetMaps(bool onlyLocations)
 	{
-		Array array = new Array();
+		Array found = new Array();
 		int index = 0;
 		int length = maps.Length;
 		while (index < length)
@@ -218,12 +217,12 @@ public class NavPlayer : MonoBehaviour
 			{
 				if ((onlyLocations && maps[index].IsLocation()) || (!onlyLocations && maps[index].IsRoute()))
 				{
-					array.Add(maps[index]);
+					found.Add(maps[index]);
 				}
 			}
 			index++;
 		}
-		return array;
+		return found;
 	}
 
 	public virtual NavPlayerMap GetClosestLocation()

@@ -10,7 +10,7 @@ public class NavPlayerArea
 
 	public virtual bool Compare(NavPlayerArea other)
 	{
-		bool result = !(other == null);
+		bool result = other != null;
 		if (result)
 		{
 			result = (other.area == area);
@@ -84,17 +84,17 @@ public class NavPlayerArea
 			return null;
 		}
 		NavPlayerArea result = null;
-		float num = float.PositiveInfinity;
+		float closest = float.PositiveInfinity;
 		int index = 0;
 		int length = list.Length;
 		while (index < length)
 		{
 			if (list[index] != null)
 			{
-				float num2 = list[index].Distance(n);
-				if (!(num2 >= num))
+				float distance = list[index].Distance(n);
+				if (!(distance >= closest))
 				{
-					num = num2;
+					closest = distance;
 					result = list[index];
 				}
 			}

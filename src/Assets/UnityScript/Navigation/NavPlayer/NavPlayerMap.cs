@@ -21,7 +21,7 @@ public class NavPlayerMap
 
 	public virtual bool Compare(NavPlayerMap other)
 	{
-		if ((other == null) || other.waypoints.Length != waypoints.Length)
+		if (other == null || other.waypoints.Length != waypoints.Length)
 		{
 			return false;
 		}
@@ -75,7 +75,7 @@ public class NavPlayerMap
 
 	public virtual bool IsValid()
 	{
-		bool result = !((waypoints == null));
+		bool result = waypoints != null;
 		if (result)
 		{
 			result = (waypoints.Length > 0);
@@ -116,9 +116,9 @@ public class NavPlayerMap
 		}
 		if (!withHeading)
 		{
-			float num = Vector3.Distance(n.transform.position, waypoints[0].position);
-			float num2 = Vector3.Distance(n.transform.position, waypoints[waypoints.Length-1].position);
-			if (!(num2 >= num))
+			float toFirst = Vector3.Distance(n.transform.position, waypoints[0].position);
+			float toLast = Vector3.Distance(n.transform.position, waypoints[waypoints.Length-1].position);
+			if (!(toLast >= toFirst))
 			{
 				result.Reverse();
 			}
@@ -132,13 +132,13 @@ public class NavPlayerMap
 		{
 			return float.PositiveInfinity;
 		}
-		float num = Vector3.Distance(n.transform.position, waypoints[0].position);
+		float toFirst = Vector3.Distance(n.transform.position, waypoints[0].position);
 		if (!IsLocation())
 		{
-			float num2 = Vector3.Distance(n.transform.position, waypoints[waypoints.Length-1].position);
-			return ((!(num >= num2)) ? num : num2);
+			float toLast = Vector3.Distance(n.transform.position, waypoints[waypoints.Length-1].position);
+			return ((!(toFirst >= toLast)) ? toFirst : toLast);
 		}
-		return num;
+		return toFirst;
 	}
 
 	public static NavPlayerMap FindClosest(Navigation n, Array list)
@@ -148,17 +148,17 @@ public class NavPlayerMap
 			return null;
 		}
 		NavPlayerMap result = null;
-		float num = float.PositiveInfinity;
+		float closest = float.PositiveInfinity;
 		System.Collections.IEnumerator iterator = list.GetEnumerator();
 		while (iterator.MoveNext())
 		{
 			NavPlayerMap navPlayerMap = (iterator.Current as NavPlayerMap);
 			if (navPlayerMap != null)
 			{
-				float num2 = navPlayerMap.Distance(n);
-				if (!(num2 >= num))
+				float distance = navPlayerMap.Distance(n);
+				if (!(distance >= closest))
 				{
-					num = num2;
+					closest = distance;
 					result = navPlayerMap;
 				}
 			}
