@@ -161,7 +161,7 @@ public class Marker : MonoBehaviour
 		if (dist.sqrMagnitude > 0)
 		{
 			// calculate angle to rotate
-			float angle = 57.29578f * Mathf.Atan(dist.y / dist.x);
+			float angle = Mathf.Rad2Deg * Mathf.Atan(dist.y / dist.x);
 			if (dist.x < 0) angle += 180f;
 
 			// matrix backup
