@@ -24,11 +24,11 @@ public class ImageArray {
 			yield break;
 		}
 		this.progress = 0;
-		images = new Texture2D[((list).Length)];
-		for (int i = 0; i < (list).Length; i++)
+		images = new Texture2D[list.Length];
+		for (int i = 0; i < list.Length; i++)
 		{
 			images[i] = UnityEngine.Resources.Load(list[i], typeof(Texture2D)) as Texture2D;
-			progress += 1 / (((list).Length) * 1.0F) * .98F;
+			progress += 1 / (list.Length * 1.0F) * .98F;
 			yield return null;
 		}
 		progress = 1;
@@ -50,7 +50,7 @@ public class ImageArray {
 	}
 	
 	public virtual string GetClickedName () {
-		return ((!(this.images == null || (this.images).Length <= 0 || this.clicked < 0 || this.clicked >= (this.images).Length || this.images[this.clicked] == null)) ? this.images[this.clicked].name : string.Empty);
+		return !(this.images == null || this.images.Length <= 0 || this.clicked < 0 || this.clicked >= this.images.Length || this.images[this.clicked] == null) ? this.images[this.clicked].name : string.Empty;
 	}
 	
 	public virtual bool HasImages () {
@@ -96,14 +96,14 @@ public class ImageArray {
 		Vector2 dim = new Vector2(p.z, p.w);
 		if (layout == Layout.Horizontal)
 		{
-			dim.x = ((((p.z * (1-pivot.x))+spacing+(((p.z+spacing) * ((imageList).Length-1))))-spacing));
-			dim.x = (((imageList).Length - 1) == 0) ? dim.x - spacing : dim.x;
+			dim.x = p.z*(1-pivot.x) + spacing + (p.z+spacing)*(imageList.Length-1) - spacing;
+			dim.x = (imageList.Length - 1 == 0) ? dim.x - spacing : dim.x;
 			dim.y = (p.w * (1-pivot.y));
 		}
 		else
 		{
-			dim.y = ((((p.w * (1-pivot.y))+spacing+(((p.w+spacing) * ((imageList).Length-1))))-spacing));
-			dim.y = (((imageList).Length - 1) == 0) ? dim.y - spacing : dim.y;
+			dim.y = p.w*(1-pivot.y) + spacing + (p.w+spacing)*(imageList.Length-1) - spacing;
+			dim.y = (imageList.Length - 1 == 0) ? dim.y - spacing : dim.y;
 			dim.x = (p.z * (1-pivot.x));
 		}
 		Rect r = new Rect((p.x-(p.z*pivot.x)), (p.y-(p.w*pivot.y)), p.z, p.w);
@@ -154,7 +154,7 @@ public class ImageArray {
 		{
 			return null;
 		}
-		ImageArray[] arrays = new ImageArray[((list).Length)];
+		ImageArray[] arrays = new ImageArray[list.Length];
 		int index = 0;
 		foreach (string path in list)
 		{

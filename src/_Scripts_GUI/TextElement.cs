@@ -40,7 +40,7 @@ public class TextElement {
 	}
 	
 	public virtual Vector2 Draw () {
-		return this.Draw((p), this.style);
+		return this.Draw(p, this.style);
 	}
 	
 	public virtual Vector2 Draw (Vector2 at, GUIStyle withStyle) {

@@ -13,7 +13,7 @@ public class ToggleButton {
 	public bool toggle;
 	
 	public virtual bool Draw () {
-		return this.Draw((p), this.toggle);
+		return this.Draw(p, this.toggle);
 	}
 	
 	public virtual bool Draw (Vector2 at, bool isOn) {
@@ -21,8 +21,8 @@ public class ToggleButton {
 		{
 			p.x = at.x;
 			p.y = at.y;
-			Rect place = new Rect((((p.x-(((p.z) * (pivot.x)))))), (((p.y-(((p.w) * (pivot.y)))))), p.z, p.w);
-			Texture2D image = (!(isOn)) ? off : on;
+			Rect place = new Rect(p.x-p.z*pivot.x, p.y-p.w*pivot.y, p.z, p.w);
+			Texture2D image = isOn ? on : off;
 			bool isClicked = GUI.Button(place, image, GUISnips.style);
 			if (isClicked)
 			{

@@ -20,13 +20,13 @@ public class PingPong : MonoBehaviour {
 	private float lastPosition = -1;
 
 	public virtual void Awake () {
-		at = ((!(play)) ? 0 : 1);
+		at = play ? 1 : 0;
 		this.toggleBackAt = -1;
 		this.SampleAnimations(at, false);
 	}
 	
 	public virtual void Click () {
-		play = !(play);
+		play = !play;
 	}
 
 	public virtual void Update () {
@@ -36,7 +36,7 @@ public class PingPong : MonoBehaviour {
 			this.toggleBackAt = -1;
 		}
 		playForSeconds = Mathf.Clamp(playForSeconds, 0.001f, playForSeconds);
-		at += Time.deltaTime / this.playForSeconds * ((!(play)) ? -1 : 1);
+		at += Time.deltaTime / this.playForSeconds * (play ? 1 : -1);
 		at = Mathf.Clamp01(at);
 		this.SampleAnimations(at, true);
 	}
@@ -66,14 +66,14 @@ public class PingPong : MonoBehaviour {
 		{
 			try
 			{
-				if (!(anim.enabled))
+				if (!anim.enabled)
 				{
 					continue;
 				}
 				anim.playAutomatically = false;
 				anim.Stop();
 				AnimationState state = anim[anim.clip.name];
-				anim.gameObject.SampleAnimation(anim.clip, ((state.length) * (atTime)));
+				anim.gameObject.SampleAnimation(anim.clip, state.length * atTime);
 			}
 			catch (System.Exception)
 			{

@@ -41,21 +41,21 @@ public class TargetSampler : MonoBehaviour {
 	}
 	
 	public virtual void SetLast () {
-		this.Set(((targets).Length - 1));
+		this.Set(targets.Length - 1);
 	}
 	
 	public virtual void Set (int to) {
-		if ((targets).Length <= 0)
+		if (targets.Length <= 0)
 		{
 			return;
 		}
-		to = Mathf.Clamp(to, 0, ((targets).Length - 1));
+		to = Mathf.Clamp(to, 0, targets.Length - 1);
 		this.current = to;
 	}
 	
 	public virtual void Click () {
 		this.current++;
-		if (this.current >= (targets).Length)
+		if (this.current >= targets.Length)
 		{
 			this.current = 0;
 		}
@@ -98,7 +98,7 @@ public class TargetSampler : MonoBehaviour {
 				anim.playAutomatically = false;
 				anim.Stop();
 				AnimationState state = anim[anim.clip.name];
-				anim.gameObject.SampleAnimation(anim.clip, ((state.length) * (atTime)));
+				anim.gameObject.SampleAnimation(anim.clip, state.length * atTime);
 			}
 			catch (System.Exception)
 			{

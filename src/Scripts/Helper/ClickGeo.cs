@@ -54,7 +54,6 @@ public class ClickGeo : MonoBehaviour
 	
 	public void Hit(GameObject which)
 	{
-		ClickGeo me = this;
 		bool okay = false;
 		int countTests = 0;
 		int countOpenLocks = 0;
@@ -75,10 +74,10 @@ public class ClickGeo : MonoBehaviour
 		}
 
 		if(countTests > 0 && !okay )
-			me.Notify(msgLocked, gameObject);
+			Notify(msgLocked, gameObject);
 		else
 		{
-			me.Notify(msgClick, which);
+			Notify(msgClick, which);
 			lockedUntil = Time.time + lockForSeconds;
 		}
 	}

@@ -46,7 +46,7 @@ public class AddSpeed : MonoBehaviour {
 	
 	void Start () {
 		follow = GetComponent<CRSplineFollow>();
-		motorIdle.volume = (powerSwitch.play == true) ? 1 : 0;
+		motorIdle.volume = powerSwitch.play ? 1 : 0;
 		UnityScript.Lang.Array stops = new UnityScript.Lang.Array();
 		foreach (StopSettings s in FindObjectsOfType(typeof(StopSettings)) as StopSettings[])
 			if (s.name == "Left")

@@ -141,7 +141,6 @@ public class StopSettings : MonoBehaviour
 
     void ControlPassengers()
     {
-        bool isOpen = true;
         if (!trainIsInStation || !addSpeed)
             return;
             
@@ -160,7 +159,7 @@ public class StopSettings : MonoBehaviour
         }
         
         NavPlayer[] localPersons = localPeople.GetComponentsInChildren<NavPlayer>();
-        if (trainDoors.play == isOpen)
+        if (trainDoors.play)
         {
             if (!openedDoorsAtLeastOnce)
                 Savegame.AddPoints(1);

@@ -140,8 +140,7 @@ public class DynamicBounds : MonoBehaviour
 		Gizmos.color = Color.yellow;
 		var drawColor = Gizmos.color;
 		
-		var alpha = 0.3f;
-		drawColor.a = alpha;
+		drawColor.a = 0.3f;
 		
 		Gizmos.color = drawColor;
 		Gizmos.DrawWireCube (bounds.center,bounds.size);

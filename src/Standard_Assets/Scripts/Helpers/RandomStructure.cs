@@ -65,8 +65,6 @@ public class RandomStructure : MonoBehaviour
 				l.Add (t.gameObject);
 		}
 		
-		var children = l.ToBuiltin(typeof(GameObject)) as GameObject[];
-		
-		return children;
+		return l.ToBuiltin(typeof(GameObject)) as GameObject[];
 	}
 }

@@ -367,7 +367,6 @@ public class NavPlayer : MonoBehaviour
 
 	public virtual void PlayAnimation(AnimationClip which)
 	{
-		bool local = true;
 		if (!(which))
 		{
 			Debug.LogWarning(gameObject.name + " -> NavPlayer PlayAnimation: invalid animation clip.");
@@ -383,7 +382,7 @@ public class NavPlayer : MonoBehaviour
 			Debug.LogWarning(gameObject.name + " -> NavPlayer PlayAnimation: this clip is NOT part of the animation list.");
 			return;
 		}
-		if (animationState.enabled == local)
+		if (animationState.enabled)
 		{
 			return;
 		}
