@@ -15,7 +15,7 @@ public class HelperArray : MonoBehaviour
 		if (additional == null || additional.Length <= 0)
 			return to;
 		
-		var toList = new Array((IEnumerable)additional);
+		var toList = new Array(additional);
 		
 		return Concat (to, toList);
 	}
@@ -28,7 +28,7 @@ public class HelperArray : MonoBehaviour
 		if (additional == null || additional.length <= 0)
 			return to;
 		
-		Array l = new Array((IEnumerable)to);
+		Array l = new Array(to);
 		foreach (object o in additional)
 		{
 			Transform add = o as Transform;
@@ -47,7 +47,7 @@ public class HelperArray : MonoBehaviour
 		if (additional == null || additional.Length <= 0)
 			return to;
 		
-		var toList = new Array((IEnumerable)additional);
+		var toList = new Array(additional);
 		
 		return Concat (to, toList);
 	}
@@ -60,7 +60,7 @@ public class HelperArray : MonoBehaviour
 		if (additional == null || additional.length <= 0)
 			return to;
 		
-		Array l = new Array((IEnumerable)to);
+		Array l = new Array(to);
 		foreach (object o in additional)
 		{
 			GameObject add = o as GameObject;

@@ -85,7 +85,7 @@ public class HelperGameObject : MonoBehaviour
 	
 	public static GameObject[] RemoveFromList (GameObject[] list, GameObject[] toRemove)
 	{
-		if (list == null || list.Length <= 0 || (list == toRemove))
+		if (list == null || list.Length <= 0 || list == toRemove)
 			return null;
 		
 		if (toRemove == null || toRemove.Length <= 0)
