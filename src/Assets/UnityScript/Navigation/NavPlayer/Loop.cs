@@ -69,9 +69,7 @@ public class Loop : MonoBehaviour
 		{
 			return;
 		}
-		int index = 0;
-		int length = onObjects.Length;
-		while (index < length)
+		for (int index = 0; index < onObjects.Length; index++)
 		{
 			try
 			{
@@ -83,7 +81,6 @@ public class Loop : MonoBehaviour
 			catch (System.Exception)
 			{
 			}
-			index++;
 		}
 		lastPosition = atTime;
 	}
@@ -92,9 +89,7 @@ public class Loop : MonoBehaviour
 	{
 		if (audioLoop != null)
 		{
-			int index = 0;
-			int length = audioLoop.Length;
-			while (index < length)
+			for (int index = 0; index < audioLoop.Length; index++)
 			{
 				if (audioLoop[index] && audioLoop[index].clip)
 				{
@@ -106,7 +101,6 @@ public class Loop : MonoBehaviour
 					audioLoop[index].volume = Mathf.Clamp01(audioLoop[index].volume);
 					audioLoop[index].mute = !(audioLoop[index].volume > 0f);
 				}
-				index++;
 			}
 		}
 	}

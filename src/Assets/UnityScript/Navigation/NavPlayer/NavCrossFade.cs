@@ -51,15 +51,12 @@ public class NavCrossFade : MonoBehaviour
 		{
 			return false;
 		}
-		int index = 0;
-		int length = onObject.Length;
-		while (index < length)
+		for (int index = 0; index < onObject.Length; index++)
 		{
 			if (onObject[index] && onObject[index].gameObject.active && onObject[index].enabled && onObject[index][which] && onObject[index][which].enabled)
 			{
 				return true;
 			}
-			index++;
 		}
 		return false;
 	}
@@ -120,9 +117,7 @@ public class NavCrossFade : MonoBehaviour
 	{
 		if (to.Length > 0)
 		{
-			int index = 0;
-			int length = onObject.Length;
-			while (index < length)
+			for (int index = 0; index < onObject.Length; index++)
 			{
 				if (onObject[index] && onObject[index].gameObject.active && onObject[index].enabled && onObject[index][to])
 				{
@@ -130,7 +125,6 @@ public class NavCrossFade : MonoBehaviour
 					state.wrapMode = ((oneshot.Length <= 0) ? WrapMode.Loop : WrapMode.Once);
 					onObject[index].CrossFade(to);
 				}
-				index++;
 			}
 		}
 	}

@@ -123,18 +123,14 @@ public class NavPlayer : MonoBehaviour
 		Array areaList = ((areas == null) ? new Array() : new Array(areas));
 		if (addAreasFrom != null)
 		{
-			int index = 0;
-			int length = addAreasFrom.Length;
-			while (index < length)
+			for (int index = 0; index < addAreasFrom.Length; index++)
 			{
 				if (addAreasFrom[index])
 				{
 					Area[] found = addAreasFrom[index].GetComponentsInChildren<Area>();
 					if (found != null)
 					{
-						int index2 = 0;
-						int length2 = found.Length;
-						while (index2 < length2)
+						for (int index2 = 0; index2 < found.Length; index2++)
 						{
 							NavPlayerArea navPlayerArea = new NavPlayerArea();
 							navPlayerArea.area = found[index2];
@@ -144,11 +140,9 @@ public class NavPlayer : MonoBehaviour
 							{
 								areaList.Add(navPlayerArea);
 							}
-							index2++;
 						}
 					}
 				}
-				index++;
 			}
 		}
 		areas = areaList.ToBuiltin(typeof(NavPlayerArea)) as NavPlayerArea[];
@@ -160,16 +154,13 @@ public class NavPlayer : MonoBehaviour
 		GameObject[] directChildren = HelperGameObject.GetDirectChildren(addLocationsFrom, true);
 		if (directChildren != null)
 		{
-			int index = 0;
-			int length = directChildren.Length;
-			while (index < length)
+			for (int index = 0; index < directChildren.Length; index++)
 			{
 				NavPlayerMap other = new NavPlayerMap(directChildren[index].transform);
 				if (!other.IsInList(maps))
 				{
 					mapList.Add(other);
 				}
-				index++;
 			}
 		}
 		maps = mapList.ToBuiltin(typeof(NavPlayerMap)) as NavPlayerMap[];
@@ -178,15 +169,12 @@ public class NavPlayer : MonoBehaviour
 	public virtual NavPlayerArea GetDynamicArea()
 	{
 		Array dynamicAreas = new Array();
-		int index = 0;
-		int length = areas.Length;
-		while (index < length)
+		for (int index = 0; index < areas.Length; index++)
 		{
 			if ((areas[index] != null) && areas[index].IsDynamic())
 			{
 				dynamicAreas.Add(areas[index]);
 			}
-			index++;
 		}
 		return ((!(dynamicAreas != null) || !(dynamicAreas.length > 0)) ? null : (dynamicAreas[UnityEngine.Random.Range(0, dynamicAreas.length)] as NavPlayerArea));
 	}
@@ -209,9 +197,7 @@ public class NavPlayer : MonoBehaviour
 	private Array GetMaps(bool onlyLocations)
 	{
 		Array found = new Array();
-		int index = 0;
-		int length = maps.Length;
-		while (index < length)
+		for (int index = 0; index < maps.Length; index++)
 		{
 			if (maps[index] != null)
 			{
@@ -220,7 +206,6 @@ public class NavPlayer : MonoBehaviour
 					found.Add(maps[index]);
 				}
 			}
-			index++;
 		}
 		return found;
 	}

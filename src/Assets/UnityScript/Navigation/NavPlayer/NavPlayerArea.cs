@@ -30,15 +30,12 @@ public class NavPlayerArea
 	{
 		if (list != null)
 		{
-			int index = 0;
-			int length = list.Length;
-			while (index < length)
+			for (int index = 0; index < list.Length; index++)
 			{
 				if (Compare(list[index]))
 				{
 					return true;
 				}
-				index++;
 			}
 		}
 		return false;
@@ -85,9 +82,7 @@ public class NavPlayerArea
 		}
 		NavPlayerArea result = null;
 		float closest = float.PositiveInfinity;
-		int index = 0;
-		int length = list.Length;
-		while (index < length)
+		for (int index = 0; index < list.Length; index++)
 		{
 			if (list[index] != null)
 			{
@@ -98,7 +93,6 @@ public class NavPlayerArea
 					result = list[index];
 				}
 			}
-			index++;
 		}
 		return result;
 	}

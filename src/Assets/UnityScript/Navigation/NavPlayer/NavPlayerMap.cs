@@ -39,15 +39,12 @@ public class NavPlayerMap
 	{
 		if (list != null)
 		{
-			int index = 0;
-			int length = list.Length;
-			while (index < length)
+			for (int index = 0; index < list.Length; index++)
 			{
 				if (Compare(list[index]))
 				{
 					return true;
 				}
-				index++;
 			}
 		}
 		return false;
@@ -103,16 +100,13 @@ public class NavPlayerMap
 			return null;
 		}
 		Array result = new Array();
-		int index = 0;
-		int length = waypoints.Length;
-		while (index < length)
+		for (int index = 0; index < waypoints.Length; index++)
 		{
 			Target target = n.ConstructTarget(waypoints[index], withHeading);
 			if (target != null)
 			{
 				result.Add(target);
 			}
-			index++;
 		}
 		if (!withHeading)
 		{
