@@ -144,5 +144,10 @@ public class DrivingTests
 		Input.Press(KeyCode.W);
 		Run(2);
 		Assert.NotEqual(Quaternion.identity, wheel.rotation);
+		tram.enabled = false;
+		tram.atSpeed = 0.25f;
+		wheel.rotation = Quaternion.identity;
+		Run(1);
+		Near(90, Quaternion.Angle(Quaternion.identity, wheel.rotation), 1);
 	}
 }

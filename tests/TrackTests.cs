@@ -57,10 +57,12 @@ public class TrackTests
 	{
 		CRSpline none = Add<CRSpline>("No sets");
 		CRSpline shortOne = Track(Vector3.zero);
+		CRSpline unmatched = Add<CRSpline>("No match", s => s.sets = new[] { new WaypointSet { tags = new[] { new TagSet { searchTag = "Other" } } } });
 		Run(0.02f);
 		Assert.False(none);
 		Assert.False(shortOne);
-		Assert.Equal(2, Debug.errors.Count);
+		Assert.False(unmatched);
+		Assert.Equal(3, Debug.errors.Count);
 	}
 
 	[Fact]

@@ -51,8 +51,11 @@ public class CRSpline : MonoBehaviour
                     HelperArray.Concat(waypoints, tagged);
                 }
             }
-            waypoints.Unshift(waypoints[0], new object[0]);
-            waypoints.Add(waypoints[waypoints.length - 1]);
+            if (waypoints.length > 0)
+            {
+                waypoints.Unshift(waypoints[0], new object[0]);
+                waypoints.Add(waypoints[waypoints.length - 1]);
+            }
             this.sets[i].waypoints = HelperArray.GameObjectToTransform(waypoints);
         }
         for (int i = 0; i < this.sets.Length; i++)

@@ -23,7 +23,7 @@ public class TurnWheels : MonoBehaviour
         if (addSpeed.atSpeed <= 0 && !addSpeed.lockInput) return;
         
         float speed = !addSpeed.lockInput ? addSpeed.atSpeed : (addSpeed.follow.diff == 0f ? 0 : 0.1f);
-        Vector3 rot = axis * maxDegreesPerSecond * speed * (addSpeed.reverse ? -1 : 1);
+        Vector3 rot = axis * maxDegreesPerSecond * speed * Time.deltaTime * (addSpeed.reverse ? -1 : 1);
         if (rot != Vector3.zero)
             foreach (Transform wheel in wheels)
                 wheel.Rotate(rot);
