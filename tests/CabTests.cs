@@ -23,6 +23,8 @@ public class CabTests
 		Run(1.1f);
 		Assert.Equal(0, p.at);
 		Assert.True(p.audioOn.isPlaying);
+		Add<PingPong>("No clip", s => s.onObjects = new[] { s.gameObject.AddComponent<Animation>() });
+		Assert.Single(Debug.errors);
 	}
 
 	[Fact]
@@ -78,10 +80,11 @@ public class CabTests
 	{
 		TargetSampler none = Add<TargetSampler>("None");
 		TargetSampler noTargets = Add<TargetSampler>("No targets", s => s.onObjects = new[] { Anim(s.gameObject) });
+		Add<TargetSampler>("No clip", s => { s.onObjects = new[] { s.gameObject.AddComponent<Animation>() }; s.targets = new[] { 0f }; });
 		Run(0.02f);
 		Assert.False(none);
 		Assert.False(noTargets);
-		Assert.Equal(2, Debug.errors.Count);
+		Assert.Equal(3, Debug.errors.Count);
 	}
 
 	[Fact]

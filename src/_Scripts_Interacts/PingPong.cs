@@ -75,8 +75,9 @@ public class PingPong : MonoBehaviour {
 				AnimationState state = anim[anim.clip.name];
 				anim.gameObject.SampleAnimation(anim.clip, state.length * atTime);
 			}
-			catch (System.Exception)
+			catch (System.Exception e)
 			{
+				Debug.LogError(this.gameObject.name + " -> PingPong SampleAnimations(): " + e.Message);
 			}
 		}
 		this.lastPosition = atTime;

@@ -100,8 +100,9 @@ public class TargetSampler : MonoBehaviour {
 				AnimationState state = anim[anim.clip.name];
 				anim.gameObject.SampleAnimation(anim.clip, state.length * atTime);
 			}
-			catch (System.Exception)
+			catch (System.Exception e)
 			{
+				Debug.LogError(this.gameObject.name + " -> TargetSampler SampleAnimations(): " + e.Message);
 			}
 		}
 		this.lastPosition = atTime;
