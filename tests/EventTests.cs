@@ -97,6 +97,13 @@ public class EventTests
 		Assert.True(Said("07_Schlaegerei", 0));
 		point.SendMessage("DisbandFight");
 		Assert.True(Said("07_Schlaegerei", 3) && point.policeTroops.enabled && !point.spawnHooligans.enabled);
+
+		point.debugThief = true;
+		Run(0.1f);
+		CreateFightAndThief other = FightPoint(point.addSpeed, point.trainDoors);
+		other.debugFight = true;
+		Run(0.1f);
+		Assert.False(other.spawnHooligans.enabled);
 	}
 
 	[Fact]
@@ -224,6 +231,7 @@ public class EventTests
 		Trigger<MoveIntoArea>("Entry", new Vector3(0, 0, 10), m => m.notify = site.transform);
 		Trigger<MoveIntoArea>("Exit", new Vector3(0, 0, 30), m => { m.notify = site.transform; m.inReverse = true; });
 		Run(0.1f);
+		Assert.False(site.signal.isPlaying);
 		DriveTo(tram, 0.25f);
 		Run(0.1f);
 		Assert.True(site.isInside);

@@ -36,12 +36,12 @@ public class ProfileTests
 	{
 		TextNotify notify = Notify();
 		AudioSource audio = Add<AudioSource>("Audio", a => a.clip = new AudioClip("ding", 1));
-		notify.Show("one", audio);
-		notify.Show("two", null);
-		Assert.Equal("two", Shown());
+		notify.Show("one", null);
+		notify.Show("two", audio);
+		Assert.Equal("one", Shown());
 		Assert.False(audio.isPlaying);
 		Run(notify.showForSeconds + notify.moveInForSeconds * 2);
-		Assert.Equal("one", Shown());
+		Assert.Equal("two", Shown());
 		Assert.True(audio.isPlaying);
 		Run(notify.showForSeconds + notify.moveInForSeconds * 2);
 		Assert.Null(Shown());

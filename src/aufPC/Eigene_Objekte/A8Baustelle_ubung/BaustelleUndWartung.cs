@@ -21,7 +21,7 @@ public class BaustelleUndWartung : MonoBehaviour {
 	}
 	
 	void Start () {
-		lastInside = ! isInside;
+		lastInside = isInside;
 	}
 	
 	void Update () {

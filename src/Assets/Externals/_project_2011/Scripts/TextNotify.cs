@@ -70,7 +70,7 @@ public class TextNotify:MonoBehaviour
 	public void Display ()
 	{
 		if(list.length<=0 || show || at!=0)return;
-		msg=list.Pop() as Notification;
+		msg=list.Shift() as Notification;
 		show=true;
 		showUntil=Time.time+showForSeconds;		
 		if(msg.audio)

@@ -168,7 +168,7 @@ public class CreateFightAndThief : MonoBehaviour
     
     void StartFight()
     {
-        if (brawlIsOn || BahnAbschleppen.isDefect || Hubsteiger_Unfall.possibleEvent || !spawnHooligans.gameObject.active || thiefIsOn || trainFightIsOn)
+        if (brawlIsOn || BahnAbschleppen.isDefect || Hubsteiger_Unfall.possibleEvent || !spawnHooligans.gameObject.active || trainFightController.thiefIsOn || trainFightIsOn)
             return;
             
         spawnHooligans.enabled = true;
