@@ -22,7 +22,7 @@ public class ScreenTests
 			c.info = Add<TextMesh>("Info");
 		}, null, new Vector3(0, 1, 10));
 		Savegame.GetProfile(1).name = "";
-		Savegame.GetProfile(1).totalTime = 90061;
+		Savegame.GetProfile(1).totalTime = 93599;
 		Savegame.GetProfile(1).points = 4;
 		Run(0.1f);
 		Click(640, 400 + 1 * 800 / (2 * Mathf.Tan(30 * Mathf.Deg2Rad) * 10));
@@ -35,7 +35,7 @@ public class ScreenTests
 		Type(KeyCode.Return);
 		Type(KeyCode.B);
 		Assert.Equal(11, Savegame.GetProfile(1).name.Length);
-		Assert.Contains("Driving time: 1D 1H 1M", board.info.text);
+		Assert.Contains("Driving time: 1D 1H 59M", board.info.text);
 		Assert.Contains("Points: 4", board.info.text);
 		Savegame.GetSavegame().currentProfile = 0;
 		Savegame.GetProfile(0).name = "";
@@ -212,6 +212,8 @@ public class ScreenTests
 		Add<LoadingScreen>("Bad", l => { l.loadScene = 5; l.fadeForSeconds = 0.1f; });
 		Run(0.5f);
 		Assert.Contains(Debug.errors, e => e.Contains("targetScene index not valid"));
+		LoadingScreen.Go();
+		Assert.Contains(Debug.errors, e => e.Contains("No LoadingScreen instance found"));
 	}
 
 	[Fact]
@@ -264,6 +266,8 @@ public class ScreenTests
 		Rect a = (Rect)Marker.paintRect[tip], b = (Rect)Marker.paintRect[second];
 		Assert.Equal(590, a.x + a.width, 0);
 		Assert.NotEqual(a.y, b.y);
+		Assert.True(ScreenHelper.RectOverlap(new Rect(0, 10, 100, 10), new Rect(40, 0, 20, 40)));
+		Assert.Equal(new Rect(1280, 720, 0, 0), ScreenHelper.GetPosition(Positions.BottomRight, DesignSizes.HD720));
 		Rect r = a.y > b.y ? a : b;
 		Click(r.x + r.width / 2, 800 - (r.y + r.height / 2));
 		Assert.Single(probe.got);
@@ -300,6 +304,7 @@ public class ScreenTests
 			while (loading.MoveNext()) { }
 			Assert.Equal(1, yielding.progress);
 			Assert.Equal(new Vector2(20, 30), yielding.Draw());
+			Assert.Equal(new Vector2(20, 10), new ImageArray { layout = Layout.Vertical, p = yielding.p, images = new[] { folder.images[0] } }.Draw());
 			Input.MoveMouse(5, 800 - 25);
 			Input.PressMouse(0);
 			Engine.Frame(0.02f);

@@ -25,7 +25,7 @@ public class ScreenHelper : MonoBehaviour
 	
 	public static Rect GetPosition(Positions at, DesignSizes forScreen, Vector2 size, Vector2 pivot)
 	{
-		Vector2 screenSize = GetScreenSize(DesignSizes.Viewport);
+		Vector2 screenSize = GetScreenSize(forScreen);
 		
 		Vector2 pos = new Vector2();
 		
@@ -204,6 +204,7 @@ public class ScreenHelper : MonoBehaviour
 		if (!ov) ov = r2.Contains(botRight);
 		if (!ov) ov = r2.Contains(topRight);
 		if (!ov) ov = r2.Contains(topLeft);
+		if (!ov) ov = r1.x < r2.x + r2.width && r2.x < r1.x + r1.width && r1.y < r2.y + r2.height && r2.y < r1.y + r1.height;
 		
 		return ov;
 	}

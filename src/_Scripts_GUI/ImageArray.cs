@@ -97,13 +97,11 @@ public class ImageArray {
 		if (layout == Layout.Horizontal)
 		{
 			dim.x = p.z*(1-pivot.x) + spacing + (p.z+spacing)*(imageList.Length-1) - spacing;
-			dim.x = (imageList.Length - 1 == 0) ? dim.x - spacing : dim.x;
 			dim.y = (p.w * (1-pivot.y));
 		}
 		else
 		{
 			dim.y = p.w*(1-pivot.y) + spacing + (p.w+spacing)*(imageList.Length-1) - spacing;
-			dim.y = (imageList.Length - 1 == 0) ? dim.y - spacing : dim.y;
 			dim.x = (p.z * (1-pivot.x));
 		}
 		Rect r = new Rect((p.x-(p.z*pivot.x)), (p.y-(p.w*pivot.y)), p.z, p.w);

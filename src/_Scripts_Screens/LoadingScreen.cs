@@ -77,6 +77,7 @@ public class LoadingScreen : MonoBehaviour {
 				loadingScreen.enabled = true;
 				return;
 			}
+			Debug.LogError("ERROR GotoLevel(): No LoadingScreen instance found.");
 		}
 		catch (System.Exception)
 		{

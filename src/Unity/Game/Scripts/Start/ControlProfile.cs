@@ -197,7 +197,7 @@ public class ControlProfile : MonoBehaviour {
 		float	hours	= Mathf.Floor(remaining / (60*60));
 		remaining		-= hours * (60 * 60);
 		if (remaining < 0) remaining = 0;
-		float	mins	= (remaining) / (60);
+		float	mins	= Mathf.Floor(remaining / 60);
 		
 		return days.ToString("f0") + "D " + hours.ToString("f0") + "H " + mins.ToString("f0") + "M";
 	}
