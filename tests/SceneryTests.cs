@@ -135,9 +135,9 @@ public class SceneryTests
 			p.amountInGroup = 2;
 			for (int i = 0; i < 5; i++) Box("House" + i, new Vector3(0, 0, 100 + i * 2), 2).transform.parent = p.transform;
 		});
-		Assert.Equal(2, pair.transform.childCount);
+		Assert.Equal(3, pair.transform.childCount);
 		DynamicBounds group = pair.GetComponentInChildren<DynamicBounds>();
-		Assert.Equal(3, group.transform.childCount);
+		Assert.Equal(2, group.transform.childCount);
 		Run(3);
 		Assert.False(group.gameObject.active);
 		Assert.False(group.transform.GetChild(0).gameObject.active);

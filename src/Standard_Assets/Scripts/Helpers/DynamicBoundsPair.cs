@@ -34,7 +34,7 @@ public class DynamicBoundsPair : MonoBehaviour
 		{
 			itemList.Add (children[i]);
 			
-			if (i>0 && i%amountInGroup == 0)
+			if ((i+1)%amountInGroup == 0)
 			{
 				RegroupElements (itemList);
 				itemList = new Array();
