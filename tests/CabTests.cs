@@ -102,6 +102,9 @@ public class CabTests
 		Run(1.5f);
 		Assert.False(loop.enabled);
 		Assert.Equal(0, hum.volume);
+		Add<Loop>("No clip", l => { l.onObjects = new[] { l.gameObject.AddComponent<Animation>() }; l.play = true; });
+		Run(0.02f);
+		Assert.NotEmpty(Debug.errors);
 	}
 
 	[Fact]

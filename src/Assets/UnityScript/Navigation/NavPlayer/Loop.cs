@@ -78,8 +78,9 @@ public class Loop : MonoBehaviour
 				AnimationState state = onObjects[index][onObjects[index].clip.name];
 				onObjects[index].gameObject.SampleAnimation(onObjects[index].clip, state.length * atTime);
 			}
-			catch (System.Exception)
+			catch (System.Exception e)
 			{
+				Debug.LogError(gameObject.name + " -> Loop SampleAnimation(): " + e.Message);
 			}
 		}
 		lastPosition = atTime;
